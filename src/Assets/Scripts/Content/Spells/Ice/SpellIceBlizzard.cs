@@ -1,0 +1,119 @@
+using UnityEngine;
+using System.Collections; 
+public class SpellIceBlizzard : Spell
+{   
+    private const float coneAngle = 60;
+    private const float coneRange = 12;
+    private Damage[] damage = new Damage[1];  
+    
+    public AudioClip frozenSound;    
+
+	public SpellIceBlizzard() : base ()  
+	{
+	}
+
+    public override SpellType GetSpellType()
+    {
+        return SpellType.Ice;
+    }
+
+    public override int GetSpellRank()
+    {
+        return 3;
+    }
+
+    public override string GetSpellName()
+    {
+        return "Blizzard";
+    }
+
+    public override int GetSpellManaCost()
+    {
+        return 21;
+    } 
+
+    public override float GetCooldownTime()
+    {
+        return 18;
+    }
+
+    public override float GetSpellRange()
+    {
+        return coneRange;
+    }
+
+    public override bool GetIsTargetRequired()
+    {
+        return true;
+    }
+
+    public override DamageType GetDamageType()
+    {
+        return DamageType.Cold;
+    }
+
+    public override int GetDamageDice() 
+    {
+        return 32;
+    }
+    
+    protected override bool IsVisualEffectAttached()
+    {
+        return false;
+    }    
+    
+    protected override IEnumerator CastCoroutine(Combatant caster, Combatant nullTarget)
+    {
+        ShowVisualEffect(true);
+        PlayImpactSound(caster);
+        
+        Vector3[] points = Geometry.Cone(transform, coneRange, coneAngle);
+        Vector3 coneCenter = transform.position + transform.TransformDirection( Vector3.forward * (coneRange / 2f) );
+        Collider[] objects = Physics.OverlapSphere(coneCenter, coneRange / 2f, caster.GetAttackLayer());       
+        
+        for (int i = 0; i < objects.Length; i++)
+		{        
+            if ( Geometry.IsPointInPolygon(points, objects[i].transform.position.x, objects[i].transform.position.z) )
+            {
+                Combatant target = (Combatant)objects[i].transform.root.gameObject.GetComponent(typeof(Combatant));
+                if ( GetIsSpellDamagePossible(caster, target) && Geometry.IsWithinSight(caster.transform.position, target.transform.position) ) 
+                {
+                    damage[0] = Rules.RollSpellDamage(caster, this, target);
+                    PlayDamageAnimation(target);
+                    target.ApplyDamage(caster, damage, DeathType.Shatter);  
+                    
+                    int freezeDur = RollFrozen(caster, target);
+                    if ( freezeDur > 0 )
+                    {
+                        EffectFrozen eFreeze = new EffectFrozen(freezeDur);
+                        target.ApplyEffect((Effect)eFreeze); 
+                        target.ActionPlaySound(frozenSound);
+                    }
+                                                      
+                    VisualEffect.ApplyToCreature(target, ModelNodeType.Chest, VisualEffectType.ImpactIce, 2.0f);
+                }
+            }
+        }
+        
+        yield return new WaitForSeconds(1.2f);
+        ShowVisualEffect(false);
+    }
+    
+    private int RollFrozen(Character caster, Character target)
+    {
+        if ( target.Animations.IsLyingDown() )
+        {
+            return 0;
+        }
+    
+        int levelDiff = caster.GetLevel() - target.GetLevel();
+        int chanceFreeze = 60 + levelDiff * 10;
+        
+        if ( Random.Range(0, 100) <= chanceFreeze )
+        {
+            return Rules.d2(5);
+        }
+    
+        return 0;
+    }    
+}

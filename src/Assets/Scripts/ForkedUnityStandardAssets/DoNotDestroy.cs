@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DoNotDestroy : MonoBehaviour 
+{
+	void Awake () 
+	{
+		DontDestroyOnLoad(this);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Merchant : Commoner
+{			
+	public override void Start ()
+	{
+		base.Start();
+	}
+}

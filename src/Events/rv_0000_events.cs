@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class rv_0000_events : EventScript
+{
+    public override bool EventEnter()
+    {
+        return false;
+    }
+}

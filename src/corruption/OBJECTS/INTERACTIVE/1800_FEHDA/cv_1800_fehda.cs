@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class cv_1800_fehda : MonoBehaviour
+{
+}

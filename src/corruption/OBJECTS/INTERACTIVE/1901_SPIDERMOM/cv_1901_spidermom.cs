@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class cv_1901_spidermom : MonoBehaviour
+{
+	public void EventDeath()
+	{
+		Script.DestroyObject("Sound - Ambient - Spiders");
+	}
+}

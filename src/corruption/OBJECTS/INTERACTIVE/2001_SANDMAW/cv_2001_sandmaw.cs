@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class cv_2000_sandmaw : MonoBehaviour
+{
+	public void EventDeath()
+	{
+		Script.CutscenePlay("Cutscene - Jaglion");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PartySupplyChest : Chest
+{
+    public override void Close(GameObject player)
+    {
+        UpdateSparkles();
+    }
+}
