@@ -36,7 +36,7 @@ public class AI_UseInventoryItems : CombatAI
 
     public override CombatModeType SelectCombatMode(Combatant self, CombatModeType currentMode)
     {
-        if (currentMode == CombatModeType.Idle && CanUseHealingPotion(self))
+        if (currentMode == CombatModeType.Defend && CanUseHealingPotion(self))
         {
             return CombatModeType.Attack;
         }

@@ -22,7 +22,7 @@ public class AI_WeaponCoating : CombatAI
     {
         if (usedCoating == false)
         {
-            Weapon weapon = self.Weapon;
+            InventoryItemWeapon weapon = self.Weapon;
             
             if (weapon != null)
             {

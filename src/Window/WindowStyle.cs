@@ -441,7 +441,7 @@ public class WindowStyle
 		return new Rect( leftMargin + (w+padding) * index, topMargin, w, buttonHeight );
 	}
 	
-	public static Rect LeftTabGrid( int index, int leftMargin, int topMargin )
+	public static Rect LeftTabGrid( int index, int leftMargin = 0, int topMargin = 0 )
 	{
 		return LeftTabGrid( index, leftMargin, topMargin, WindowStyle.Padding );
 	}

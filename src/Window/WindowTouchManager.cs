@@ -24,7 +24,7 @@ public class WindowTouchManager : MonoBehaviour
 		window = (CreationWindow)GetComponent(typeof(CreationWindow));
 	}
 	
-	public void UpdateTouchInfo( Touch[] touchData )
+	public virtual void UpdateTouchInfo( Touch[] touchData )
 	{
 		RefreshCache( touchData );
 		
@@ -103,10 +103,21 @@ public class WindowTouchManager : MonoBehaviour
 		WindowFinger swipeFinger = GetSwipeFinger();
 		if( swipeFinger != null )
 		{
-			window.HandleSwipe( swipeFinger ); 
+			HandleSwipe( swipeFinger ); 
 		}
 		
 		RemoveEndTouches();
+	}
+	
+	// the window that follows the swipes: CreationWindow here, the HUD for TouchManager
+	protected virtual void HandleSwipe( WindowFinger finger )
+	{
+		window.HandleSwipe( finger );
+	}
+	
+	protected virtual void RemoveSwipe()
+	{
+		window.RemoveSwipe();
 	}
 	
 	private void RemoveEndTouches()
@@ -157,7 +168,7 @@ public class WindowTouchManager : MonoBehaviour
 			{
 				if( finger.swipe )
 				{
-					window.RemoveSwipe();
+					RemoveSwipe();
 				}
 				RemoveFingerFromCache( finger.touch.fingerId );
 			}
@@ -178,7 +189,7 @@ public class WindowTouchManager : MonoBehaviour
 				{
 					if( finger.swipe )
 					{
-						window.RemoveSwipe();
+						RemoveSwipe();
 					}
 					RemoveFingerFromCache( finger.touch.fingerId );
 				}
@@ -190,7 +201,7 @@ public class WindowTouchManager : MonoBehaviour
 		}
 	}
 	
-	private WindowFinger FindFingerById( int fingerId )
+	protected WindowFinger FindFingerById( int fingerId )
 	{
 		WindowFinger found = null;
 		

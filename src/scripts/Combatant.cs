@@ -1084,7 +1084,7 @@ public abstract class Combatant : Character
 		{
 			return false;
 		}
-		if (walkSpeedType == SpeedType.Stopped)
+		if (walkSpeedType == MovementSpeedType.Immobile)
 		{
 			return false;
 		}
@@ -1097,7 +1097,7 @@ public abstract class Combatant : Character
 		{
 			return false;
 		}
-		if (walkSpeedType == SpeedType.Stopped)
+		if (walkSpeedType == MovementSpeedType.Immobile)
 		{
 			return false;
 		}

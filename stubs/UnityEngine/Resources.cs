@@ -21,7 +21,19 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static Object Load(string path) { return Load(path, ArtType(path)); }
+
+        // Art loaded without a type is a blank placeholder of the kind its folder holds.
+        static Type ArtType(string path)
+        {
+            switch (path.Substring(0, Math.Max(0, path.IndexOf('/'))))
+            {
+                case "Textures": case "Normals": case "Guide": return typeof(Texture2D);
+                case "VO": return typeof(AudioClip);
+                case "Models": case "Hairs": case "VFX": case "Sets": return typeof(GameObject);
+                default: return typeof(Object);
+            }
+        }
 
         public static Object Load(string path, Type systemTypeInstance)
         {

@@ -47,7 +47,8 @@ public enum AnchorType
 {
     None,
     TopLeft,
-    TopRight
+    TopRight,
+    Arbitrary
 }
 public enum AnimationState
 {
@@ -155,12 +156,32 @@ public enum AttackType
     Knockback,
     Shatter
 }
+public enum AttributeType
+{
+    Attack,
+    Hide
+}
+public static class BeaconMode
+{
+    public const int Disabled = 0;
+}
 public enum BeaconType
 {
     Door,
     Merchant,
     Quest,
     Secret
+}
+public enum BonusType
+{
+    ArmourRating,
+    DamageRating,
+    DodgeRating
+}
+public enum ButtonIconLocation
+{
+    Left,
+    Center
 }
 public enum CameraEffectType
 {
@@ -244,11 +265,18 @@ public enum ConversationAnimationType
     Drink,
     SitDrink
 }
+public enum ConversationTextType
+{
+    Normal,
+    Bold,
+    Italics
+}
 public enum CorpseType
 {
     Bag,
     Corpse,
-    None
+    None,
+    Actual
 }
 public enum DamageType
 {
@@ -411,6 +439,11 @@ public enum HudModeType
     Companion,
     Pet
 }
+public static class InterjectionID
+{
+    public const int PortalTrigger2 = 2;
+    public const int PortalTrigger3 = 3;
+}
 public enum ItemClassificationType
 {
     None,
@@ -418,6 +451,16 @@ public enum ItemClassificationType
     Trinket,
     Potion,
     Plot
+}
+public static class ItemSlot
+{
+    public enum ItemType
+    {
+        None,
+        Attack,
+        Spell,
+        Skill
+    }
 }
 public enum MaterialType
 {
@@ -609,4 +652,215 @@ public enum MusicType
     None,
     Background,
     Combat
+}
+public enum PerceptionRangeType
+{
+    Short,
+    Medium,
+    Long
+}
+public enum PocketMoneyType
+{
+    Poor,
+    Common,
+    Wealthy
+}
+public enum RacialType
+{
+    Human,
+    Undead,
+    Xerian
+}
+public enum RatingType
+{
+    Armour,
+    Damage,
+    Dodge,
+    Critical
+}
+public enum RendererType
+{
+    Body,
+    Hair,
+    Helm,
+    Weapon,
+    Shield,
+    Holster
+}
+public enum SceneStateType
+{
+    Default,
+    Active,
+    Inactive,
+    Destroyed
+}
+public enum SettingsType
+{
+    None,
+    Low,
+    Medium,
+    High
+}
+public enum ShadowType
+{
+    None,
+    Blob,
+    Projection
+}
+public enum ShieldType
+{
+    Buckler,
+    Medium,
+    Large
+}
+public enum ShoutType
+{
+    None,
+    Acknowledge,
+    Greeting,
+    Dead,
+    Healed,
+    PlayerSpot,
+    Spot,
+    Unlock,
+    Untrap,
+    Stealth,
+    PlayerDeath,
+    PlayerHurt,
+    PlayerCriticalHit,
+    PlayerIdle,
+    Environment
+}
+public enum SizeType
+{
+    Tiny,
+    Small,
+    Medium,
+    Large,
+    Huge
+}
+public enum SkillClassificationType
+{
+    Weapon,
+    Attack,
+    Spell,
+    Rogue,
+    General
+}
+public enum SkillType
+{
+    None,
+    Knife,
+    Sword,
+    Club,
+    Axe,
+    Bow,
+    Shield,
+    Stealth,
+    Evasion,
+    Unlock,
+    Untrap,
+    Stealing,
+    Trap,
+    Intimidate,
+    Persuade,
+    Barter,
+    Lucky,
+    Toughness,
+    Gifted
+}
+public enum SkinColorType
+{
+    White,
+    Brown,
+    Black
+}
+public enum SpellType
+{
+    None,
+    Fire,
+    Ice,
+    Earth,
+    Curse,
+    Shield,
+    Heal
+}
+public enum VisualEffectType
+{
+    Conjure,
+    ConjureFire,
+    ConjureIce,
+    ConjureEarth,
+    ConjureCurse,
+    ConjureHeal,
+    Stun,
+    Curse,
+    Shatter,
+    Stealth,
+    Splash,
+    DamagePoison,
+    ImpactAcid,
+    ImpactCurse,
+    ImpactEarth,
+    ImpactElectric,
+    ImpactFire,
+    ImpactIce,
+    ImpactPoison,
+    ImpactHeal,
+    PotionAntidote,
+    PotionHeal,
+    PotionMana,
+    Dust,
+    ArcaneShieldOff,
+    DeathDrain,
+    Equip,
+    Blood,
+    Levelup,
+    Teleport,
+    Lightning,
+    ImpactExplode
+}
+public enum WaypointRouteType
+{
+    Once,
+    Linear,
+    Circle
+}
+public enum WeaponGroup
+{
+    None,
+    Knife,
+    Sword,
+    Axe,
+    Blunt,
+    Ranged,
+    Wand
+}
+public enum WeaponType
+{
+    None,
+    Fist,
+    Dagger,
+    ShortSword,
+    LongSword,
+    Scimitar,
+    TwoHandedSword,
+    Club,
+    Mace,
+    HandAxe,
+    BattleAxe,
+    LongBow,
+    CrossBow,
+    Flintlock,
+    Wand
+}
+public enum WindowType
+{
+    Character,
+    Inventory,
+    Skill,
+    Journal,
+    Codex,
+    AreaMap,
+    Options
 }

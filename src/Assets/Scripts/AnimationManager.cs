@@ -366,7 +366,7 @@ public class AnimationManager : MonoBehaviour {
 	// ----------------------------------------------------------------------- 
 	// Purpose   : Configure an animation before calling Unity's Play() function 
 	// ----------------------------------------------------------------------- 
-	public float Play(string name, WrapMode mode, float blendTime, float speed)
+	public float Play(string name, WrapMode mode, float blendTime = AnimationMediumBlendTime, float speed = 1.0f)
 	{
 		float t = 0.0f;
 		if (myAnimation != null  &&  name != null && myAnimation[name] != null) {
@@ -977,7 +977,7 @@ public class AnimationManager : MonoBehaviour {
 	private int GetConversationAnimationLayer(ConversationAnimationType animType)
 	{
 		// force idle to be lower than everything
-		if (animType == ConversationAnimationType.idle) {
+		if (animType == ConversationAnimationType.None) {
 			return 0;
 		} else {
 			return 1;

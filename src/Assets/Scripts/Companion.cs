@@ -222,7 +222,7 @@ public abstract class Companion : Comrade
 					{
 						RotateTowards(TargetTransform.position);
 							
-						if (IsAttackPossible() && SelectCombatMode(parryRating) != AttackResultType.Missed)
+						if (IsAttackPossible() && SelectCombatMode(parryRating) != CombatModeType.Defend)
 						{
 							if (companionMode == CompanionModeType.Attack)
 							{

@@ -190,7 +190,7 @@ public abstract class Comrade : Follower
 					commandMoveRecovering = true;
 					commandMoveTimer = 0;
 					
-					if (race == CharacterRaceType.Human && !Combat)
+					if (race == RacialType.Human && !Combat)
 					{
 						Animations.PlayConversationAnimation(ConversationAnimationType.Confused);
 					}
@@ -366,14 +366,14 @@ public abstract class Comrade : Follower
 
 		abilities[(int)AbilityType.Strength] = GetLevelupMatrixValue(n, 2);
 		abilities[(int)AbilityType.Dexterity] = GetLevelupMatrixValue(n, 3);
-		abilities[(int)AbilityType.Constitution] = GetLevelupMatrixValue(n, 4);
+		abilities[(int)AbilityType.Endurance] = GetLevelupMatrixValue(n, 4);
 		abilities[(int)AbilityType.Intelligence] = GetLevelupMatrixValue(n, 5);
-		abilities[(int)AbilityType.Willpower] = GetLevelupMatrixValue(n, 6);
+		abilities[(int)AbilityType.Perception] = GetLevelupMatrixValue(n, 6);
 		abilities[(int)AbilityType.Charisma] = GetLevelupMatrixValue(n, 7);
 		
-		skills[(int)SkillType.OneHanded] = GetLevelupMatrixValue(n, 8);
-		skills[(int)SkillType.Ranged] = GetLevelupMatrixValue(n, 9);
-		skills[(int)SkillType.Sneak] = GetLevelupMatrixValue(n, 10);
+		skills[(int)SkillType.Sword] = GetLevelupMatrixValue(n, 8);
+		skills[(int)SkillType.Bow] = GetLevelupMatrixValue(n, 9);
+		skills[(int)SkillType.Stealth] = GetLevelupMatrixValue(n, 10);
 		
         attackDelayTime = GetLevelupMatrixValue(n, 11);
         SetAttackRating(GetLevelupMatrixValue(n, 12));

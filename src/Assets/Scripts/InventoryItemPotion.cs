@@ -35,7 +35,7 @@ public abstract class InventoryItemPotion : InventoryItem
 
 	public virtual IEnumerator ActionDrink(Character drinker)
 	{
-		if (drinker.race == RaceType.Human)
+		if (drinker.race == RacialType.Human)
 		{
 			GameObject bottle = Grasp(drinker);
 

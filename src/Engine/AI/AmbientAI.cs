@@ -5,7 +5,7 @@ public abstract class AmbientAI : MonoBehaviour {
 	public bool optional;
 	
 	protected virtual void Awake() {
-		if (optional && Settings.AmbientDetail == AmbientDetailType.Low) {
+		if (optional && Settings.AmbientDetail == SettingsType.Low) {
 			GameObject.Destroy(gameObject);
 		}
 	}

@@ -41,7 +41,7 @@ public abstract class CombatAI : MonoBehaviour {
 		return numHealingSpellsUsed < maxUses;
 	}
 	
-	protected IEnumerator CastHealSpell(Combatant self, string animationName) {
+	protected IEnumerator CastHealSpell(Combatant self, string animationName = null) {
 		float castingTime = 0f;
 		if (animationName == null) {
 			castingTime = self.Animations.PlayCastSpell();

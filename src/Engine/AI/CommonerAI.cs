@@ -27,7 +27,7 @@ public class CommonerAI : AmbientAI {
 		get { return sit; }
 		set {
 			sit = value;
-			if (sit && package == AmbientAnimationType.None) {
+			if (sit && package == AmbientAnimationType.Idle) {
 				AnimationManager a = gameObject.GetComponent<AnimationManager>();
 				if (a != null)
 					a.IdleAnimationName = "hub15_Un";

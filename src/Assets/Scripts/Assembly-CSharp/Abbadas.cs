@@ -67,7 +67,7 @@ public class Abbadas : Companion
         {
             myAnimationManager.PlayMeditate();
         }
-        if (CompanionMode == CompanionModeType.Passive)
+        if (CompanionMode == CompanionModeType.Attack)
         {
             myAnimationManager.PlayConversationAnimation(ConversationAnimationType.Victory);
         }

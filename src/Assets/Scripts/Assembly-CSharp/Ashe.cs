@@ -86,7 +86,7 @@ public class Ashe : Companion
         {
             myAnimationManager.PlayConversationAnimation(ConversationAnimationType.Nervous);
         }
-        if (CompanionMode == CompanionModeType.Passive)
+        if (CompanionMode == CompanionModeType.Attack)
         {
             myAnimationManager.PlayConversationAnimation(ConversationAnimationType.Victory);
         }

@@ -352,7 +352,7 @@ public class Enemy : Combatant
 								{
 									yield return StartCoroutine(myCombatAI.AttackTarget(this, Target));
 								}
-								else if (CombatMode == CombatModeType.Parry)
+								else if (CombatMode == CombatModeType.Defend)
 								{
 									yield return StartCoroutine(EnterCombatStance(TargetTransform));
 								}
@@ -385,7 +385,7 @@ public class Enemy : Combatant
 								{
 									yield return StartCoroutine(AttackTarget());
 								}
-								else if (CombatMode == CombatModeType.Parry)
+								else if (CombatMode == CombatModeType.Defend)
 								{
 									yield return StartCoroutine(EnterCombatStance(TargetTransform));
 								}
@@ -425,10 +425,10 @@ public class Enemy : Combatant
 		if (Weapon.GetIsRanged() == false && newTarget.MeleeAttackerCount >= Rules.GetMaximumMeleeAttackers(this, Target))
 			return CombatActionType.Wait;
 
-		if (race == RaceType.Human && Weapon.GetIsRanged() == false && UnityEngine.Random.Range(0, 100) < 25)
+		if (race == RacialType.Human && Weapon.GetIsRanged() == false && UnityEngine.Random.Range(0, 100) < 25)
 			return CombatActionType.Rest;
 
-		if (race != RaceType.Human && UnityEngine.Random.Range(0, 100) < 25)
+		if (race != RacialType.Human && UnityEngine.Random.Range(0, 100) < 25)
 			return CombatActionType.Battlecry;
 
 		return CombatActionType.Attack;
@@ -451,7 +451,7 @@ public class Enemy : Combatant
 			
 			if (combatAction == CombatActionType.Attack &&
 				IsAdvancedCombatPossible() &&
-				walkSpeedType != SpeedType.Stopped &&
+				walkSpeedType != MovementSpeedType.Immobile &&
 				Weapon.GetIsRanged() == false &&
 				UnityEngine.Random.Range(0, 1000) < 50)
 			{
@@ -554,7 +554,7 @@ public class Enemy : Combatant
 	{
 		float dur;
 		
-		if (race == RaceType.Human)
+		if (race == RacialType.Human)
 		{
 			int roll = UnityEngine.Random.Range(0, 100);
 			
@@ -575,7 +575,7 @@ public class Enemy : Combatant
 	
 	private float PlayRandomConfusedAnimation()
 	{
-		if (myAnimationManager.Busy == false && race == RaceType.Human)
+		if (myAnimationManager.Busy == false && race == RacialType.Human)
 		{
 			if (--randomAnimationCounter <= 0)
 			{
@@ -679,7 +679,7 @@ public class Enemy : Combatant
 	
 	private IEnumerator ReaquireTarget()
 	{
-		if (walkSpeedType != SpeedType.Stopped && Target != null)
+		if (walkSpeedType != MovementSpeedType.Immobile && Target != null)
 		{
 			combatWeight = 0.0F;
 

@@ -35,19 +35,19 @@ public class TriggerHudAction : MonoBehaviour
 	//----------------------------------------------------------------------------
 	public virtual void OnTriggerEnter(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == ObjectSceneState.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
 			FireTrigger(true);
 	}
 	
 	public virtual void OnTriggerExit(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == ObjectSceneState.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
 			FireTrigger(false);
 	}
 	
 	public virtual void OnTriggerStay(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == ObjectSceneState.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
 			FireTrigger(true);
 	}
 	

@@ -522,33 +522,33 @@ public class Player : Combatant
         {
             summary.Add("* Axe:", skillAdjustments[(int)SkillType.Axe]);
         }
-        if (skillAdjustments[(int)SkillType.Blunt] != 0)
+        if (skillAdjustments[(int)SkillType.Club] != 0)
         {
-            summary.Add("* Blunt Weapons:", skillAdjustments[(int)SkillType.Blunt]);
+            summary.Add("* Blunt Weapons:", skillAdjustments[(int)SkillType.Club]);
         }
-        if (skillAdjustments[(int)SkillType.Long] != 0)
+        if (skillAdjustments[(int)SkillType.Sword] != 0)
         {
-            summary.Add("* Long Blades:", skillAdjustments[(int)SkillType.Long]);
+            summary.Add("* Long Blades:", skillAdjustments[(int)SkillType.Sword]);
         }
-        if (skillAdjustments[(int)SkillType.Short] != 0)
+        if (skillAdjustments[(int)SkillType.Knife] != 0)
         {
-            summary.Add("* Short Blades:", skillAdjustments[(int)SkillType.Short]);
+            summary.Add("* Short Blades:", skillAdjustments[(int)SkillType.Knife]);
         }
-        if (skillAdjustments[(int)SkillType.Ranged] != 0)
+        if (skillAdjustments[(int)SkillType.Bow] != 0)
         {
-            summary.Add("* Ranged Weapons:", skillAdjustments[(int)SkillType.Ranged]);
+            summary.Add("* Ranged Weapons:", skillAdjustments[(int)SkillType.Bow]);
         }
         if (skillAdjustments[(int)SkillType.Shield] != 0)
         {
             summary.Add("* Shields:", skillAdjustments[(int)SkillType.Shield]);
         }
-        if (skillAdjustments[(int)SkillType.Locks] != 0)
+        if (skillAdjustments[(int)SkillType.Unlock] != 0)
         {
-            summary.Add("* Open Locks:", skillAdjustments[(int)SkillType.Locks]);
+            summary.Add("* Open Locks:", skillAdjustments[(int)SkillType.Unlock]);
         }
-        if (skillAdjustments[(int)SkillType.Traps] != 0)
+        if (skillAdjustments[(int)SkillType.Untrap] != 0)
         {
-            summary.Add("* Disarm Traps:", skillAdjustments[(int)SkillType.Traps]);
+            summary.Add("* Disarm Traps:", skillAdjustments[(int)SkillType.Untrap]);
         }
         if (skillAdjustments[(int)SkillType.Stealth] != 0)
         {

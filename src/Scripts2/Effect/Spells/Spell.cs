@@ -135,7 +135,7 @@ public bool HasEnoughMana(Combatant caster)
 
 // Cast
 
-public virtual IEnumerator Cast(Combatant caster, Combatant target)
+public virtual IEnumerator Cast(Combatant caster, Combatant target = null)
 {
     if (IsCastingAllowed(caster))
     {         

@@ -29,7 +29,7 @@ public class SkillStealing : SkillActive
 		GameObject prefab = Game.Instance.GetResource(GameResourceType.CharacterTargetCircle);
 		myTargetCircleVfx = (GameObject)Instantiate(prefab, transform.position, transform.rotation);
 		myTargetCircleVfx.SetActive(false);
-		if (Settings.AnimationDetail == AnimationDetailType.Off)
+		if (Settings.AnimationDetail == SettingsType.None)
 		{
 			myTargetCircleVfx.animation.enabled = false;
 		}

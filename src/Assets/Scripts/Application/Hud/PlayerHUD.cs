@@ -390,7 +390,7 @@ public class PlayerHUD : MonoBehaviour
 		UpdateActionButton(actionType);
 	}
 
-	public bool AdvertiseAction(HudActionType type, bool showDuringCombat, GameObject target)
+	public bool AdvertiseAction(HudActionType type, bool showDuringCombat, GameObject target = null)
 	{
 		if (type != HudActionType.None && actionTarget != null && actionTarget != target)
 		{
@@ -1035,7 +1035,7 @@ public class PlayerHUD : MonoBehaviour
 		}
 	}
 
-	public void HandleSwipe(Finger f)
+	public void HandleSwipe(WindowFinger f)
 	{
 		if (Game.Paused == false)
 		{

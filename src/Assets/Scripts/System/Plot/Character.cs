@@ -244,7 +244,7 @@ public class Character : SceneObject
 		myMovementManager.RotateTowards(position);
 	}
 
-	public void MoveTowards(Vector3 position, bool isRunning)
+	public void MoveTowards(Vector3 position, bool isRunning = false)
 	{
 		if (!Animations.Busy)
 		{
@@ -691,7 +691,7 @@ public class Character : SceneObject
 	{
 	}
 
-	public virtual void ActionStop(bool idle)
+	public virtual void ActionStop(bool idle = true)
 	{
 		if (myCharacterController.enabled && myCharacterController.velocity != Vector3.zero)
 		{

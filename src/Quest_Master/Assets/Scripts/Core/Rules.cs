@@ -500,7 +500,7 @@ public class Rules
 			return AttackResultType.Dodge;
 		}
 
-		if (defender.CombatMode != CombatModeType.Ready)
+		if (defender.CombatMode != CombatModeType.Defend)
 		{
 			return AttackResultType.Hit;
 		}
@@ -513,7 +513,7 @@ public class Rules
 		
 		// if player not holding weapon, the NPC should of defended anyway
 		// but this is for compatibility
-		if (defender.race == RaceType.Human && !defender.IsHoldingWeapon())
+		if (defender.race == RacialType.Human && !defender.IsHoldingWeapon())
 		{
 			return AttackResultType.Hit;
 		}
@@ -648,7 +648,7 @@ public class Rules
 		}
 
 		// a ready defender holds its ground
-		if (defender.CombatMode == CombatModeType.Ready)
+		if (defender.CombatMode == CombatModeType.Defend)
 		{
 			return false;
 		}
@@ -688,7 +688,7 @@ public class Rules
 	public static bool IsKnockbackPossible(Combatant attacker, Combatant defender)
 	{
 		// immovable objects can't be knocked back
-		if (defender.walkSpeedType == MovementSpeedType.None)
+		if (defender.walkSpeedType == MovementSpeedType.Immobile)
 		{
 			return false;
 		}
@@ -750,7 +750,7 @@ public class Rules
 		}
 		
 		// unarmed attacks don't crit		
-		if (attacker.Weapon.GetWeaponGroup() == WeaponGroup.Default)
+		if (attacker.Weapon.GetWeaponGroup() == WeaponGroup.None)
 		{
 			return false;
 		}
@@ -914,7 +914,7 @@ public class Rules
 		die = GetDifficultyAdjustedSpellDamage(attacker, die);
 		
 		// lower damage based upon the shield as well
-		if (spell.GetIsDamageReducedByShields() && defender.CombatMode == CombatModeType.Ready)
+		if (spell.GetIsDamageReducedByShields() && defender.CombatMode == CombatModeType.Defend)
 		{
 			die -= GetShieldDefenseValue(defender.Shield);
 		}
@@ -948,7 +948,7 @@ public class Rules
 
 		
 		// lower damage based upon the shield as well
-		if (defender.CombatMode == CombatModeType.Ready)
+		if (defender.CombatMode == CombatModeType.Defend)
 		{
 			die -= GetShieldDefenseValue(defender.Shield);
 		}

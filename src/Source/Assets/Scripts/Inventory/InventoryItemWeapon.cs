@@ -259,7 +259,7 @@ public class InventoryItemWeapon : InventoryItem
             return (attackInfo.result);
         }
 
-        public virtual AttackInfoType Attack(Combatant attacker, Attack attack, Combatant target, int attackChain, bool isMiss)
+        public virtual AttackInfoType Attack(Combatant attacker, Attack attack, Combatant target, int attackChain = 0, bool isMiss = false)
         {
             AttackInfoType attackInfo = new AttackInfoType();
             attackInfo.attack = attack;
