@@ -92,6 +92,7 @@ namespace UnityEngine
             Action build;
             if (!scenes.TryGetValue(name, out build))
                 throw new ArgumentException("Level '" + name + "' couldn't be loaded: no scene of that name is registered with EngineHost.RegisterScene.");
+            ApplyDestroys();   // what was destroyed earlier in the frame is gone before the next level wakes
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             int index = sceneOrder.IndexOf(name);
