@@ -303,12 +303,12 @@ public abstract class Combatant : Character
 
 	public override int GetMaxHealthPoints()
 	{
-		return 999999999;
+		return maximumHealthPoints + healthPointAdjustment;
 	}
 
 	public override int GetMaxManaPoints()
 	{
-		return 999999999;
+		return maximumManaPoints + manaPointAdjustment;
 	}
 
 	public override int GetManaPoints()

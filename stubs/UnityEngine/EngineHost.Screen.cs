@@ -46,12 +46,16 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Taps the first button whose text (or texture name) is the given text, else the first that contains it.</summary>
+        /// <summary>
+        /// Taps the first button whose text (or texture name) is the given text, else the first that contains it, else
+        /// the first texture of that name (a HUD button is a picture).
+        /// </summary>
         public static bool TapButton(string text)
         {
             List<ScreenItem> buttons = Buttons();
             ScreenItem hit = buttons.Find(b => ButtonLabel(b) == text)
-                ?? buttons.Find(b => ButtonLabel(b).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+                ?? buttons.Find(b => ButtonLabel(b).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? lastScreen.Find(i => i.Kind == ScreenItemKind.Texture && "<" + i.Texture + ">" == text);
             if (hit == null) return false;
             TapCentre(hit);
             return true;
@@ -120,7 +124,25 @@ namespace UnityEngine
         internal static void BeginGuiFrame()
         {
             drawing = new List<ScreenItem>();
+            DrawGuiElements();
             GUI.BeginFrame();
+        }
+
+        // The cameras draw the enabled GUITextures (that have a texture) and GUITexts before OnGUI paints over them; a
+        // text drawn again over itself (its shadows) shows once.
+        static void DrawGuiElements()
+        {
+            foreach (GUIElement e in Object.FindObjectsOfType(typeof(GUIElement)))
+            {
+                if (!e.enabled) continue;
+                Rect r = e.GetScreenRect();
+                Rect rect = new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height);
+                GUITexture picture = e as GUITexture;
+                GUIText text = e as GUIText;
+                if (picture != null && picture.texture != null) Draw(ScreenItemKind.Texture, rect, null, picture.texture);
+                else if (text != null && !string.IsNullOrEmpty(text.text) && !drawing.Exists(i => i.Kind == ScreenItemKind.Label && i.Text == text.text))
+                    Draw(ScreenItemKind.Label, rect, text.text, null);
+            }
         }
 
         internal static void EndGuiFrame()

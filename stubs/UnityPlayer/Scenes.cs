@@ -174,9 +174,20 @@ public static class Scenes
         GameObject model = Object("Model", go.transform, typeof(PlayerModel));
         Object("vfx_shadowplane", model.transform);
         // the skills' cooldowns and mana costs are read from these (SkillEngine)
-        Object("Attacks", go.transform);
-        Object("Spells", go.transform);
-        Object("Skills", go.transform);
+        Transform attacks = Object("Attacks", go.transform).transform;
+        foreach (Type t in new[] { typeof(AttackFlurry), typeof(AttackCripple), typeof(AttackPreciseStrike), typeof(AttackMightyBlow),
+            typeof(AttackRage), typeof(AttackKnockback), typeof(AttackShatter) })
+            Object(t.Name, attacks, t);
+        // spells by SpellType (Fire, Ice, Earth, Curse, Shield, Heal), ranks 1 to 3
+        Transform spells = Object("Spells", go.transform).transform;
+        foreach (Type t in new[] { typeof(SpellFlameLance), typeof(SpellFlameIgnite), typeof(SpellFlameInferno), typeof(SpellIceFrost),
+            typeof(SpellIceBlast), typeof(SpellIceBlizzard), typeof(SpellEarthTremor), typeof(SpellEarthquake), typeof(SpellEarthWrath),
+            typeof(SpellCurseMisfortune), typeof(SpellCurseCondemn), typeof(SpellCurseDamnation), typeof(SpellArcaneShield),
+            typeof(SpellArcaneBarrier), typeof(SpellArcaneAegis), typeof(SpellHeal), typeof(SpellHealPurge), typeof(SpellHealRenewal) })
+            Object(t.Name, spells, t);
+        Transform skills = Object("Skills", go.transform).transform;
+        foreach (Type t in new[] { typeof(SkillStealth), typeof(SkillStealing), typeof(SkillTrap) })
+            Object(t.Name, skills, t);
 
         Player player = (Player)go.GetComponent(typeof(Player));
         player.enemyScanner = (EnemyScanner)Object("EnemyScanner", go.transform, typeof(EnemyScanner)).GetComponent(typeof(EnemyScanner));
@@ -204,7 +215,7 @@ public static class Scenes
         GameObject main = Object("Main Camera", group.transform, typeof(Camera), typeof(AudioListener), typeof(PlayerCameraMain));
         main.tag = "MainCamera";
         ((PlayerCameraMain)main.GetComponent(typeof(PlayerCameraMain))).target = player;
-        Object("Closeup Camera", group.transform, typeof(Camera), typeof(PlayerCameraCloseup));
+        Object("Closeup Camera", group.transform, typeof(Camera), typeof(Light), typeof(PlayerCameraCloseup));
         Fill(group);
     }
 
@@ -255,6 +266,14 @@ public static class Scenes
         GameObject actionBar = Gui(root, "ActionBar", 1f, 0.55f, 24, typeof(HudActionBar));
         HudActionBar bar = (HudActionBar)actionBar.GetComponent(typeof(HudActionBar));
         bar.rightSide = true;
+        // the action bar uses the player's own: spells and attacks by type and rank (an attack serves its three ranks)
+        Transform player = GameObject.Find("/Player").transform;
+        bar.spellList = player.FindChild("Spells").GetComponentsInChildren<Spell>();
+        bar.skillList = player.FindChild("Skills").GetComponentsInChildren<SkillActive>();
+        Attack[] attacks = player.FindChild("Attacks").GetComponentsInChildren<Attack>();
+        bar.attackList = new Attack[attacks.Length * 3];
+        for (int i = 0; i < bar.attackList.Length; i++)
+            bar.attackList[i] = attacks[i / 3];
         hud.actionBarButton = actionBar.guiTexture;
         for (int i = 1; i <= 6; i++)
         {
@@ -354,7 +373,7 @@ public static class Scenes
         return go;
     }
 
-    // A HUD element: a GUITexture at a viewport point, size pixels square.
+    // A HUD element: a GUITexture at a viewport point, size pixels square, its picture a placeholder named after it.
     static GameObject Gui(Transform parent, string name, float x, float y, int size, params Type[] components)
     {
         GameObject go = Object(name, parent, typeof(GUITexture));
@@ -365,6 +384,7 @@ public static class Scenes
         go.transform.localPosition = new Vector3(x, y, 0f);
         go.transform.localScale = Vector3.zero;
         go.guiTexture.pixelInset = new Rect(-size / 2, -size / 2, size, size);
+        go.guiTexture.texture = new Texture2D { name = name };
         return go;
     }
 

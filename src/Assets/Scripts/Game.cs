@@ -399,7 +399,7 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the graphics settings to the engine
+    /// Applies the graphics and sound settings to the engine
     /// </summary>
     public void ConfigureEngine()
     {
@@ -409,6 +409,8 @@ public class Game : MonoBehaviour
         {
             mainCamera.Effect(CameraEffectType.Bloom, mainCamera.camera.enabled);
         }
+        // master volume: the listener does not keep it between runs
+        AudioListener.volume = Settings.Volume;
     }
     #endregion
 

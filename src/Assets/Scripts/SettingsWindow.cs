@@ -421,6 +421,7 @@ public class SettingsWindow : Window {
 		if( screenNumber == 2 ) {
 			Settings.Music = true;
 			Settings.Volume = 1.0f;
+			Settings.MusicVolume = 0.5f;
 		}
 		
 		// Game
@@ -434,6 +435,8 @@ public class SettingsWindow : Window {
 		if( screenNumber == 4 ) {
 			Settings.TouchMovement = false;
 			Settings.CameraDistance = 3.0f;
+			Settings.RollQuickBar = true;
+			Settings.CompanionDistance = 2.0f;
 		}
 	}
 	

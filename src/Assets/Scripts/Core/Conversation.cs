@@ -206,7 +206,7 @@ public class Conversation : MonoBehaviour
     public void CNC_Random(string percent)
     {        
         int chance = int.Parse(percent);
-        conditionResult = (Random.Range(0, 100) <= chance);
+        conditionResult = (Random.Range(0, 100) < chance);
     }  
 
     // CNC_False

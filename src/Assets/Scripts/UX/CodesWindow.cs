@@ -131,7 +131,7 @@ public class CodesWindow : Window
     //*************************************
     private string DebugCode(string codeString)
     {
-        string[] codes = (codeString ?? string.Empty).Split(' ');
+        string[] codes = (codeString ?? string.Empty).ToLower().Split(' ');
 
         if (codes.Length >= 2)
         {

@@ -551,7 +551,7 @@ public class Character : SceneObject
 
 	public int PocketMoney
 	{
-		get { return 999999999; }
+		get { return canStealMoney && guid != null ? Rules.GetPocketMoney(pocketMoney) : 0; }
 		set { canStealMoney = false; }
 	}
 

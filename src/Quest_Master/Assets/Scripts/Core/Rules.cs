@@ -36,7 +36,7 @@ public class Rules
 	// roll percentile dice
 	public static bool d100(int n)
 	{
-		return UnityEngine.Random.Range(0, 100) <= n;
+		return UnityEngine.Random.Range(0, 100) < n;
 	}
 
 	// used to display positive affects with a plus sign, while keeping negative signs intact

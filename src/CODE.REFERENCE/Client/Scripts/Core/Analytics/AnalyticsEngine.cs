@@ -13,7 +13,7 @@ public class AnalyticsEngine {
 		if (Device.GetIsAmazon()) {
 			provider = new AnalyticsProviderUniversal(playerID, "UA-00000000-3");	
 		}
-		if (Device.GetIsAndroid()) {
+		else if (Device.GetIsAndroid()) {
 			provider = new AnalyticsProviderUniversal(playerID, "UA-00000000-2");
 		}				
 		string hardware = Device.GetDeviceName() + "/" + SystemInfo.processorCount.ToString() + "/" + Screen.height.ToString() + "x" + Screen.width.ToString();

@@ -1,0 +1,96 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The Ossian Store and the licences: the store stand-in answers not paid unless the test itself says otherwise.
+/// </summary>
+public class StoreTests
+{
+    static void StartAtMenu()
+    {
+        TestEngine.Reset();
+        StoreLicenseManager.AnswerPaid(false);
+        ForgetLicenses();
+        Scenes.RegisterAll();
+        Application.LoadLevel(Scenes.First);
+        EngineHost.Run(5f);
+    }
+
+    // the licences file is read again, as when the program starts anew
+    static void ForgetLicenses()
+    {
+        typeof(LicenseEngine).GetField("licenses", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    [Fact]
+    public void BuyingFromTheStartMenuIsRefusedAndGrantsNothing()
+    {
+        StartAtMenu();
+        Assert.True(EngineHost.TapButton("Store and Free Stuff"));
+        EngineHost.Run(0.1f);
+        Assert.Contains("Warrior Pack", EngineHost.PrintScreen());
+        Assert.True(EngineHost.TapButton("Buy for $0.99"));
+        EngineHost.Run(0.1f);
+        Assert.Contains("... Connecting to Store ...", EngineHost.PrintScreen());
+        EngineHost.Run(1.5f);
+        string screen = EngineHost.PrintScreen();
+        Assert.Contains("Not Successful", screen);
+        Assert.Contains("Payment was not completed", screen);
+        Assert.False(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
+
+        // a code-locked product: the code typed is sent, and refused
+        Assert.True(EngineHost.TapButton("Return to Store"));
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.TapButton(5));
+        EngineHost.Run(0.1f);
+        Assert.Contains("Purse of Plenty", EngineHost.PrintScreen());
+        Assert.True(EngineHost.TapButton("Buy for $0.99"));
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.TapButton(1));
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.Type("free4all"));
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.TapButton("Next >"));
+        EngineHost.Run(1.5f);
+        Assert.Contains("The unlock code FREE4ALL is not valid.", EngineHost.PrintScreen());
+
+        // a restore finds nothing
+        Assert.True(EngineHost.TapButton("Return to Store"));
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.TapButton("Restore"));
+        EngineHost.Run(1.5f);
+        Assert.Contains("Successful Restore", EngineHost.PrintScreen());
+        Assert.Empty(LicenseEngine.GetRestoredProducts());
+        for (int i = 0; i < LicenseEngine.GetProductCount(); i++)
+            Assert.False(LicenseEngine.GetIsLicensed(LicenseEngine.GetProduct(i).Id));
+        Inventory chest = (Inventory)new GameObject("Chest - IAP").AddComponent(typeof(Inventory));
+        LicenseEngine.DeliverAllProducts(chest);
+        Assert.Equal(0, chest.GetInventorySize());
+    }
+
+    [Fact]
+    public void ALicenceBoughtWhenTheTestPaysIsKeptAndDeliveredOnce()
+    {
+        StartAtMenu();
+        StoreLicenseManager.AnswerPaid(true);
+        LicenseEngine.BuyLicense(Constants.IAP_PRODUCT_CODE_PURSE, "ANY");
+        Assert.Null(LicenseEngine.GetBuyResultMessage());
+        EngineHost.Run(1.5f);
+        Assert.True(LicenseEngine.GetBuyResult());
+        StoreLicenseManager.AnswerPaid(false);
+
+        ForgetLicenses();
+        Assert.True(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_PURSE));
+        Assert.False(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
+
+        // the hideout's chest gets the purse on entering, once in a game
+        PlotTable.Clear();
+        Inventory chest = (Inventory)new GameObject("Chest - IAP").AddComponent(typeof(Inventory));
+        LicenseEngine.DeliverAllProducts(chest);
+        LicenseEngine.DeliverAllProducts(chest);
+        Assert.Equal(1, chest.GetInventorySize());
+        Assert.Equal(500, ((InventoryItemPurse)chest.GetInventoryItem("it_ex_purse_bonus")).coins);
+    }
+}
