@@ -51,7 +51,7 @@ public class CharacterVault
 
     private static bool isLoaded = false;
 
-    public static int Count { get { return 5; } }
+    public static int Count { get { return vaultTable.Count; } }
 
     public static CharacterVaultEntry Get(int n)
     {

@@ -9,6 +9,9 @@ public class HelpEngine
 {
 	static List<HelpEntry> entries = new List<HelpEntry>();
 	
+	/// <summary>
+	/// Reads the topics of the help file
+	/// </summary>
 	public static void Load( string helpString )
 	{
 		entries.Clear();
@@ -34,11 +37,17 @@ public class HelpEngine
 		}
 	}
 	
+	/// <summary>
+	/// Number of topics
+	/// </summary>
 	public static int GetHelpSize()
 	{
 		return entries.Count;
 	}
 	
+	/// <summary>
+	/// The i-th topic, or null
+	/// </summary>
 	public static HelpEntry GetEntry( int i )
 	{
 		if( i >= 0 && i < entries.Count )

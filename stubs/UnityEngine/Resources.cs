@@ -58,6 +58,8 @@ namespace UnityEngine
                 return asset;
             }
             cache[path + "|" + type.FullName] = asset = EngineHost.Placeholder(type, name);
+            // a character model's art carries its Animation
+            if (asset is GameObject && path.StartsWith("Models/", StringComparison.OrdinalIgnoreCase)) ((GameObject)asset).AddComponent(typeof(Animation));
             return asset;
         }
 

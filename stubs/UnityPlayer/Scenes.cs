@@ -82,6 +82,11 @@ public static class Scenes
         creation.headCamera = Inactive(Object("Head Camera", null, typeof(Camera))).camera;
         creation.portraits = Assets<Texture>("portrait", 66);
         creation.hairStyleNames = HairStyleNames();
+        // the clothes the character wears while being made: the start kit's armour, or a starter pack's
+        creation.startingClothes = Armour("it_ar_leather_northern");
+        creation.warriorPackClothes = Armour("it_ar_chainmail");
+        creation.roguePackClothes = Armour("it_ar_leather_northern");
+        creation.arcanePackClothes = Armour("it_ar_robe_arcane");
         Fill(menu);
 
         // the menu's music plays through the start scene's level
@@ -127,7 +132,11 @@ public static class Scenes
     /// </summary>
     public static void Area(string name)
     {
-        Fill(Object("Level", null, typeof(Level)));
+        // the area's name is the one the world map gives it
+        GameObject level = Object("Level", null, typeof(Level));
+        PlayerMap map = (PlayerMap)UnityEngine.Object.FindObjectOfType(typeof(PlayerMap));
+        ((Level)level.GetComponent(typeof(Level))).DisplayName = map != null ? map.GetMapDestinationName(name) : null;
+        Fill(level);
         Type events = name.Length == 6 ? gameScripts.GetType("rv_" + name.Substring(2) + "_events") : null;
         if (events != null)
         {
@@ -139,6 +148,35 @@ public static class Scenes
         {
             Object(waypoint, null);
         }
+        // the intro that plays where a new game enters the first area
+        if (name == "AR1000" && waypoint == "WP_1000_FROM_START")
+        {
+            Cutscene(typeof(mv_1000_intro), "Cutscene - Intro", waypoint);
+        }
+    }
+
+    /// <summary>
+    /// A cutscene of an area: its camera and the cameras that mark its shots, and the conversation it may start. At a
+    /// waypoint it stands in a trigger there, and plays when the party arrives.
+    /// </summary>
+    public static Cutscene Cutscene(Type cutsceneType, string name, string waypoint)
+    {
+        GameObject go = Object(name, null, typeof(AudioSource), typeof(Conversation), cutsceneType);
+        Cutscene cutscene = (Cutscene)go.GetComponent(cutsceneType);
+        foreach (FieldInfo f in cutsceneType.GetFields())
+            if (f.FieldType == typeof(Camera))
+            {
+                Camera shot = Object(f.Name, null, typeof(Camera)).camera;
+                shot.enabled = false;
+                f.SetValue(cutscene, shot);
+            }
+        if (waypoint != null)
+        {
+            go.transform.position = GameObject.Find("/" + waypoint).transform.position;
+            ((Collider)go.AddComponent(typeof(BoxCollider))).isTrigger = true;
+        }
+        Fill(go);
+        return cutscene;
     }
 
     // ---- the game-wide objects of the start scene ----
@@ -175,9 +213,11 @@ public static class Scenes
         Object("vfx_shadowplane", model.transform);
         // the skills' cooldowns and mana costs are read from these (SkillEngine)
         Transform attacks = Object("Attacks", go.transform).transform;
+        // attacks by AttackType (Flurry ... Shatter), ranks 1 to 3
         foreach (Type t in new[] { typeof(AttackFlurry), typeof(AttackCripple), typeof(AttackPreciseStrike), typeof(AttackMightyBlow),
             typeof(AttackRage), typeof(AttackKnockback), typeof(AttackShatter) })
-            Object(t.Name, attacks, t);
+            foreach (string rank in new[] { "", "2", "3" })
+                Object(t.Name + rank, attacks, t.Assembly.GetType(t.Name + rank));
         // spells by SpellType (Fire, Ice, Earth, Curse, Shield, Heal), ranks 1 to 3
         Transform spells = Object("Spells", go.transform).transform;
         foreach (Type t in new[] { typeof(SpellFlameLance), typeof(SpellFlameIgnite), typeof(SpellFlameInferno), typeof(SpellIceFrost),
@@ -201,11 +241,34 @@ public static class Scenes
         shaderSet.slowShaderSet = (ShaderSet)shaders.GetComponent(typeof(ShaderSetDiffuse));
         ((ShaderManager)go.GetComponent(typeof(ShaderManager))).shaders = shaderSet;
         ((LicenseWindow)go.GetComponent(typeof(LicenseWindow))).productIcons = Assets<Texture2D>("productIcons", 12);
+        ((ConversationWindow)go.GetComponent(typeof(ConversationWindow))).convoReplyIcons = Assets<Texture>("convoReplyIcons", 8);
         GuideWindow guide = (GuideWindow)go.GetComponent(typeof(GuideWindow));
         guide.books = new TextAsset[] { Text("Guide/Walkthrough"), Text("Guide/Tactics") };
         guide.bookIcons = Assets<Texture2D>("bookIcons", guide.books.Length);
+        WorldMap((PlayerMap)go.GetComponent(typeof(PlayerMap)));
         Fill(go);
         return go;
+    }
+
+    // The world map's points: the areas the code reveals on it, with the names its comments give them (mv_1301_intro,
+    // _CX_1100_Corpse, cv_2300_neyam): the city of Shar on the first sheet, the lands beyond on the second. The party
+    // arrives at the area's WP_xxxx_FROM_MAP. Locations are fractions of the screen (MapWindow).
+    static void WorldMap(PlayerMap map)
+    {
+        map.mapPointNames = new[] { "The Oblong", "Cutthroat Alley", "Scorpion Coffee House", "Any Good Ship", "Fangs and Lashes",
+            "Intellexual Domination", "Span of Bedrock", "Splintered Sanctum", "Oasis of Long Knives", "Nibaz Quarry" };
+        map.mapPointDestinationAreas = new[] { "AR1100", "AR1200", "AR1301", "AR1400", "AR1500", "AR1600", "AR1700", "AR1800", "AR1900", "AR2400" };
+        int count = map.mapPointNames.Length;
+        map.mapPointDestinationWaypoints = new string[count];
+        map.mapPointSheets = new int[count];
+        map.mapPointLocations = new Vector2[count];
+        for (int i = 0; i < count; i++)
+        {
+            map.mapPointDestinationWaypoints[i] = "WP_" + map.mapPointDestinationAreas[i].Substring(2) + "_FROM_MAP";
+            map.mapPointSheets[i] = i < 8 ? 0 : 1;
+            map.mapPointLocations[i] = i < 8 ? new Vector2(0.2f + 0.3f * (i % 3), 0.25f + 0.25f * (i / 3)) : new Vector2(0.3f + 0.4f * (i - 8), 0.45f);
+        }
+        map.mapPointIcons = Assets<Texture>("mapPointIcons", count);
     }
 
     // "/Player Camera": the main (third person) camera and the closeup (conversation) camera, switched separately.
@@ -266,14 +329,11 @@ public static class Scenes
         GameObject actionBar = Gui(root, "ActionBar", 1f, 0.55f, 24, typeof(HudActionBar));
         HudActionBar bar = (HudActionBar)actionBar.GetComponent(typeof(HudActionBar));
         bar.rightSide = true;
-        // the action bar uses the player's own: spells and attacks by type and rank (an attack serves its three ranks)
+        // the action bar uses the player's own: spells and attacks by type and rank
         Transform player = GameObject.Find("/Player").transform;
         bar.spellList = player.FindChild("Spells").GetComponentsInChildren<Spell>();
         bar.skillList = player.FindChild("Skills").GetComponentsInChildren<SkillActive>();
-        Attack[] attacks = player.FindChild("Attacks").GetComponentsInChildren<Attack>();
-        bar.attackList = new Attack[attacks.Length * 3];
-        for (int i = 0; i < bar.attackList.Length; i++)
-            bar.attackList[i] = attacks[i / 3];
+        bar.attackList = player.FindChild("Attacks").GetComponentsInChildren<Attack>();
         hud.actionBarButton = actionBar.guiTexture;
         for (int i = 1; i <= 6; i++)
         {
@@ -309,6 +369,11 @@ public static class Scenes
         GameObject hudCamera = Object("HUD Camera", root, typeof(Camera));
         hudCamera.camera.orthographic = true;
         hud.hudCamera = hudCamera.camera;
+        // PlayerHUD finds the joystick and the buttons that taps on the ground keep clear of by their pixelInset alone
+        foreach (GUITexture button in new[] { root.Find("Joystick").guiTexture, hud.actionButton, hud.companionButton, hud.petButton })
+        {
+            Anchor(button);
+        }
         Fill(go);
     }
 
@@ -388,6 +453,16 @@ public static class Scenes
         return go;
     }
 
+    // Moves a HUD element to the screen corner nearest to it, keeping its place: its pixelInset is then its offset from
+    // the left and bottom edges, or (negative) from the right and top ones.
+    static void Anchor(GUITexture element)
+    {
+        Rect r = element.GetScreenRect();
+        Vector3 corner = new Vector3(r.x + r.width / 2 < Screen.width / 2 ? 0f : 1f, r.y + r.height / 2 < Screen.height / 2 ? 0f : 1f, 0f);
+        element.transform.localPosition = corner;
+        element.guiTexture.pixelInset = new Rect(r.x - corner.x * Screen.width, r.y - corner.y * Screen.height, r.width, r.height);
+    }
+
     /// <summary>A blank prefab (an asset, not in the scene) with the components, named after the field it fills.</summary>
     public static GameObject Prefab(string name, params Type[] components)
     {
@@ -401,6 +476,12 @@ public static class Scenes
         }
         Fill(prefab);
         return prefab;
+    }
+
+    // An armour item prefab of src/Assets/Resources/Items.
+    static InventoryItemArmour Armour(string item)
+    {
+        return (InventoryItemArmour)Prefab("Items/" + item).GetComponent(typeof(InventoryItemArmour));
     }
 
     /// <summary>The data file src/Assets/Resources/&lt;path&gt;.*</summary>

@@ -1,33 +1,28 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
-/// Combat in an area: the player fights an enemy through the HUD's action button, the enemy's AI fights back, and
-/// death on either side has its consequences.
+/// Combat in an area, through the HUD's action button: the player's chained attacks and the critical button, the
+/// enemy's AI fighting back, an enemy's death (experience, codex, loot bag, EventDeath) and the player's death.
 /// </summary>
 public class CombatTests
 {
-    readonly ITestOutputHelper output;
-    public CombatTests(ITestOutputHelper output) { this.output = output; }
-
-    // The HUD's action button and critical (chain 3) button, in GUI coordinates (as Scenes places them)
+    // The HUD's action button and critical (chain 3) button, in GUI coordinates, where Scenes places them
     const float ActionX = 921.6f, ActionY = 652.8f;
     const float CriticalX = 798.7f, CriticalY = 691.2f;
 
-    // One of the guards of AR1805 (cv_1805_guards counts their deaths): a hostile swordsman with its model, shaders,
-    // a potion to loot, and a combat AI
-    static void Guard(Vector3 position)
+    // One of the guards of AR1805 (cv_1805_guards counts their deaths): a hostile swordsman a step in front of the
+    // party's waypoint, facing it, with its model, shaders, a potion to loot and a combat AI
+    static void Guard()
     {
         GameObject go = Scenes.Object("Guard", null, typeof(Enemy), typeof(ShaderManager), typeof(ShaderSetDiffuse),
             typeof(Inventory), typeof(AI_UseInventoryItems), typeof(cv_1805_guards));
         Scenes.Object("Model", go.transform, typeof(Animation), typeof(MeshRenderer));
-        go.transform.position = position;
-        go.transform.rotation = Quaternion.Euler(0, 180, 0);
-        ((CharacterController)go.GetComponent(typeof(CharacterController))).center = new Vector3(0, 1, 0);
+        go.transform.position = new Vector3(0f, 0f, 1.5f);
+        go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        ((CharacterController)go.GetComponent(typeof(CharacterController))).center = new Vector3(0f, 1f, 0f);
         ((ShaderManager)go.GetComponent(typeof(ShaderManager))).shaders = (ShaderSet)go.GetComponent(typeof(ShaderSetDiffuse));
+        ((Inventory)go.GetComponent(typeof(Inventory))).AddInventoryItem("it_po_antidote");
         Enemy guard = (Enemy)go.GetComponent(typeof(Enemy));
         guard.guid = "GUARD_1";
         guard.DisplayName = "Guard";
@@ -36,55 +31,171 @@ public class CombatTests
         guard.corpseType = CorpseType.Actual;
         guard.maximumHealthPoints = 12;
         guard.damageRating = 1;
-        GameObject sword = (GameObject)Resources.Load("Items/it_wp_longsword", typeof(GameObject));
-        guard.weaponBlueprint = (InventoryItemWeapon)sword.GetComponent(typeof(InventoryItemWeapon));
-        ((Inventory)go.GetComponent(typeof(Inventory))).AddInventoryItem("it_po_antidote");
+        guard.weaponBlueprint = (InventoryItemWeapon)((GameObject)Resources.Load("Items/it_wp_longsword", typeof(GameObject))).GetComponent(typeof(InventoryItemWeapon));
         Scenes.Fill(go);
     }
 
-    // A new game with a long sword, in the arena whose scene also holds a guard a step in front of the player
-    static Enemy StartFight()
+    // A new game with a long sword in the arena, whose scene holds a guard (when asked for)
+    static Enemy StartFight(int swordRank, bool withGuard = true)
     {
         TestEngine.Reset();
-        UnityEngine.Random.seed = 17;
+        Random.seed = 17;
         Scenes.RegisterAll();
-        EngineHost.RegisterScene("arena", delegate { Scenes.Area("arena"); Guard(new Vector3(0, 0, 1.5f)); });
+        EngineHost.RegisterScene("arena", delegate { Scenes.Area("arena"); if (withGuard) Guard(); });
         Application.LoadLevel(Constants.START_AREA_NAME);
         EngineHost.Frame();
         Player.Model.gameObject.AddComponent(typeof(Animation));   // what the body model's art holds
         Player.Character.Create(GenderType.Male);
+        Player.Character.ActionLearnSkill(SkillType.Sword, swordRank);
         Player.Inventory.AddInventoryItem("it_wp_longsword");
         Player.Inventory.GetInventoryItem("it_wp_longsword").Equip();
         Game.Play("arena", "WP_ARENA_FROM_MAP");
         EngineHost.Run(3f);
-        return (Enemy)GameObject.Find("/Guard").GetComponent(typeof(Enemy));
+        return (Enemy)Object.FindObjectOfType(typeof(Enemy));
     }
 
     [Fact]
-    public void PlayerKillsGuard()
+    public void PlayerKillsAGuardWithTheActionButtonForExperienceCodexLootAndItsDeathEvent()
     {
-        StringWriter err = new StringWriter();
-        Console.SetError(err);
-        try
+        Enemy guard = StartFight(0);
+        Assert.True(Player.Character.Combat);
+        Assert.Same(Player.Character, guard.Target);
+
+        for (int i = 0; i < 40 && guard.Alive; i++)
         {
-            Enemy guard = StartFight();
-            output.WriteLine("player " + Player.Character.transform.position + " hp " + Player.Character.GetHealthPoints() + " guard hp " + guard.GetHealthPoints() + " combat " + Player.Character.Combat);
-            for (int i = 0; i < 40 && guard.Alive; i++)
-            {
-                EngineHost.Tap(ActionX, ActionY);
-                EngineHost.Run(0.3f);
-                output.WriteLine(Time.time + " player hp " + Player.Character.GetHealthPoints() + " guard hp " + guard.GetHealthPoints() + " crit " + Player.HUD.attackButton.gameObject.activeInHierarchy + " " + Player.Character.CombatMode);
-                if (Player.HUD.attackButton.gameObject.activeInHierarchy) { EngineHost.Tap(CriticalX, CriticalY); EngineHost.Frame(); output.WriteLine("CRIT TAP"); }
-            }
-            EngineHost.Run(5f);
-            output.WriteLine(EngineHost.PrintScreen());
-            output.WriteLine("xp " + Player.Character.GetXP() + " counter " + PlotTable.GetPlotFlag("SQ004_BALTHALUS", "SpawnCounter"));
-            foreach (LootDrop bag in UnityEngine.Object.FindObjectsOfType(typeof(LootDrop))) output.WriteLine("bag " + bag.Inventory.GetInventorySize());
+            EngineHost.Tap(ActionX, ActionY);
+            EngineHost.Run(0.3f);
         }
-        finally
+        Assert.False(guard.Alive);
+        Assert.Equal(60, Player.Character.GetXP());   // 50 for the guard, 10 for its codex entry
+        Assert.True(CodexEngine.AddCodexEntry("Groups", "Bellissaries").isVisible);
+        Assert.Equal(1, PlotTable.GetPlotFlag("SQ004_BALTHALUS", "SpawnCounter"));
+
+        // the body fades away and leaves its loot in a bag; the fight is over
+        EngineHost.Run(6f);
+        Assert.True(guard == null);
+        LootDrop bag = (LootDrop)Object.FindObjectOfType(typeof(LootDrop));
+        Assert.Equal("it_po_antidote", bag.Inventory.GetInventoryItem(0).name);
+        Assert.False(Player.Character.Combat);
+    }
+
+    [Fact]
+    public void GuardAttacksThePlayerUntilTheDeathScreen()
+    {
+        Enemy guard = StartFight(0);
+        guard.damageRating = 4;
+        Assert.Same(Player.Character, guard.Target);
+
+        for (int i = 0; i < 30 && Player.Character.Alive; i++)
         {
-            output.WriteLine(err.ToString());
-            Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+            EngineHost.Run(1f);
+        }
+        Assert.False(Player.Character.Alive);
+        EngineHost.Run(8f);
+        Assert.Contains("You Have Fallen\n[1: Exit to Menu]", EngineHost.PrintScreen());
+    }
+
+    [Fact]
+    public void ThirdChainedHitOffersTheCriticalButtonWhoseTapStrikesCritically()
+    {
+        Enemy guard = StartFight(3);
+        guard.maximumHealthPoints = 1000;
+        guard.ApplyHealth(1000);
+        guard.attackMissChance = 100;
+
+        // keep tapping: each hit of a chain (the third with luck) carries on into the next
+        for (int i = 0; i < 200 && !Player.HUD.attackButton.gameObject.activeInHierarchy; i++)
+        {
+            EngineHost.Tap(ActionX, ActionY);
+            EngineHost.Run(0.2f);
+        }
+        Assert.True(Player.HUD.chainAttack3Icon.gameObject.activeInHierarchy);
+        int before = guard.GetHealthPoints();
+        EngineHost.Tap(CriticalX, CriticalY);
+        for (int i = 0; i < 90 && Time.timeScale == 1f; i++)
+        {
+            EngineHost.Frame();
+        }
+        Assert.Equal(0.3f, Time.timeScale);   // the critical strike plays in bullet time
+        EngineHost.Run(4f);
+        Assert.True(before - guard.GetHealthPoints() >= 2 * 5, "damage " + (before - guard.GetHealthPoints()));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Player.HUD.attackButton.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void HealingSpellCostsManaAndHealthRegeneratesUpToTheMaximumWithItsAdjustment()
+    {
+        StartFight(0, false);
+        Player player = Player.Character;
+        GameObject spell = Scenes.Object("Heal", player.transform.Find("Spells"), typeof(SpellHeal));
+        Scenes.Object("vfx", spell.transform);
+        player.ApplyHealthAdjustment(5);
+        Assert.Equal(25, player.GetMaxHealthPoints());
+        player.ApplyDamage(null, Damage.Array(DamageType.Slashing, 12), DeathType.Normal);
+        Assert.Equal(8, player.GetHealthPoints());
+
+        int mana = player.GetManaPoints();
+        Assert.True(player.ActionCastSpell((Spell)spell.GetComponent(typeof(SpellHeal))));
+        EngineHost.Run(1.5f);
+        Assert.InRange(player.GetHealthPoints(), 23, 24);
+        Assert.InRange(player.GetManaPoints(), mana - 9, mana - 7);
+
+        // out of combat health comes back a point a second, no further than the maximum
+        EngineHost.Run(10f);
+        Assert.Equal(25, player.GetHealthPoints());
+        Assert.Equal(player.GetMaxManaPoints(), player.GetManaPoints());
+    }
+
+    [Fact]
+    public void PoisonHurtsAGuardEveryFiveSecondsUntilItWearsOff()
+    {
+        Enemy guard = StartFight(0);
+        guard.attackMissChance = 100;
+        guard.ApplyEffect(new EffectPoison(10, 2));
+        Assert.True(guard.GetHasEffect(EffectType.Poison));
+
+        EngineHost.Run(3f);
+        Assert.Equal(12, guard.GetHealthPoints());
+        EngineHost.Run(8f);
+        Assert.InRange(guard.GetHealthPoints(), 12 - 2 * 4, 12 - 2 * 2);
+        Assert.False(guard.GetHasEffect(EffectType.Poison));
+    }
+
+    [Fact]
+    public void PickpocketTakesAVictimsPocketMoneyOnlyOnce()
+    {
+        Enemy guard = StartFight(0);
+        guard.attackMissChance = 100;
+        guard.pocketMoney = PocketMoneyType.Poor;
+        Player player = Player.Character;
+        player.ActionLearnSkill(SkillType.Stealing, 3);
+        GameObject skill = Scenes.Object("Steal", player.transform.Find("Skills"), typeof(SkillStealing));
+        EngineHost.Frame();
+
+        player.StartCoroutine(player.ActionUseSkill((SkillActive)skill.GetComponent(typeof(SkillStealing))));
+        EngineHost.Run(2f);
+        int coins = player.Coins;
+        Assert.InRange(coins, 1, 9);
+        Assert.Equal(0, guard.PocketMoney);
+
+        player.StartCoroutine(player.ActionUseSkill((SkillActive)skill.GetComponent(typeof(SkillStealing))));
+        EngineHost.Run(2f);
+        Assert.Equal(coins, player.Coins);
+    }
+
+    [Fact]
+    public void PercentRollsNeverPassAtZeroAndAlwaysPassAtAHundred()
+    {
+        TestEngine.Reset();
+        Random.seed = 17;
+        Conversation conversation = (Conversation)new GameObject("Talk").AddComponent(typeof(Conversation));
+        for (int i = 0; i < 500; i++)
+        {
+            Assert.False(Rules.d100(0));
+            Assert.True(Rules.d100(100));
+            conversation.CNC_Random("0");
+            Assert.False(conversation.GetConditionResult());
         }
     }
 }

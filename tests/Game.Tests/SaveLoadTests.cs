@@ -41,9 +41,11 @@ public class SaveLoadTests
         player.transform.position = Vector3.zero;
         PlotTable.SetPlotFlag("MQ101_MATHIS", "Talked", 0);
 
-        Assert.True(Game.Load(3));
+        // back to the start menu, which loads the slot (as the death window's "Load Last Save" does)
+        Game.Restart(3);
         EngineHost.Run(3f);
         Assert.Equal("arena", Application.loadedLevelName);
+        Assert.Single(Object.FindObjectsOfType(typeof(Game)));
         Assert.Equal("Zayd", Player.Character.firstName);
         Assert.Equal(250, Player.Character.Coins);
         Assert.Equal(2, PlotTable.GetPlotFlag("MQ101_MATHIS", "Talked"));

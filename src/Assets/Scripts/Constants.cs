@@ -19,7 +19,7 @@ public class Constants
 
     // Gameplay balance
     public static readonly int NUM_SPELLS = 7;
-    public static readonly int NUM_ATTACKS = 7;
+    public static readonly int NUM_ATTACKS = 8;
     public static readonly int NUM_EQUIPMENT_SLOTS = 7;
 	public static readonly int NUM_SKILLS = 19;
 	public static readonly int NUM_ABILITIES = 6;

@@ -58,6 +58,21 @@ public abstract class Cutscene : MonoBehaviour
     }
 
     /// <summary>
+    /// Plays the scene when the party arrives in its trigger (an area's intro, where the party enters), once a visit
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (!Playing && Player.IsPlayer(other.gameObject))
+        {
+            Play();
+            if (Playing)
+            {
+                collider.enabled = false;
+            }
+        }
+    }
+
+    /// <summary>
     /// Ends the scene: the player's camera and HUD come back, then PostScene runs
     /// </summary>
     protected void Stop()

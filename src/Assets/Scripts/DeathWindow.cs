@@ -58,7 +58,7 @@ public class DeathWindow : Window {
             PaintTitleCenter (WindowStyle.CenterText (0), "You Have Fallen");
 
             // Load Last Save
-            if (GameDirectory.ContainsSave (0)) {
+            if (GameDirectory.ContainsSave (GameDirectory.GetLastSaveSlot ())) {
                 if (GUI.Button (WindowStyle.CenterButtonGrid (0, 0.35f, 0.4f), "Load Last Save", buttonStyle)) {
                     if (Active) {
                         PlaySound (Player.GUI.guiSoundClickButton);

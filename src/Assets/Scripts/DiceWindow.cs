@@ -260,7 +260,7 @@ public class DiceWindow : Window {
             int skillRank = player.GetSkillRank (SkillType.Lucky);
             if (skillRank > 0) {
                 // roll 1d100, each rank increases chance by 10%
-                if (UnityEngine.Random.Range (0, 100) <= 10 * skillRank) {
+                if (UnityEngine.Random.Range (0, 100) < 10 * skillRank) {
                     ++result;
                 }
             }

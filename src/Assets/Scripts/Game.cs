@@ -145,9 +145,9 @@ public class Game : MonoBehaviour
 
         // the player, the party and the game-wide engines
         player.OnSaveData();
-        if (Player.Map != null) Player.Map.OnSaveData();
-        if (Player.Camera1 != null) Player.Camera1.OnSaveData();
-        if (Clock.Instance != null) Clock.Instance.OnSaveData();
+        Player.Map.OnSaveData();
+        Player.Camera1.OnSaveData();
+        Clock.Instance.OnSaveData();
         if (Party.Companion != null) Party.Companion.OnSaveData();
         if (Party.Pet != null) Party.Pet.OnSaveData();
         CodexEngine.OnSaveData();
@@ -188,9 +188,9 @@ public class Game : MonoBehaviour
         PlotTable.Load();
 
         Player.Character.OnLoadData();
-        if (Player.Map != null) Player.Map.OnLoadData();
-        if (Player.Camera1 != null) Player.Camera1.OnLoadData();
-        if (Clock.Instance != null) Clock.Instance.OnLoadData();
+        Player.Map.OnLoadData();
+        Player.Camera1.OnLoadData();
+        Clock.Instance.OnLoadData();
         LoadEngines();
         LoadParty();
 

@@ -103,6 +103,7 @@ public class Door : SceneObject
         Player.HUD.PlaySound(openSound);
 
         Opened = true;
+        Player.HUD.Clear();
 
         //send open event
         if (Events)

@@ -814,7 +814,7 @@ public class Conversation : MonoBehaviour
     {
         string param1 = GetParameter(s, 1);
 
-        int current = PlotTable.GetPlotFlag(counterBaseName, s);
+        int current = PlotTable.GetPlotFlag(counterBaseName, param1);
 
         PlotTable.SetPlotFlag(counterBaseName, param1, ++current);
     }

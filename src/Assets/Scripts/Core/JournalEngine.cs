@@ -17,6 +17,9 @@ public class JournalEngine
 	[NonSerialized] static ArrayList journal = new ArrayList();
 	[NonSerialized] static bool isLoaded = false;
 	
+	/// <summary>
+	/// Reads the quests of the journal file (once)
+	/// </summary>
 	public static void Load(string journalString)
 	{
 		if (!isLoaded)
@@ -92,11 +95,17 @@ public class JournalEngine
 		return null;
 	}
 	
+	/// <summary>
+	/// Number of quests in the journal
+	/// </summary>
 	public static int GetJournalSize()
 	{
 		return journal.Count;
 	}
 	
+	/// <summary>
+	/// The i-th quest of the journal, the latest updated first
+	/// </summary>
 	public static JournalEntry GetJournalEntry(int i)
 	{
 		if (i >= 0 && i < journal.Count)
@@ -107,6 +116,9 @@ public class JournalEngine
 		return null;
 	}
 	
+	/// <summary>
+	/// Marks a quest read
+	/// </summary>
 	public static void ReadJournalEntry(JournalEntry je)
 	{
 		je.isRead = true;
@@ -129,6 +141,9 @@ public class JournalEngine
 		return count;
 	}
 	
+	/// <summary>
+	/// Saves the journal with the game
+	/// </summary>
 	public static void OnSaveData()
 	{
 		ByteStream data = new ByteStream();
@@ -144,6 +159,9 @@ public class JournalEngine
 		Game.SetObjectData("_Journal", data.ToArray());
 	}
 	
+	/// <summary>
+	/// Loads the journal of the game
+	/// </summary>
 	public static void OnLoadData()
 	{
 		Clear();
@@ -173,6 +191,9 @@ public class JournalEngine
 		}
 	}
 	
+	/// <summary>
+	/// Empties the journal
+	/// </summary>
 	public static void Clear()
 	{
 		journal.Clear();

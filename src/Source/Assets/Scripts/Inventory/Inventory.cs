@@ -61,6 +61,7 @@ public class Inventory : MonoBehaviour
         {
             item.OnItemPickup();
         }
+        RefreshQuickBar();
         return (true);
     }
 
@@ -80,6 +81,7 @@ public class Inventory : MonoBehaviour
         {
             item.OnItemPickup();
         }
+        RefreshQuickBar();
         return (true);
     }
 
@@ -108,6 +110,15 @@ public class Inventory : MonoBehaviour
     private bool IsPlayerInventory()
     {
         return (GetComponent(typeof(Player)) != null);
+    }
+
+    // The quick bar shows how many of its items the player holds, and empties a slot whose item is all gone.
+    private void RefreshQuickBar()
+    {
+        if (IsPlayerInventory() && Player.HUD != null)
+        {
+            Player.HUD.QuickBar.Refresh();
+        }
     }
 
     #endregion
@@ -212,6 +223,7 @@ public class Inventory : MonoBehaviour
         item.transform.parent = null;
         takenItems.Add(item);
         StartCoroutine(DestroyTakenItem(item));
+        RefreshQuickBar();
 
         return (item);
     }
