@@ -124,6 +124,30 @@ public class CombatTests
     }
 
     [Fact]
+    public void HoldingTheActionButtonDefendsAgainstBlowsAndAMightyBlowStrikesHard()
+    {
+        Enemy guard = StartFight(0);
+        guard.attackMissChance = 100;
+        Player player = Player.Character;
+        AttackInfoType blow = new AttackInfoType();
+        Assert.Equal(AttackResultType.Hit, Rules.RollAttack(guard, blow, player));
+
+        // holding the action button defends: a held weapon parries; letting go attacks again
+        Assert.True(player.ActionDefend(true));
+        Assert.Equal(CombatModeType.Defend, player.CombatMode);
+        Assert.Equal(AttackResultType.Block, Rules.RollAttack(guard, blow, player));
+        Assert.True(player.ActionDefend(false));
+        Assert.Equal(CombatModeType.Attack, player.CombatMode);
+
+        guard.maximumHealthPoints = 100;
+        guard.ApplyHealth(100);
+        GameObject attack = Scenes.Object("Mighty Blow", player.transform.Find("Attacks"), typeof(AttackMightyBlow));
+        Assert.True(player.ActionSpecialAttack((Attack)attack.GetComponent(typeof(AttackMightyBlow))));
+        EngineHost.Run(2f);
+        Assert.InRange(100 - guard.GetHealthPoints(), 3 * 2, 3 * 4);   // the blow's damage three times over
+    }
+
+    [Fact]
     public void HealingSpellCostsManaAndHealthRegeneratesUpToTheMaximumWithItsAdjustment()
     {
         StartFight(0, false);

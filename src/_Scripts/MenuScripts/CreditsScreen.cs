@@ -76,7 +76,7 @@ public class CreditsScreen : Window
 						fraction = (Screen.height - creditPositions[i].y) / Screen.height;
 					}
 					Color fadeColor = creditColors[i];
-					fadeColor.a = Mathf.Sin(fraction) * 180 * Mathf.Deg2Rad;
+					fadeColor.a = Mathf.Sin(fraction * 180 * Mathf.Deg2Rad);
 					GUI.color = fadeColor;
 					
 					GUI.Label(creditPositions[i], creditLines[i], labelStyle);

@@ -13,7 +13,7 @@ public class rv_1401_events : EventScript
     }
 
     // remove Hafa & Ibzu from Outdoors after Green
-    if (PlotTable.GetPlotFlag("MQ000_CHAPTER1", "END") != 0)
+    if (PlotTable.GetPlotFlag("MQ000_CHAPTER1", "End") != 0)
     {
       Script.DestroyObject("Hafa");
       Script.DestroyObject("Ibzu");

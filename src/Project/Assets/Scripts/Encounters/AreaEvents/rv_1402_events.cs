@@ -23,7 +23,7 @@ public class rv_1402_events : EventScript
     }
     
     // remove naked dudes from before the Missionary event
-    if (PlotTable.GetPlotFlag("MQ000_CHAPTER1", "END") != 0)
+    if (PlotTable.GetPlotFlag("MQ000_CHAPTER1", "End") != 0)
     {
       Script.DestroyObject("Hafa, Naked");
       Script.DestroyObject("Ibzu, Naked");
