@@ -3,7 +3,8 @@
 //
 // Prefab file format: one block per component, the class name alone on a line (a first block `GameObject` sets
 // name/tag/layer), then `field = value` lines: numbers, strings ("quotes" optional), true/false, enum names,
-// comma-separated numbers for Vector3/Color/Rect, `Resources:<path>` for another asset, `a; b; c` for arrays.
+// comma-separated numbers for Vector3/Color/Rect, `Resources:<path>` for another asset (`Resources:<path>#<child path>`
+// for a component of one of its children, set once the whole file is read), `a; b; c` for arrays.
 // `child <name>` (or `child <parent path>/<name>`) starts a child object; `#` lines are comments.
 using System;
 using System.Collections;
@@ -85,6 +86,7 @@ namespace UnityEngine
             GameObject go = root;
             object target = null;
             int lineNo = 0;
+            List<Action> later = new List<Action>();
             foreach (string raw in File.ReadAllLines(file))
             {
                 lineNo++;
@@ -109,13 +111,24 @@ namespace UnityEngine
                         target = type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
                     }
                     else if (target == null) throw new FormatException("a field line outside a component block");
-                    else SetMember(target, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
+                    else if (!line.Substring(eq).Contains("#")) SetMember(target, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
+                    else
+                    {
+                        object t = target;
+                        string member = line.Substring(0, eq).Trim(), value = line.Substring(eq + 1).Trim(), at = file + "(" + lineNo + "): ";
+                        later.Add(delegate
+                        {
+                            try { SetMember(t, member, value); }
+                            catch (Exception e) { throw new FormatException(at + e.Message, e); }
+                        });
+                    }
                 }
                 catch (Exception e) when (!(e is FileNotFoundException))
                 {
                     throw new FormatException(file + "(" + lineNo + "): " + e.Message, e);
                 }
             }
+            foreach (Action set in later) set();
             foreach (Component c in root.GetComponentsInChildren(typeof(Component), true)) EngineHost.FillPlaceholders(c);
         }
 
@@ -146,10 +159,11 @@ namespace UnityEngine
         {
             if (s.StartsWith("Resources:"))
             {
-                string path = s.Substring(10).Trim();
-                if (!typeof(Component).IsAssignableFrom(type)) return Load(path, type);
-                GameObject go = Load(path, typeof(GameObject)) as GameObject;
-                return go != null ? go.GetComponent(type) : null;
+                string[] parts = s.Substring(10).Trim().Split('#');
+                if (!typeof(Component).IsAssignableFrom(type)) return Load(parts[0], type);
+                GameObject go = Load(parts[0], typeof(GameObject)) as GameObject;
+                Transform t = go == null ? null : parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
+                return t != null ? t.GetComponent(type) : null;
             }
             if (type == typeof(string)) return s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"' ? s.Substring(1, s.Length - 2) : s;
             if (type.IsEnum) return Enum.Parse(type, s, true);

@@ -151,7 +151,10 @@ public static class Scenes
         // the intro that plays where a new game enters the first area
         if (name == "AR1000" && waypoint == "WP_1000_FROM_START")
         {
-            Cutscene(typeof(mv_1000_intro), "Cutscene - Intro", waypoint);
+            mv_1000_intro intro = (mv_1000_intro)Cutscene(typeof(mv_1000_intro), "Cutscene - Intro", waypoint);
+            // Ashe, the companion it spawns beside the party
+            intro.asheBlueprint = (GameObject)Resources.Load("Companions/Ashe", typeof(GameObject));
+            Object("WP_1000_CUT1_ASHE_START", null).transform.position = new Vector3(1.1f, 0f, 0f);
         }
     }
 

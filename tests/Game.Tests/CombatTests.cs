@@ -61,6 +61,7 @@ public class CombatTests
         Assert.True(Player.Character.Combat);
         Assert.Same(Player.Character, guard.Target);
 
+        // a tap on the action button attacks the nearest enemy in front
         for (int i = 0; i < 40 && guard.Alive; i++)
         {
             EngineHost.Tap(ActionX, ActionY);
@@ -68,7 +69,7 @@ public class CombatTests
         }
         Assert.False(guard.Alive);
         Assert.Equal(60, Player.Character.GetXP());   // 50 for the guard, 10 for its codex entry
-        Assert.True(CodexEngine.AddCodexEntry("Groups", "Bellissaries").isVisible);
+        Assert.Equal(1, CodexEngine.GetUnreadCount("Groups"));
         Assert.Equal(1, PlotTable.GetPlotFlag("SQ004_BALTHALUS", "SpawnCounter"));
 
         // the body fades away and leaves its loot in a bag; the fight is over
@@ -110,15 +111,15 @@ public class CombatTests
             EngineHost.Run(0.2f);
         }
         Assert.True(Player.HUD.chainAttack3Icon.gameObject.activeInHierarchy);
-        int before = guard.GetHealthPoints();
         EngineHost.Tap(CriticalX, CriticalY);
         for (int i = 0; i < 90 && Time.timeScale == 1f; i++)
         {
             EngineHost.Frame();
         }
         Assert.Equal(0.3f, Time.timeScale);   // the critical strike plays in bullet time
+        int before = guard.GetHealthPoints();
         EngineHost.Run(4f);
-        Assert.True(before - guard.GetHealthPoints() >= 2 * 5, "damage " + (before - guard.GetHealthPoints()));
+        Assert.InRange(before - guard.GetHealthPoints(), 2 * 5, 2 * 7);   // twice a blow of 5 to 7
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Player.HUD.attackButton.gameObject.activeInHierarchy);
     }

@@ -93,4 +93,27 @@ public class StoreTests
         Assert.Equal(1, chest.GetInventorySize());
         Assert.Equal(500, ((InventoryItemPurse)chest.GetInventoryItem("it_ex_purse_bonus")).coins);
     }
+
+    [Fact]
+    public void AStarterPackPaidInTheTestIsDeliveredAndWornInTheFirstArea()
+    {
+        StartAtMenu();
+        StoreLicenseManager.AnswerPaid(true);
+        foreach (string button in new[] { "New Game", "Select Pre-Generated Character", "Next >", "Choose Starter Pack", "Warrior Pack: $0.99", "Play" })
+        {
+            Assert.True(EngineHost.TapButton(button), button + " in\n" + EngineHost.PrintScreen());
+            EngineHost.Run(0.1f);
+        }
+        EngineHost.Run(3f);
+        StoreLicenseManager.AnswerPaid(false);
+        Assert.True(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
+        EngineHost.Tap(50, 50);
+        EngineHost.Run(0.1f);
+        Assert.True(EngineHost.TapButton("Skip >>"));
+        EngineHost.Run(30f);
+        Assert.Equal("AR1000", Application.loadedLevelName);
+        Assert.Equal("it_ar_chainmail", Player.Character.Armour.name);
+        Assert.True(Player.Inventory.GetInventoryItem("it_wp_longsword_hero").IsEquipped());
+        Assert.True(Player.Inventory.GetInventoryItem("it_sh_buckler1").IsEquipped());
+    }
 }

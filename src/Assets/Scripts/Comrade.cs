@@ -371,8 +371,8 @@ public abstract class Comrade : Follower
 		abilities[(int)AbilityType.Perception] = GetLevelupMatrixValue(n, 6);
 		abilities[(int)AbilityType.Charisma] = GetLevelupMatrixValue(n, 7);
 		
-		skills[(int)SkillType.Sword] = GetLevelupMatrixValue(n, 8);
-		skills[(int)SkillType.Bow] = GetLevelupMatrixValue(n, 9);
+		skills[(int)SkillType.Unlock] = GetLevelupMatrixValue(n, 8);
+		skills[(int)SkillType.Untrap] = GetLevelupMatrixValue(n, 9);
 		skills[(int)SkillType.Stealth] = GetLevelupMatrixValue(n, 10);
 		
         attackDelayTime = GetLevelupMatrixValue(n, 11);

@@ -177,6 +177,11 @@ public class Level : MonoBehaviour
     /// <param name="interrupted">true when an encounter interrupts a journey</param>
     public static void Load(string area, string waypoint, bool interrupted)
     {
+        // the area being left has its say first (the hideout sends the chosen companion along)
+        if (currentLevel != null && currentLevel.Events != null)
+        {
+            currentLevel.Events.EventExit();
+        }
         Save();
         OpenArea(area);
         enterWaypoint = waypoint;

@@ -22,7 +22,7 @@ public class Dog : Pet
 
 	protected override int GetLevelupMatrixValue(int n, int c)
 	{
-		return levelupMatrix[n - 1, c] + GetLevelupBonusValue(n);
+		return levelupMatrix[n - 1, c] + GetLevelupBonusValue(c);
 	}
 	
 	protected override void	SetAttackRating(int n)

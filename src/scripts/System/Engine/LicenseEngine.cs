@@ -221,6 +221,8 @@ public class LicenseEngine
         if (!GetIsLicensed(productIdentifier) || !productItems.ContainsKey(productIdentifier))
             return;
 
+        // the pack is put on before the scene starts: whatever pose the player holds gives way
+        Player.Character.Animations.Reset();
         foreach (string name in productItems[productIdentifier])
         {
             InventoryItem item = Player.Inventory.GetInventoryItem(name);

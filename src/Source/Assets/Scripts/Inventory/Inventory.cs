@@ -115,7 +115,7 @@ public class Inventory : MonoBehaviour
     // The quick bar shows how many of its items the player holds, and empties a slot whose item is all gone.
     private void RefreshQuickBar()
     {
-        if (false && IsPlayerInventory() && Player.HUD != null)
+        if (IsPlayerInventory() && Player.HUD != null)
         {
             Player.HUD.QuickBar.Refresh();
         }

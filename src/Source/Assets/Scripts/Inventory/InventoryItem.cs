@@ -120,6 +120,7 @@ public abstract class InventoryItem : MonoBehaviour
     /// <returns>the uses left: zero or less when the item is used up and must be taken from the inventory</returns>
     public virtual int Use()
     {
+        RaiseEvent("EventUse");
         return (1);
     }
 
@@ -160,6 +161,7 @@ public abstract class InventoryItem : MonoBehaviour
     /// </summary>
     public virtual void OnItemPickup()
     {
+        RaiseEvent("EventPickup");
     }
 
     /// <summary>
@@ -171,6 +173,17 @@ public abstract class InventoryItem : MonoBehaviour
         {
             this.Unequip();
         }
+    }
+
+    /// <summary>
+    /// Raises an event (EventPickup, EventUse) on the item's own script; the item rests inactive in the inventory
+    /// </summary>
+    private void RaiseEvent(string eventName)
+    {
+        bool wasActive = gameObject.activeSelf;
+        gameObject.SetActive(true);
+        SendMessage(eventName, SendMessageOptions.DontRequireReceiver);
+        gameObject.SetActive(wasActive);
     }
 
     /// <summary>
