@@ -4,7 +4,7 @@
 // Prefab file format: one block per component, the class name alone on a line (a first block `GameObject` sets
 // name/tag/layer), then `field = value` lines: numbers, strings ("quotes" optional), true/false, enum names,
 // comma-separated numbers for Vector3/Color/Rect, `Resources:<path>` for another asset (`Resources:<path>#<child path>`
-// for a component of one of its children, set once the whole file is read), `a; b; c` for arrays.
+// for a component of one of its children; these references are set once the whole file is read), `a; b; c` for arrays.
 // `child <name>` (or `child <parent path>/<name>`) starts a child object; `#` lines are comments.
 using System;
 using System.Collections;
@@ -111,7 +111,7 @@ namespace UnityEngine
                         target = type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
                     }
                     else if (target == null) throw new FormatException("a field line outside a component block");
-                    else if (!line.Substring(eq).Contains("#")) SetMember(target, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
+                    else if (!line.Substring(eq).Contains("Resources:")) SetMember(target, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
                     else
                     {
                         object t = target;

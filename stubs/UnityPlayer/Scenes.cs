@@ -152,8 +152,9 @@ public static class Scenes
         if (name == "AR1000" && waypoint == "WP_1000_FROM_START")
         {
             mv_1000_intro intro = (mv_1000_intro)Cutscene(typeof(mv_1000_intro), "Cutscene - Intro", waypoint);
-            // Ashe, the companion it spawns beside the party
+            // Ashe, the companion it spawns beside the party, and what she says when it ends
             intro.asheBlueprint = (GameObject)Resources.Load("Companions/Ashe", typeof(GameObject));
+            ((Conversation)intro.GetComponent(typeof(Conversation))).ConversationFile = Text("Conversations/dlg_ashe_ar1000");
             Object("WP_1000_CUT1_ASHE_START", null).transform.position = new Vector3(1.1f, 0f, 0f);
         }
     }
@@ -233,6 +234,7 @@ public static class Scenes
             Object(t.Name, skills, t);
 
         Player player = (Player)go.GetComponent(typeof(Player));
+        player.defaultWeapon = (InventoryItemWeapon)((GameObject)Resources.Load("Items/it_wp_fist")).GetComponent(typeof(InventoryItemWeapon));
         player.enemyScanner = (EnemyScanner)Object("EnemyScanner", go.transform, typeof(EnemyScanner)).GetComponent(typeof(EnemyScanner));
         player.enemyScanner.player = player;
         player.enemyScanner.vfx = Inactive(Object("vfx", player.enemyScanner.transform, typeof(ParticleEmitter)));
@@ -451,7 +453,9 @@ public static class Scenes
         }
         go.transform.localPosition = new Vector3(x, y, 0f);
         go.transform.localScale = Vector3.zero;
-        go.guiTexture.pixelInset = new Rect(-size / 2, -size / 2, size, size);
+        // under a bar (scale zero) the element sits where the bar is: its inset carries it to its own place
+        Vector3 p = go.transform.position;
+        go.guiTexture.pixelInset = new Rect((x - p.x) * Screen.width - size / 2, (y - p.y) * Screen.height - size / 2, size, size);
         go.guiTexture.texture = new Texture2D { name = name };
         return go;
     }

@@ -105,6 +105,16 @@ public class HudTests
     }
 
     [Fact]
+    public void ADoorAScriptMadeActiveStillOffersToOpen()
+    {
+        StartIn("AR1200", delegate { AlleyDoor(false); });
+        Player.HUD.AdvertiseAction(HudActionType.None, false, null);
+        Script.SetActive("Door - Alley", true);
+        EngineHost.Run(0.2f);
+        Assert.Contains("<actionButtonDoorTexture>", EngineHost.PrintScreen());
+    }
+
+    [Fact]
     public void LockedDoorOffersUnlockingButNothingDuringCombat()
     {
         StartIn("AR1200", delegate { AlleyDoor(true); });

@@ -103,6 +103,9 @@ public class NewGameTests
         Assert.False(Player.HUD.Visible);
         EngineHost.Run(25f);
         Assert.False(Cutscene.Playing);
+        Assert.Contains("Stay close. Shar is no place to wander alone.", EngineHost.PrintScreen());   // Ashe, who joins
+        Tap(1);
+        EngineHost.Run(3f);
         Assert.True(Player.HUD.Visible);
         Assert.Contains("<Joystick>", EngineHost.PrintScreen());
         Assert.Equal(GameObject.Find("/WP_1000_FROM_START").transform.position, Player.Character.transform.position);

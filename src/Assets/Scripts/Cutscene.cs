@@ -58,15 +58,17 @@ public abstract class Cutscene : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the scene when the party arrives in its trigger (an area's intro, where the party enters), once a visit
+    /// Plays the scene when the party arrives in its trigger (an area's intro, where the party enters), once a game:
+    /// the plot flag "IntroCutscenePlayed" of the area remembers it
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (!Playing && Player.IsPlayer(other.gameObject))
+        if (!Playing && Player.IsPlayer(other.gameObject) && PlotTable.GetPlotFlag(Application.loadedLevelName, "IntroCutscenePlayed") == 0)
         {
             Play();
             if (Playing)
             {
+                PlotTable.SetPlotFlag(Application.loadedLevelName, "IntroCutscenePlayed", 1);
                 collider.enabled = false;
             }
         }

@@ -127,7 +127,7 @@ public class Trap : SceneObject
     {
         SceneState = SceneStateType.Destroyed;
         Level.DestroySceneObject(gameObject, 1.0f);
-        Player.HUD.Clear();
+        Player.HUD.AdvertiseAction(HudActionType.None, false, null);   // the action goes, the message of what became of the trap stays
     }
 
     public override void OnLoadData()

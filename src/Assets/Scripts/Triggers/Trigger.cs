@@ -20,7 +20,7 @@ public class Trigger : MonoBehaviour
 		set
 		{
 			isActivated = value;
-			PlotTable.SetPlotFlag(GetFlagName(), name, value ? 0 : 1);
+			PlotTable.SetPlotFlag(GetFlagName(), GetKey(), value ? 0 : 1);
 		}
 	}
 	
@@ -37,7 +37,7 @@ public class Trigger : MonoBehaviour
 			Events = (EventScript)GetComponent(typeof(EventScript));
 		}
 		
-		isActivated = (PlotTable.GetPlotFlag(GetFlagName(), name) == 0);
+		isActivated = (PlotTable.GetPlotFlag(GetFlagName(), GetKey()) == 0);
 	}
 	
 	//----------------------------------------------------------------------------
@@ -70,5 +70,14 @@ public class Trigger : MonoBehaviour
 	private string GetFlagName()
 	{
 		return "_TRIGGER_" + Application.loadedLevelName;
+	}
+	
+	//----------------------------------------------------------------------------
+	// Name of the trigger in that table: a trigger inside an object (a secret's)
+	// goes by that object's name too, as such triggers share their own name
+	//----------------------------------------------------------------------------
+	private string GetKey()
+	{
+		return (transform.parent != null) ? transform.root.name + "/" + name : name;
 	}
 }

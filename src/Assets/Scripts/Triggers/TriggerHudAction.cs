@@ -35,19 +35,19 @@ public class TriggerHudAction : MonoBehaviour
 	//----------------------------------------------------------------------------
 	public virtual void OnTriggerEnter(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && (mySceneObject.SceneState == SceneStateType.Default || mySceneObject.SceneState == SceneStateType.Active))
 			FireTrigger(true);
 	}
 	
 	public virtual void OnTriggerExit(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && (mySceneObject.SceneState == SceneStateType.Default || mySceneObject.SceneState == SceneStateType.Active))
 			FireTrigger(false);
 	}
 	
 	public virtual void OnTriggerStay(Collider collisionInfo)
 	{
-		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && mySceneObject.SceneState == SceneStateType.Default)
+		if(Player.IsPlayer(collisionInfo.gameObject) && mySceneObject != null && (mySceneObject.SceneState == SceneStateType.Default || mySceneObject.SceneState == SceneStateType.Active))
 			FireTrigger(true);
 	}
 	

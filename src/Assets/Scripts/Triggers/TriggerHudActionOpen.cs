@@ -20,7 +20,7 @@ public class TriggerHudActionOpen : TriggerHudAction
 				Chest myChest = gameObject.transform.parent.gameObject.GetComponent(typeof(Chest)) as Chest;
 		
 				// Make sure we have one and is in it's default state
-				if(myChest != null && myChest.SceneState == SceneStateType.Default)
+				if(myChest != null && (myChest.SceneState == SceneStateType.Default || myChest.SceneState == SceneStateType.Active))
 				{
 					bool messageSent = false;
 				
@@ -50,7 +50,7 @@ public class TriggerHudActionOpen : TriggerHudAction
 				Door myDoor = gameObject.transform.parent.gameObject.GetComponent(typeof(Door)) as Door;
 		
 				// Make sure we have one and is in it's default state
-				if(myDoor != null && myDoor.SceneState == SceneStateType.Default)
+				if(myDoor != null && (myDoor.SceneState == SceneStateType.Default || myDoor.SceneState == SceneStateType.Active))
 				{
 					bool messageSent = false;
 				
