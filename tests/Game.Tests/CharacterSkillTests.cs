@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The character sheet and level-up (J10), and the skill window with the action bar (J11), through the start scene's
@@ -11,17 +12,13 @@ public class CharacterSkillTests
     // The start scene's player, a new character with no points left, in an area when asked.
     static Player NewCharacter(bool inArea)
     {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
+        StartScene(null, null);
         Player.Character.Create(GenderType.Male);
         Player.Character.ApplySkillPoints(-100);
         Player.Character.ApplyAbilityPoints(-100);
         if (inArea)
         {
-            Game.Play("arena", "WP_ARENA_FROM_MAP");
-            EngineHost.Run(3f);
+            Enter("arena");
         }
         return Player.Character;
     }
@@ -29,18 +26,6 @@ public class CharacterSkillTests
     static HudActionSlot Slot(int slot)
     {
         return (HudActionSlot)Player.HUD.ActionBar.transform.GetChild(slot).GetComponent(typeof(HudActionSlot));
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on the screen:\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
-    }
-
-    static void Tap(int button)
-    {
-        Assert.True(EngineHost.TapButton(button));
-        EngineHost.Run(0.2f);
     }
 
     [Fact]

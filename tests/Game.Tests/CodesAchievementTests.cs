@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The debug codes and the debug window (J30), the statistics and the achievements they report (J31).
@@ -11,11 +12,11 @@ public class CodesAchievementTests
     // From the options: Debug Codes, the code typed on the keyboard, Enter; returns the answer's screen.
     static string EnterCode(string code)
     {
-        JournalCodexTests.Tap("Debug Codes");
-        JournalCodexTests.Tap(1);
+        Tap("Debug Codes");
+        Tap(1);
         EngineHost.Type(code);
         EngineHost.Frame();
-        return JournalCodexTests.Tap("Enter");
+        return Tap("Enter");
     }
 
     static List<string> ReportedAchievements()
@@ -38,7 +39,7 @@ public class CodesAchievementTests
         Assert.Contains("Received Item: Healing Potion", screen);
         Assert.NotNull(Player.Inventory.GetInventoryItem("it_po_healing"));
 
-        screen = JournalCodexTests.Tap("Done");
+        screen = Tap("Done");
         Assert.Contains("Save Game", screen);
     }
 
@@ -49,11 +50,11 @@ public class CodesAchievementTests
 
         Assert.Contains("Dexterity: 9", EnterCode("x ability dex 9"));
         Assert.Equal(9, Player.Character.GetAbility(AbilityType.Dexterity));
-        JournalCodexTests.Tap("Done");
+        Tap("Done");
         Assert.Contains("Dexterity: 9", EnterCode("x ability dex 17"));
-        JournalCodexTests.Tap("Done");
+        Tap("Done");
         Assert.Contains("Debug command failed: X ITEM IT_NO_SUCH_THING", EnterCode("x item it_no_such_thing"));
-        JournalCodexTests.Tap("Done");
+        Tap("Done");
         Assert.Contains("Debug command failed: HEAL", EnterCode("heal"));
     }
 
@@ -61,7 +62,7 @@ public class CodesAchievementTests
     public void DebugWindowGrantsLicencesOnlyFromTheHudButtonInDebugMode()
     {
         JournalCodexTests.StartGameWithOptions();
-        JournalCodexTests.Tap("Close");
+        Tap("Close");
         DebugWindow debug = (DebugWindow)Player.GUI.GetComponent(typeof(DebugWindow));
 
         // outside the editor there is no debug mode: the HUD's debug button (top centre) is hidden and dead
@@ -81,7 +82,7 @@ public class CodesAchievementTests
             EngineHost.Run(0.2f);
             Assert.True(debug.enabled);
             Assert.Contains("License #1", EngineHost.PrintScreen());
-            JournalCodexTests.Tap("Close");
+            Tap("Close");
         }
         finally
         {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Combat in an area, through the HUD's action button: the player's chained attacks and the critical button, the
@@ -38,19 +39,14 @@ public class CombatTests
     // A new game with a long sword in the arena, whose scene holds a guard (when asked for)
     static Enemy StartFight(int swordRank, bool withGuard = true)
     {
-        TestEngine.Reset();
         Random.seed = 17;
-        Scenes.RegisterAll();
-        EngineHost.RegisterScene("arena", delegate { Scenes.Area("arena"); if (withGuard) Guard(); });
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
+        StartScene("arena", withGuard ? Guard : (System.Action)null);
         Player.Model.gameObject.AddComponent(typeof(Animation));   // what the body model's art holds
         Player.Character.Create(GenderType.Male);
         Player.Character.ActionLearnSkill(SkillType.Sword, swordRank);
         Player.Inventory.AddInventoryItem("it_wp_longsword");
         Player.Inventory.GetInventoryItem("it_wp_longsword").Equip();
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
         return (Enemy)Object.FindObjectOfType(typeof(Enemy));
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Companions and the pet: Ashe joins in the intro and takes orders from her portrait; the hideout (AR1301) fires the
@@ -12,18 +13,11 @@ public class CompanionTests
     const float PortraitX = 71.7f, PortraitY = 192f, SupportX = 215f, TalkX = 276.5f;
     const float PetX = 71.7f, PetY = 291.8f, PetTalkX = 153.6f;
 
-    static void Tap(string text)
-    {
-        Assert.True(EngineHost.TapButton(text), text + " in\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.5f);
-    }
-
     // Chooses the n-th reply of a conversation (replies are picture buttons with their text beside them)
     static void Reply(int n, string text)
     {
         Assert.Contains(text, EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton(n));
-        EngineHost.Run(0.5f);
+        Tap(n, 0.5f);
     }
 
     static void TapAt(float x, float y)
@@ -35,10 +29,7 @@ public class CompanionTests
     // A new game's player, in the start scene
     static void NewPlayer()
     {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
+        StartScene(null, null);
         Player.Model.gameObject.AddComponent(typeof(Animation));   // what the body model's art holds
         Player.Character.Create(GenderType.Male);
     }
@@ -68,8 +59,8 @@ public class CompanionTests
     static void GoToTheOblong()
     {
         Player.Map.ShowMapPoint("AR1100", true, false);
-        Tap("Go");
-        Tap("The Oblong");
+        Tap("Go", 0.5f);
+        Tap("The Oblong", 0.5f);
         EngineHost.Run(5f);
         Assert.Equal("AR1100", Application.loadedLevelName);
     }
@@ -112,8 +103,7 @@ public class CompanionTests
     {
         NewPlayer();
         EngineHost.RegisterScene("AR1301", Hideout);
-        Game.Play("AR1301", "WP_1301_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("AR1301");
         Pet dog = Script.GetPet("Dog");
         Assert.True(Pet.Stay);
 
@@ -127,10 +117,10 @@ public class CompanionTests
         EngineHost.Run(0.5f);
         Reply(3, "Let's find you a name.");
         Assert.Contains("Name Your Pet", EngineHost.PrintScreen());
-        Tap("Dog");
+        Tap("Dog", 0.5f);
         Assert.True(EngineHost.Type("Rex"));
         EngineHost.Run(0.1f);
-        Tap("Done");
+        Tap("Done", 0.5f);
         Assert.Equal("Rex", dog.DisplayName);
         Assert.Equal("Rex", Game.GetGlobal("_PET_NAME_DOG"));
 
@@ -155,8 +145,7 @@ public class CompanionTests
     {
         NewPlayer();
         EngineHost.RegisterScene("AR1301", Hideout);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
         Companion ashe = Hire("Ashe");
         Player.Character.ApplyExperiencePoints(Rules.GetExperienceForLevel(2));
         Assert.Equal(2, ashe.GetLevel());
@@ -170,13 +159,13 @@ public class CompanionTests
 
         Player.GUI.ShowCompanionWindow(0, 0);
         EngineHost.Run(0.5f);
-        Tap("   Davorn");
-        Tap("Examine");
+        Tap("   Davorn", 0.5f);
+        Tap("Examine", 0.5f);
         string stats = EngineHost.PrintScreen();
         Assert.Contains("Davorn", stats);
         Assert.Contains("2/10", stats);
         Assert.Contains("Open Locks:", stats);
-        Tap("Close");
+        Tap("Close", 0.5f);
         GoToTheOblong();
         Assert.Equal("Davorn", Party.Companion.name);
         Assert.Equal(2, Party.Companion.GetLevel());
@@ -199,8 +188,7 @@ public class CompanionTests
                 Scenes.Fill(door);
             }
         });
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
         Hire("Ashe");
 
         ((Door)locks[0].GetComponent(typeof(Door))).Open();
@@ -218,8 +206,7 @@ public class CompanionTests
     public void TheCompanionAndThePetAreSavedAndComeBackFromTheirBlueprints()
     {
         NewPlayer();
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
         Companion ashe = Hire("Ashe");
         ashe.CompanionMode = CompanionModeType.Support;
         ashe.Influence = 3;

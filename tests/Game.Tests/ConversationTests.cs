@@ -1,6 +1,7 @@
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Conversations with an NPC (the Talk action, TriggerTalk), the dice game played from one, the tutorial screens and
@@ -63,29 +64,12 @@ public class ConversationTests
     // A new game with coins in the arena, whose scene holds what the test builds
     static void StartInArena(int coins, System.Action build)
     {
-        TestEngine.Reset();
         PlotTable.Clear();
-        Scenes.RegisterAll();
-        EngineHost.RegisterScene("arena", delegate { Scenes.Area("arena"); build(); });
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
+        StartScene("arena", build);
         Player.Model.gameObject.AddComponent(typeof(Animation));
         Player.Character.Create(GenderType.Male);
         Player.Character.ApplyCoins(coins);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
-    }
-
-    static void Tap(string text)
-    {
-        Assert.True(EngineHost.TapButton(text), text + " in\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.5f);
-    }
-
-    static void TapReply(int n)
-    {
-        Assert.True(EngineHost.TapButton(n));
-        EngineHost.Run(0.5f);
+        Enter("arena");
     }
 
     [Fact]
@@ -99,12 +83,12 @@ public class ConversationTests
         Assert.True(ConversationEngine.Playing);
         Assert.Equal(50, Player.Character.GetXP());   // the cv script's hook
 
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.Contains("Bless you.", EngineHost.PrintScreen());
         Assert.Equal(7, Player.Character.Coins);
         Assert.Equal(1, PlotTable.GetPlotFlag("_CC", "Guild"));
 
-        TapReply(1);
+        Tap(1, 0.5f);
         EngineHost.Run(3f);
         Assert.False(ConversationEngine.Playing);
         Assert.False(Game.Paused);
@@ -114,7 +98,7 @@ public class ConversationTests
         EngineHost.Tap(ActionX, ActionY);
         EngineHost.Run(3f);
         Assert.Contains("Back again?", EngineHost.PrintScreen());
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
     }
 
@@ -146,7 +130,7 @@ public class ConversationTests
             ((Conversation)trigger.GetComponent(typeof(Conversation))).ConversationFile = Text(GeezouTalk);
         });
         Assert.Contains("The plague is over.", EngineHost.PrintScreen());
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
         Assert.False(Game.Paused);
 
@@ -162,26 +146,26 @@ public class ConversationTests
         StartInArena(100, delegate { Geezou(GeezouDice); });
         EngineHost.Tap(ActionX, ActionY);
         EngineHost.Run(3f);
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
         string screen = EngineHost.PrintScreen();
         Assert.Contains("10c\nBet\n[1: Healing Potion]\n[2: Double]\n[3: Roll]", screen);
 
-        Tap("Double");
-        Tap("Roll");
-        Tap("Roll");
+        Tap("Double", 0.5f);
+        Tap("Roll", 0.5f);
+        Tap("Roll", 0.5f);
         screen = EngineHost.PrintScreen();
         Assert.Contains("20c", screen);
         DiceWindow dice = (DiceWindow)Player.Character.GetComponent(typeof(DiceWindow));
         int result = dice.GetLastGameResult();
         Assert.Contains(result > 0 ? "Win" : result < 0 ? "Lose" : "Draw", screen);
 
-        Tap("Done");
+        Tap("Done", 0.5f);
         Assert.Contains(result > 0 ? "You won." : result < 0 ? "You lost." : "A draw.", EngineHost.PrintScreen());
         Assert.Equal(100 + 20 * result, Player.Character.Coins);
         Assert.Equal(result > 0, Player.Inventory.ContainsItem("it_po_healing"));
         Assert.False(dice.IsGameOver());
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
     }
 
@@ -191,15 +175,15 @@ public class ConversationTests
         StartInArena(20, delegate { Geezou(GeezouDice); });
         Script.StartConversation("Geezou");
         EngineHost.Run(0.5f);
-        TapReply(1);
+        Tap(1, 0.5f);
         string screen = EngineHost.PrintScreen();
         Assert.DoesNotContain("Double", screen);
         Assert.Contains("[2: Roll]", screen);
-        Tap("Roll");
-        Tap("Roll");
-        Tap("Roll");
-        Tap("Done");
-        TapReply(1);
+        Tap("Roll", 0.5f);
+        Tap("Roll", 0.5f);
+        Tap("Roll", 0.5f);
+        Tap("Done", 0.5f);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
     }
 
@@ -217,9 +201,9 @@ public class ConversationTests
         Settings.Tutorial = true;
         StartInArena(0, delegate { TutorialTrigger("Tutorial - Hud", 2); });
         Assert.Contains("Your portrait shows your health and mana.", EngineHost.PrintScreen());
-        Tap("Continue");
+        Tap("Continue", 0.5f);
         Assert.Contains("The action bar holds your spells", EngineHost.PrintScreen());
-        Tap("Close");
+        Tap("Close", 0.5f);
         Assert.DoesNotContain("The action bar", EngineHost.PrintScreen());
         Assert.False(Game.Paused);
 
@@ -236,7 +220,7 @@ public class ConversationTests
         Settings.Tutorial = true;
         StartInArena(0, delegate { TutorialTrigger("Tutorial - Start", 0); });
         Assert.Contains("Would you like to see the tutorial?", EngineHost.PrintScreen());
-        Tap("No");
+        Tap("No", 0.5f);
         Assert.False(Settings.Tutorial);
         Assert.DoesNotContain("tutorial", EngineHost.PrintScreen());
     }
@@ -253,10 +237,10 @@ public class ConversationTests
         Assert.DoesNotContain("When you are near someone", screen);
         EngineHost.Run(1f);
         Assert.Contains("When you are near someone", EngineHost.PrintScreen());
-        Tap("Close");
-        Tap("Close");
+        Tap("Close", 0.5f);
+        Tap("Close", 0.5f);
         Assert.DoesNotContain("Charisma", EngineHost.PrintScreen());
-        TapReply(1);
+        Tap(1, 0.5f);
         Assert.False(ConversationEngine.Playing);
     }
 }

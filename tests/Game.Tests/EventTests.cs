@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Cutscenes, conversations and the journal: the order a cutscene runs in, a reply's condition and action, and the
@@ -39,18 +40,6 @@ public class EventTests
         }
     }
 
-    // The start scene's game-wide objects, then a new game in the arena.
-    static void StartGameInArena()
-    {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
-    }
-
     static StepScene MakeScene()
     {
         GameObject go = Scenes.Object("Cutscene - Steps", null, typeof(StepScene));
@@ -63,7 +52,7 @@ public class EventTests
     [Fact]
     public void CutsceneRunsPreSceneSceneThenPostSceneWhilePlaying()
     {
-        StartGameInArena();
+        StartIn("arena", null);
         StepScene scene = MakeScene();
 
         scene.Play();
@@ -82,7 +71,7 @@ public class EventTests
     [Fact]
     public void CutsceneWithoutPermitDoesNotPlay()
     {
-        StartGameInArena();
+        StartIn("arena", null);
         StepScene scene = MakeScene();
         scene.permit = false;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The HUD in an area, as the start program shows it (its GUITextures and GUITexts are on the printed screen): the
@@ -10,25 +11,6 @@ public class HudTests
     // GUI coordinates where Scenes places the player's portrait and the joystick
     const float PortraitX = 71.7f, PortraitY = 76.8f;
     const float JoystickX = 122.9f, JoystickY = 629.8f;
-
-    // A new game entering an area, whose scene the test may add to
-    static void StartIn(string area, System.Action content)
-    {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        EngineHost.RegisterScene(area, delegate { Scenes.Area(area); if (content != null) content(); });
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play(area, "WP_" + area.Substring(2) + "_FROM_MAP");
-        EngineHost.Run(3f);
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
-    }
 
     // A door a step ahead of the party, with the trigger that offers to open it
     static void AlleyDoor(bool locked)

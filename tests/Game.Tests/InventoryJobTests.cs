@@ -1,6 +1,7 @@
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The player's things in an area: the inventory from the portrait and the quick bar, containers and the party's
@@ -10,20 +11,6 @@ public class InventoryJobTests
 {
     // The HUD's action button, in GUI coordinates, where Scenes places it
     const float ActionX = 921.6f, ActionY = 652.8f;
-
-    // A new game entering the arena, whose scene the test may add to
-    static Player StartIn(System.Action content)
-    {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        EngineHost.RegisterScene("arena", delegate { Scenes.Area("arena"); if (content != null) content(); });
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
-        return Player.Character;
-    }
 
     // Something a step ahead of the party, with the trigger that offers its action on the HUD
     static T Ahead<T>(string name, HudActionType action, params System.Type[] components) where T : Component
@@ -39,12 +26,6 @@ public class InventoryJobTests
         ((SceneObject)go.GetComponent(typeof(SceneObject))).DisplayName = name;
         Scenes.Fill(go);
         return (T)go.GetComponent(typeof(T));
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
     }
 
     static void TapAction()
@@ -84,7 +65,7 @@ public class InventoryJobTests
     [Fact]
     public void PortraitOpensTheInventoryToUnequipUseAndDestroyAndTheQuickBarUsesItsPotions()
     {
-        Player player = StartIn(null);
+        Player player = StartIn("arena", null);
         for (int i = 0; i < 3; i++)
             Player.Inventory.AddInventoryItem("it_po_healing");
         Player.Inventory.AddInventoryItem("it_ar_leather_northern");
@@ -140,7 +121,7 @@ public class InventoryJobTests
     public void ChestOpensToTakeAnItemAndRefusesWhatAFullInventoryCannotHold()
     {
         Chest chest = null;
-        StartIn(delegate
+        StartIn("arena", delegate
         {
             chest = Ahead<Chest>("Chest", HudActionType.OpenChest, typeof(Inventory), typeof(Chest));
             chest.Inventory.AddInventoryItem("it_po_antidote");
@@ -169,7 +150,7 @@ public class InventoryJobTests
     public void LootBagsMoneyBagPaysAndLeavesAndTheKnapsackAddsSlots()
     {
         LootDrop bag = null;
-        Player player = StartIn(delegate
+        Player player = StartIn("arena", delegate
         {
             GameObject go = (GameObject)Object.Instantiate(Resources.Load("Placeables/pl_xx_lootbag"));
             go.transform.position = new Vector3(0f, 0f, 1f);
@@ -194,7 +175,7 @@ public class InventoryJobTests
     public void StorageChestTakesAndKeepsWhatIsPutButNotTheLastWornCopy()
     {
         PartyStorageChest storage = null;
-        StartIn(delegate
+        StartIn("arena", delegate
         {
             storage = Ahead<PartyStorageChest>("Storage", HudActionType.OpenChest, typeof(Inventory), typeof(PartyStorageChest));
             storage.Inventory.AddInventoryItem("it_wp_dagger");
@@ -221,7 +202,7 @@ public class InventoryJobTests
     public void LockedChestRefusesWithoutSkillOrKeyAndOpensWithItsKey()
     {
         Chest chest = null;
-        Player player = StartIn(delegate
+        Player player = StartIn("arena", delegate
         {
             chest = Ahead<Chest>("Chest", HudActionType.UnlockChest, typeof(Inventory), typeof(Lock), typeof(Chest));
             Lock lck = (Lock)chest.GetComponent(typeof(Lock));
@@ -248,7 +229,7 @@ public class InventoryJobTests
     [Fact]
     public void LockYieldsToTheSkillAtItsTierForExperienceUnlessItNeedsTheKey()
     {
-        Player player = StartIn(null);
+        Player player = StartIn("arena", null);
         Lock lck = (Lock)new GameObject("Lock").AddComponent(typeof(Lock));
         lck.isLocked = true;
         lck.KeyName = "it_ky_gate";
@@ -279,7 +260,7 @@ public class InventoryJobTests
     public void MerchantsStoreFromTheConversationSellsWhatThePlayerCanAffordAndBuysTheirGoods()
     {
         Store store = null;
-        Player player = StartIn(delegate
+        Player player = StartIn("arena", delegate
         {
             Conversation talk = Ahead<Conversation>("Merchant", HudActionType.Talk, typeof(Commoner), typeof(Conversation));
             TextAsset file = new TextAsset();
@@ -296,8 +277,7 @@ public class InventoryJobTests
 
         TapAction();
         Assert.Contains("Wares?", EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton(1));
-        EngineHost.Run(3f);
+        Tap(1, 3f);
         string screen = EngineHost.PrintScreen();
         Assert.Contains("Smithy", screen);
         Assert.Contains("Dagger\n10s\n", screen);

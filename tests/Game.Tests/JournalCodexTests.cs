@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The journal, the codex, the hint guide and the help (jobs J23-J25), opened from the options of a game in progress,
@@ -10,29 +11,9 @@ public class JournalCodexTests
     // The start scene's game-wide objects, then a new game in the arena, with the options open.
     internal static void StartGameWithOptions()
     {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        StartIn("arena", null);
         Player.GUI.ShowOptionsWindow();
         EngineHost.Frame();
-    }
-
-    internal static string Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button);
-        EngineHost.Run(0.2f);
-        return EngineHost.PrintScreen();
-    }
-
-    internal static string Tap(int button)
-    {
-        Assert.True(EngineHost.TapButton(button));
-        EngineHost.Run(0.2f);
-        return EngineHost.PrintScreen();
     }
 
     [Fact]
@@ -123,8 +104,7 @@ public class JournalCodexTests
         Game.Save(2);
 
         // a new game starts from nothing
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
         Assert.False(CodexEngine.GetCodexEntry("Characters", 1).isVisible);
         Assert.Equal(0, JournalEngine.GetJournalSize());
         Assert.Equal(0, Stats.QuestsCompleted);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The maps: the world map (PlayerMap, MapWindow) travelling through the loading screen, with the journey encounters
@@ -8,26 +9,12 @@ using Xunit;
 /// </summary>
 public class MapTests
 {
-    // A new game in an area of the city, whose scene the test may add to
+    // A new game in an area of the city; the other area's scene (when given) holds what the test adds
     static void StartIn(string area, string other, System.Action content)
     {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        if (other != null)
-        {
-            EngineHost.RegisterScene(other, delegate { Scenes.Area(other); content(); });
-        }
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
+        StartScene(other, content);
         Player.Character.Create(GenderType.Male);
-        Game.Play(area, "WP_" + area.Substring(2) + "_FROM_MAP");
-        EngineHost.Run(3f);
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
+        Enter(area);
     }
 
     // AR2800's encounter with the Fists: the cutscene that rv_2800_events plays, its cameras, waypoints and people

@@ -1,24 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// A new game, from "New Game" through character creation, the intro cinematic and the first area's intro.
 /// </summary>
 public class NewGameTests
 {
-    static void Tap(string text)
-    {
-        Assert.True(EngineHost.TapButton(text), text + " in\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.1f);
-    }
-
-    static void Tap(int button)
-    {
-        Assert.True(EngineHost.TapButton(button));
-        EngineHost.Run(0.1f);
-    }
-
     // Taps the centre of the picture drawn with that texture (the windows pick portraits and skills by touch).
     static void TapPicture(string texture)
     {
@@ -38,7 +27,7 @@ public class NewGameTests
         Scenes.RegisterAll();
         Application.LoadLevel(Constants.START_AREA_NAME);
         EngineHost.Run(3f);
-        Tap("New Game");
+        Tap("New Game", 0.1f);
     }
 
     static List<string> Kit()
@@ -56,31 +45,31 @@ public class NewGameTests
     public void NewCharacterIsMadeThenTheIntroPlaysAndTheFirstAreaOpens()
     {
         OpenCreation();
-        Tap("Create New Character");
-        Tap("Next >");                          // male
-        Tap("Next >");                          // white skin
-        Tap("Next >");                          // brown hair
-        Tap("Next >");                          // hairstyle
+        Tap("Create New Character", 0.1f);
+        Tap("Next >", 0.1f);                          // male
+        Tap("Next >", 0.1f);                          // white skin
+        Tap("Next >", 0.1f);                          // brown hair
+        Tap("Next >", 0.1f);                          // hairstyle
         for (int i = 0; i < 5; i++)
         {
-            Tap("Increase");
+            Tap("Increase", 0.1f);
         }
-        Tap("Next >");
-        TapPicture("wpnSword1Icon"); Tap("Add");
-        TapPicture("wpnShield1Icon"); Tap("Add");
+        Tap("Next >", 0.1f);
+        TapPicture("wpnSword1Icon"); Tap("Add", 0.1f);
+        TapPicture("wpnShield1Icon"); Tap("Add", 0.1f);
         TapPicture("skillCategoryRogueIcon");
-        TapPicture("sklTrap1Icon"); Tap("Add");
-        TapPicture("sklStealth1Icon"); Tap("Add");
-        TapPicture("sklUnlock1Icon"); Tap("Add");
-        Tap("Next >");
-        Tap("Tolan");
+        TapPicture("sklTrap1Icon"); Tap("Add", 0.1f);
+        TapPicture("sklStealth1Icon"); Tap("Add", 0.1f);
+        TapPicture("sklUnlock1Icon"); Tap("Add", 0.1f);
+        Tap("Next >", 0.1f);
+        Tap("Tolan", 0.1f);
         Assert.True(EngineHost.Type("Aldric of the Northern March"));
         EngineHost.Run(0.1f);
         Assert.Contains("[1: Aldric of the No]", EngineHost.PrintScreen());
-        Tap("Next >");
-        Tap("Choose Starter Pack");
-        Tap("Warrior Pack: $0.99");
-        Tap("Play");
+        Tap("Next >", 0.1f);
+        Tap("Choose Starter Pack", 0.1f);
+        Tap("Warrior Pack: $0.99", 0.1f);
+        Tap("Play", 0.1f);
 
         // the pack is not paid: after the wait the intro cinematic plays, its slides advance and a tap offers Skip
         EngineHost.Run(3f);
@@ -89,12 +78,12 @@ public class NewGameTests
         Assert.Contains("it remains the most powerful", EngineHost.PrintScreen());
         EngineHost.Tap(50, 50);
         EngineHost.Run(0.1f);
-        Tap("Continue");
+        Tap("Continue", 0.1f);
         EngineHost.Run(3f);
         Assert.Contains("straddle the vast Endless Lakes", EngineHost.PrintScreen());
         EngineHost.Tap(50, 50);
         EngineHost.Run(0.1f);
-        Tap("Skip >>");
+        Tap("Skip >>", 0.1f);
 
         // the first area: the party at its start, the area's intro, then the HUD
         EngineHost.Run(3f);
@@ -104,7 +93,7 @@ public class NewGameTests
         EngineHost.Run(25f);
         Assert.False(Cutscene.Playing);
         Assert.Contains("Stay close. Shar is no place to wander alone.", EngineHost.PrintScreen());   // Ashe, who joins
-        Tap(1);
+        Tap(1, 0.1f);
         EngineHost.Run(3f);
         Assert.True(Player.HUD.Visible);
         Assert.Contains("<Joystick>", EngineHost.PrintScreen());
@@ -124,45 +113,45 @@ public class NewGameTests
     public void AbilityAndSkillPointsAreSpentAndRefundedWithinTheRules()
     {
         OpenCreation();
-        Tap("Create New Character");
-        Tap("Next >"); Tap("Next >"); Tap("Next >"); Tap("Next >");
+        Tap("Create New Character", 0.1f);
+        Tap("Next >", 0.1f); Tap("Next >", 0.1f); Tap("Next >", 0.1f); Tap("Next >", 0.1f);
 
         // lowering an ability to the minimum of 3 gives its points back; raising stops at the maximum of 10
-        Tap("Dexterity (DEX)");
-        Tap("Decrease"); Tap("Decrease");
+        Tap("Dexterity (DEX)", 0.1f);
+        Tap("Decrease", 0.1f); Tap("Decrease", 0.1f);
         Assert.False(EngineHost.TapButton("Decrease"));
         Assert.Equal(3, Player.Character.GetAbility(AbilityType.Dexterity));
         Assert.Contains("Points: 7]", EngineHost.PrintScreen());
-        Tap("Strength (STR)");
+        Tap("Strength (STR)", 0.1f);
         for (int i = 0; i < 5; i++)
         {
-            Tap("Increase");
+            Tap("Increase", 0.1f);
         }
         Assert.Equal(10, Player.Character.GetAbility(AbilityType.Strength));
         Assert.DoesNotContain("Increase", EngineHost.PrintScreen());
         Assert.DoesNotContain("Next >", EngineHost.PrintScreen());
-        Tap("Reset");
+        Tap("Reset", 0.1f);
         Assert.Equal(5, Player.Character.GetAbility(AbilityType.Strength));
         Assert.Equal(5, Player.Character.GetAbilityPoints());
-        Tap("Endurance (END)");
+        Tap("Endurance (END)", 0.1f);
         for (int i = 0; i < 5; i++)
         {
-            Tap("Increase");
+            Tap("Increase", 0.1f);
         }
-        Tap("Next >");
+        Tap("Next >", 0.1f);
 
         // a skill removed or reset gives its point back; the name screen only follows when all are spent
-        TapPicture("wpnKnife1Icon"); Tap("Add");
+        TapPicture("wpnKnife1Icon"); Tap("Add", 0.1f);
         Assert.Equal(1, Player.Character.GetSkillRank(SkillType.Knife));
-        Tap("Remove");
+        Tap("Remove", 0.1f);
         Assert.Equal(0, Player.Character.GetSkillRank(SkillType.Knife));
         Assert.Equal(5, Player.Character.GetSkillPoints());
         foreach (string skill in new[] { "wpnKnife1Icon", "wpnSword1Icon", "wpnBlunt1Icon", "wpnAxe1Icon" })
         {
-            TapPicture(skill); Tap("Add");
+            TapPicture(skill); Tap("Add", 0.1f);
         }
         Assert.DoesNotContain("Next >", EngineHost.PrintScreen());
-        Tap("Reset");
+        Tap("Reset", 0.1f);
         Assert.Equal(0, Player.Character.GetSkillRank(SkillType.Axe));
         Assert.Equal(5, Player.Character.GetSkillPoints());
     }
@@ -171,35 +160,35 @@ public class NewGameTests
     public void AppearanceScreensFollowTheChoicesAndTheNameMustNotBeEmpty()
     {
         OpenCreation();
-        Tap("Create New Character");
-        Tap(2);                                 // female
-        Tap("Next >");
-        Tap(3);                                 // black skin: no hair colour to choose
-        Tap("Next >");
+        Tap("Create New Character", 0.1f);
+        Tap(2, 0.1f);                                 // female
+        Tap("Next >", 0.1f);
+        Tap(3, 0.1f);                                 // black skin: no hair colour to choose
+        Tap("Next >", 0.1f);
         Assert.Contains("Character Hair\nSelect your hairstyle.", EngineHost.PrintScreen());
-        Tap("< Previous");
+        Tap("< Previous", 0.1f);
         Assert.Contains("Character Skin Color", EngineHost.PrintScreen());
-        Tap("Next >");
-        Tap("Next >");
+        Tap("Next >", 0.1f);
+        Tap("Next >", 0.1f);
         for (int i = 0; i < 5; i++)
         {
-            Tap("Increase");
+            Tap("Increase", 0.1f);
         }
-        Tap("Next >");
+        Tap("Next >", 0.1f);
         foreach (string skill in new[] { "wpnKnife1Icon", "wpnSword1Icon", "wpnBlunt1Icon", "wpnAxe1Icon", "wpnBow1Icon" })
         {
-            TapPicture(skill); Tap("Add");
+            TapPicture(skill); Tap("Add", 0.1f);
         }
-        Tap("Next >");
+        Tap("Next >", 0.1f);
         Assert.Contains("[1: Devona]\n[2: Gaderian]", EngineHost.PrintScreen());
-        Tap("Gaderian");
+        Tap("Gaderian", 0.1f);
         Assert.True(EngineHost.Type(""));
         EngineHost.Run(0.1f);
         Assert.DoesNotContain("Next >", EngineHost.PrintScreen());
 
         // Cancel from the first screen returns to the start menu
-        Tap("< Previous"); Tap("< Previous"); Tap("< Previous"); Tap("< Previous"); Tap("< Previous"); Tap("< Previous");
-        Tap("Cancel");
+        Tap("< Previous", 0.1f); Tap("< Previous", 0.1f); Tap("< Previous", 0.1f); Tap("< Previous", 0.1f); Tap("< Previous", 0.1f); Tap("< Previous", 0.1f);
+        Tap("Cancel", 0.1f);
         Assert.Contains("[1: New Game]", EngineHost.PrintScreen());
         Assert.Null(Player.Character.Armour);
     }
@@ -217,11 +206,11 @@ public class NewGameTests
         foreach (string[] kit in kits)
         {
             OpenCreation();
-            Tap("Select Pre-Generated Character");
+            Tap("Select Pre-Generated Character", 0.1f);
             TapPicture(kit[0]);
             Assert.Contains(kit[1], EngineHost.PrintScreen());
-            Tap("Next >");
-            Tap("Play");
+            Tap("Next >", 0.1f);
+            Tap("Play", 0.1f);
             EngineHost.Run(3f);
             Assert.Equal("cinematic0", Application.loadedLevelName);
             Assert.Equal(kit[1], Player.Character.firstName);

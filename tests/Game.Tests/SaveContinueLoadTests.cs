@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Saving (the options window, the conversation's autosave), the start menu's Continue and Load Game, and the death
@@ -7,12 +8,6 @@ using Xunit;
 /// </summary>
 public class SaveContinueLoadTests
 {
-    static void Tap(string text)
-    {
-        Assert.True(EngineHost.TapButton(text), text + " in\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
-    }
-
     // The start menu, then a new game in the arena, which holds a chest with 30 coins.
     static void StartGameInArena()
     {
@@ -29,8 +24,7 @@ public class SaveContinueLoadTests
         Application.LoadLevel(Constants.START_AREA_NAME);
         EngineHost.Run(5f);
         Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        Enter("arena");
     }
 
     static Chest FindChest()
@@ -95,11 +89,9 @@ public class SaveContinueLoadTests
 
         // the list: the empty (dimmed) auto save slot does not load, slot 2 does
         Tap("Load Game");
-        Assert.True(EngineHost.TapButton(1));
-        EngineHost.Run(2f);
+        Tap(1, 2f);
         Assert.Contains("Load Game", EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton(3));
-        EngineHost.Run(5f);
+        Tap(3, 5f);
 
         Assert.Equal("arena", Application.loadedLevelName);
         player = Player.Character;

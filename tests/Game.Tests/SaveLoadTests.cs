@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Saving a game to a slot and loading it back (Game.Save/Load, Level, ByteStream), through the scenes the start
@@ -7,22 +8,10 @@ using Xunit;
 /// </summary>
 public class SaveLoadTests
 {
-    // The start scene's game-wide objects, then a new game in the arena.
-    static void StartGameInArena()
-    {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
-    }
-
     [Fact]
     public void SavedGameLoadsBackThePlayerThePlotAndWhereThePartyStood()
     {
-        StartGameInArena();
+        StartIn("arena", null);
         Assert.Equal("arena", Application.loadedLevelName);
         Player player = Player.Character;
         player.firstName = "Zayd";
@@ -55,7 +44,7 @@ public class SaveLoadTests
     [Fact]
     public void LoadingAnEmptySlotIsRefusedAndTheGameGoesOn()
     {
-        StartGameInArena();
+        StartIn("arena", null);
         PlotTable.SetPlotFlag("MQ101_MATHIS", "Talked", 1);
 
         Assert.False(GameDirectory.ContainsSave(5));

@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The settings (SettingsWindow, Settings): from the start menu's settings icon and from the options in game; the
@@ -8,20 +9,6 @@ using Xunit;
 /// </summary>
 public class SettingsTests
 {
-    static void StartToMenu(string data)
-    {
-        EngineHost.PersistentDataPath = data;
-        Scenes.RegisterAll();
-        Application.LoadLevel(Scenes.First);
-        EngineHost.Run(5f);
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button);
-        EngineHost.Run(0.1f);
-    }
-
     // taps the n-th slider of the screen at a fraction of its width
     static void Slide(int n, float fraction)
     {
@@ -41,28 +28,27 @@ public class SettingsTests
     public void SettingsChangedAtTheStartMenuAreSavedAndReadBackAtTheNextStart()
     {
         string data = TestEngine.Reset();
-        StartToMenu(data);
-        Assert.True(EngineHost.TapButton(5));   // the settings icon
-        EngineHost.Run(0.1f);
+        StartToMenu();
+        Tap(5, 0.1f);   // the settings icon
         Assert.Contains("Graphics Settings\nTextures Detail:\nGraphics Detail:\nLighting Detail:\n[8: High]\n[9: High]\n[10: Medium]", EngineHost.PrintScreen());
 
         // high graphics with high lighting is heavy: the warning shows, Continue keeps it
-        Assert.True(EngineHost.TapButton(10));
-        EngineHost.Run(0.1f);
+        Tap(10, 0.1f);
         Assert.Contains("Warning", EngineHost.PrintScreen());
-        Tap("Continue");
-        Tap("Sound");
+        Tap("Continue", 0.1f);
+        Tap("Sound", 0.1f);
         Slide(1, 0.9f);
         Slide(2, 0.2f);
-        Tap("Controls");
-        Tap("Off");
-        Tap("Close");
+        Tap("Controls", 0.1f);
+        Tap("Off", 0.1f);
+        Tap("Close", 0.1f);
         Assert.Contains("[1: New Game]", EngineHost.PrintScreen());
 
         // the program starts again
         EngineHost.Reset();
         AudioListener.volume = 1f;
-        StartToMenu(data);
+        EngineHost.PersistentDataPath = data;
+        StartToMenu();
         Assert.Equal(SettingsType.High, Settings.LightingDetail);
         Assert.Equal(0.9f, Settings.MusicVolume, 2);
         Assert.True(Settings.TouchMovement);
@@ -72,54 +58,48 @@ public class SettingsTests
     [Fact]
     public void ResetRestoresTheDefaultsOfEveryValueOnItsTabOnly()
     {
-        StartToMenu(TestEngine.Reset());
-        Assert.True(EngineHost.TapButton(5));
-        EngineHost.Run(0.1f);
+        TestEngine.Reset();
+        StartToMenu();
+        Tap(5, 0.1f);
 
         // the warning's Reset puts the graphics tab back
-        Assert.True(EngineHost.TapButton(10));
-        EngineHost.Run(0.1f);
-        Tap("Reset");
+        Tap(10, 0.1f);
+        Tap("Reset", 0.1f);
         Assert.Equal(SettingsType.Medium, Settings.LightingDetail);
         Assert.DoesNotContain("Warning", EngineHost.PrintScreen());
 
-        Tap("Sound");
-        Tap("On");
+        Tap("Sound", 0.1f);
+        Tap("On", 0.1f);
         Slide(1, 0.75f);
         Slide(2, 0.25f);
         Settings.Verbose = true;
-        Tap("Reset");
+        Tap("Reset", 0.1f);
         Assert.Contains("[8: On]\nslider 0.5\nslider 1", EngineHost.PrintScreen());
         Assert.True(Settings.Verbose);   // the Game tab's value is left alone
 
-        Tap("Controls");
-        Tap("On");
-        Tap("Off");
+        Tap("Controls", 0.1f);
+        Tap("On", 0.1f);
+        Tap("Off", 0.1f);
         Slide(1, 0.75f);
         Assert.Contains("[8: On]\n[9: Off]\nslider 3.5", EngineHost.PrintScreen());
-        Tap("Reset");
+        Tap("Reset", 0.1f);
         Assert.Contains("[8: Off]\n[9: On]\nslider 2", EngineHost.PrintScreen());
     }
 
     [Fact]
     public void SettingsFromTheOptionsInGameCloseBackToTheOptionsAndAreSaved()
     {
-        string data = TestEngine.Reset();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play("arena", "WP_ARENA_FROM_MAP");
-        EngineHost.Run(3f);
+        StartIn("arena", null);
+        string data = EngineHost.PersistentDataPath;
 
         Player.GUI.ShowOptionsWindow();
         EngineHost.Run(0.1f);
-        Tap("Settings");
-        Tap("Game");
-        Tap("Medium");
+        Tap("Settings", 0.1f);
+        Tap("Game", 0.1f);
+        Tap("Medium", 0.1f);
         Assert.Equal(SettingsType.High, Settings.Difficulty);
         Assert.False(File.Exists(Path.Combine(data, "settings")));
-        Tap("Close");
+        Tap("Close", 0.1f);
         Assert.True(File.Exists(Path.Combine(data, "settings")));
         Assert.Contains("Save Game", EngineHost.PrintScreen());
         Assert.DoesNotContain("Game Settings", EngineHost.PrintScreen());

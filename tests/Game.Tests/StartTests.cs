@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The start, as the start program drives it: the logo, the Unity logo, the start menu, and the credits from the
@@ -26,27 +27,22 @@ public class StartTests
         Assert.Contains("Version", menu);
 
         // the web icon opens the web menu; "< Back" returns
-        Assert.True(EngineHost.TapButton(4));
-        EngineHost.Run(0.1f);
+        Tap(4, 0.1f);
         Assert.Contains("[1: Credits]\n[2: www.gamemaker.example]\n[3: < Back]", EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton("< Back"));
-        EngineHost.Run(0.1f);
+        Tap("< Back", 0.1f);
         Assert.Contains("[1: New Game]", EngineHost.PrintScreen());
 
         // a save in the last slot: the menu offers to continue once it starts again
         File.WriteAllText(Path.Combine(data, "Slot0", "game.sav"), "");
 
         // the credits roll in the "end" area, then the game restarts to the menu
-        Assert.True(EngineHost.TapButton(4));
-        EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton("Credits"));
-        EngineHost.Run(3f);
+        Tap(4, 0.1f);
+        Tap("Credits", 3f);
         Assert.Equal("end", Application.loadedLevelName);
         Assert.Contains("Thank you for playing!", EngineHost.PrintScreen());
         EngineHost.Tap(500, 100);
         EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton("Skip >>"));
-        EngineHost.Run(3f);
+        Tap("Skip >>", 3f);
         Assert.Equal("start", Application.loadedLevelName);
         Assert.Contains("[1: Continue Game]\n[2: New Game]\n[3: Load Game]\n[4: Store and Free Stuff]", EngineHost.PrintScreen());
         Assert.Single(Object.FindObjectsOfType(typeof(Player)));

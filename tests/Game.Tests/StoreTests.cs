@@ -2,6 +2,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The Ossian Store and the licences: the store stand-in answers not paid unless the test itself says otherwise.
@@ -13,9 +14,7 @@ public class StoreTests
         TestEngine.Reset();
         StoreLicenseManager.AnswerPaid(false);
         ForgetLicenses();
-        Scenes.RegisterAll();
-        Application.LoadLevel(Scenes.First);
-        EngineHost.Run(5f);
+        StartToMenu();
     }
 
     // the licences file is read again, as when the program starts anew
@@ -28,11 +27,9 @@ public class StoreTests
     public void BuyingFromTheStartMenuIsRefusedAndGrantsNothing()
     {
         StartAtMenu();
-        Assert.True(EngineHost.TapButton("Store and Free Stuff"));
-        EngineHost.Run(0.1f);
+        Tap("Store and Free Stuff", 0.1f);
         Assert.Contains("Warrior Pack", EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton("Buy for $0.99"));
-        EngineHost.Run(0.1f);
+        Tap("Buy for $0.99", 0.1f);
         Assert.Contains("... Connecting to Store ...", EngineHost.PrintScreen());
         EngineHost.Run(1.5f);
         string screen = EngineHost.PrintScreen();
@@ -41,26 +38,19 @@ public class StoreTests
         Assert.False(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
 
         // a code-locked product: the code typed is sent, and refused
-        Assert.True(EngineHost.TapButton("Return to Store"));
-        EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton(5));
-        EngineHost.Run(0.1f);
+        Tap("Return to Store", 0.1f);
+        Tap(5, 0.1f);
         Assert.Contains("Purse of Plenty", EngineHost.PrintScreen());
-        Assert.True(EngineHost.TapButton("Buy for $0.99"));
-        EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton(1));
-        EngineHost.Run(0.1f);
+        Tap("Buy for $0.99", 0.1f);
+        Tap(1, 0.1f);
         Assert.True(EngineHost.Type("free4all"));
         EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton("Next >"));
-        EngineHost.Run(1.5f);
+        Tap("Next >", 1.5f);
         Assert.Contains("The unlock code FREE4ALL is not valid.", EngineHost.PrintScreen());
 
         // a restore finds nothing
-        Assert.True(EngineHost.TapButton("Return to Store"));
-        EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton("Restore"));
-        EngineHost.Run(1.5f);
+        Tap("Return to Store", 0.1f);
+        Tap("Restore", 1.5f);
         Assert.Contains("Successful Restore", EngineHost.PrintScreen());
         Assert.Empty(LicenseEngine.GetRestoredProducts());
         for (int i = 0; i < LicenseEngine.GetProductCount(); i++)
@@ -101,16 +91,14 @@ public class StoreTests
         StoreLicenseManager.AnswerPaid(true);
         foreach (string button in new[] { "New Game", "Select Pre-Generated Character", "Next >", "Choose Starter Pack", "Warrior Pack: $0.99", "Play" })
         {
-            Assert.True(EngineHost.TapButton(button), button + " in\n" + EngineHost.PrintScreen());
-            EngineHost.Run(0.1f);
+            Tap(button, 0.1f);
         }
         EngineHost.Run(3f);
         StoreLicenseManager.AnswerPaid(false);
         Assert.True(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
         EngineHost.Tap(50, 50);
         EngineHost.Run(0.1f);
-        Assert.True(EngineHost.TapButton("Skip >>"));
-        EngineHost.Run(30f);
+        Tap("Skip >>", 30f);
         Assert.Equal("AR1000", Application.loadedLevelName);
         Assert.Equal("it_ar_chainmail", Player.Character.Armour.name);
         Assert.True(Player.Inventory.GetInventoryItem("it_wp_longsword_hero").IsEquipped());

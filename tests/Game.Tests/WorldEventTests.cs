@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The scripted world (J16, J17, J21, J22): cutscenes and chapter cinematics, area events and triggers, doors,
@@ -8,35 +9,6 @@ using Xunit;
 /// </summary>
 public class WorldEventTests
 {
-    // A new game entering an area, whose scene the test adds to, with plot flags ("VAR|FLAG") set
-    static void StartIn(string area, System.Action content, params string[] flags)
-    {
-        TestEngine.Reset();
-        Scenes.RegisterAll();
-        EngineHost.RegisterScene(area, delegate { Scenes.Area(area); if (content != null) content(); });
-        Application.LoadLevel(Constants.START_AREA_NAME);
-        EngineHost.Frame();
-        Player.Character.Create(GenderType.Male);
-        Game.Play(area, "WP_" + area.Substring(2) + "_FROM_MAP");
-        foreach (string flag in flags)
-        {
-            PlotTable.SetPlotFlag(Script.GetListItem(flag, 1), Script.GetListItem(flag, 2), 1);
-        }
-        EngineHost.Run(3f);
-    }
-
-    static void Tap(string button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
-    }
-
-    static void Tap(int button)
-    {
-        Assert.True(EngineHost.TapButton(button), button + " not on\n" + EngineHost.PrintScreen());
-        EngineHost.Run(0.2f);
-    }
-
     static GameObject At(GameObject go, float x, float z)
     {
         go.transform.position = new Vector3(x, 0f, z);
