@@ -30,7 +30,6 @@ namespace UnityEngine
     /// <summary>An operation that is already complete.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
     }
 

@@ -149,11 +149,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Answers as a unit box around its transform.</summary>
-    public class MeshCollider : Collider
-    {
-    }
-
     public class SphereCollider : Collider
     {
         public Vector3 center = Vector3.zero;
@@ -168,27 +163,6 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
-
-        internal override bool Segment(out Vector3 a, out Vector3 b, out float r)
-        {
-            return Capsule(center, radius, height, direction, out a, out b, out r);
-        }
-    }
-
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4
-    }
-
     /// <summary>Moves its transform freely (walls do not stop it) and stays on the ground: no gravity.</summary>
     public class CharacterController : Collider
     {
@@ -198,23 +172,17 @@ namespace UnityEngine
         Vector3 lastVelocity;
 
         public Vector3 velocity { get { return lastVelocity; } }
-        public bool isGrounded { get { return true; } }
 
         internal override bool Segment(out Vector3 a, out Vector3 b, out float r)
         {
             return Capsule(center, radius, height, 1, out a, out b, out r);
         }
 
-        /// <summary>Moves by speed * Time.deltaTime along the ground (the y of speed is ignored).</summary>
+        /// <summary>Moves by speed * Time.deltaTime along the ground (the y of speed is ignored) and sends
+        /// OnControllerColliderHit for each solid collider it then touches.</summary>
         public bool SimpleMove(Vector3 speed)
         {
-            Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
-            return true;
-        }
-
-        /// <summary>Moves by motion and sends OnControllerColliderHit for each solid collider it then touches.</summary>
-        public CollisionFlags Move(Vector3 motion)
-        {
+            Vector3 motion = new Vector3(speed.x, 0f, speed.z) * Time.deltaTime;
             transform.position = transform.position + motion;
             lastVelocity = Time.deltaTime > 0f ? motion * (1f / Time.deltaTime) : Vector3.zero;
             List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
@@ -228,7 +196,7 @@ namespace UnityEngine
                 if (this == null) break;
                 gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
             }
-            return CollisionFlags.Below;
+            return true;
         }
     }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+    public enum ScaleMode { StretchToFill = 0, ScaleToFit = 2 }
 
     public static class GUI
     {
@@ -197,7 +197,6 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public Texture image { get; set; }
 
-        public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(Texture image) { this.image = image; }
         public GUIContent(string text, Texture image) { this.text = text; this.image = image; }

@@ -26,7 +26,6 @@ namespace UnityEngine
         public Material material
         {
             get { if (materialValue == null) materialValue = new Material { name = "Font Material" }; return materialValue; }
-            set { materialValue = value; }
         }
 
         internal override Rect Inset()

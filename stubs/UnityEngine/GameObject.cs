@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool dying;        // being destroyed: no longer active
         Transform transformValue;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset)
         {
@@ -72,8 +71,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type);
             Attach(c);
             EngineHost.Refresh(c);
@@ -105,10 +103,8 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 
-        public Component[] GetComponentsInChildren(Type type) { return Collect(type, true, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, true, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return (T[])(object)Collect(typeof(T), true, false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return (T[])(object)Collect(typeof(T), true, includeInactive); }
 
         // Components of the type on this object (and, depth first, its children), as an array of that type.
         Component[] Collect(Type type, bool children, bool includeInactive)

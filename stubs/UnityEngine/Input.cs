@@ -42,8 +42,6 @@ namespace UnityEngine
         public bool done { get; internal set; }
         public bool active { get; set; }
 
-        public static bool visible { get { return EngineHost.keyboard != null && EngineHost.keyboard.active; } }
-
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
         {
             EngineHost.keyboard = new TouchScreenKeyboard { text = text ?? "", active = true };

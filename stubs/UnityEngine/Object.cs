@@ -81,13 +81,12 @@ namespace UnityEngine
     {
         public static bool operator ==(TrackedReference a, TrackedReference b) { return ReferenceEquals(a, b); }
         public static bool operator !=(TrackedReference a, TrackedReference b) { return !ReferenceEquals(a, b); }
-        public static implicit operator bool(TrackedReference r) { return !ReferenceEquals(r, null); }
     }
 
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+    public enum HideFlags { None = 0, DontSave = 4 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum Space { World = 0, Self = 1 }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum ThreadPriority { Low = 0, Normal = 2, High = 4 }
+    public enum NetworkReachability { NotReachable = 0 }
 }

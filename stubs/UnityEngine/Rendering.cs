@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
     public class Camera : Behaviour
     {
@@ -106,7 +106,6 @@ namespace UnityEngine
                 for (int i = 0; i < mats.Length; i++) if (mats[i] == null) mats[i] = new Material { name = name };
                 return (Material[])mats.Clone();
             }
-            set { sharedMaterials = value; }
         }
     }
 
@@ -222,7 +221,6 @@ namespace UnityEngine
         public Mesh mesh
         {
             get { if (meshValue == null) meshValue = new Mesh { name = name }; return meshValue; }
-            set { meshValue = value; }
         }
     }
 

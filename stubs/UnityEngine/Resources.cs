@@ -219,7 +219,6 @@ namespace UnityEngine
                                 resourcesPath = Path.Combine(d.FullName, "src", "Assets", "Resources");
                 return resourcesPath;
             }
-            set { resourcesPath = value; Resources.ClearCache(); }
         }
     }
 }

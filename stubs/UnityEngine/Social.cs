@@ -9,13 +9,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
@@ -24,7 +18,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IAchievement
     {
         string id { get; set; }
-        double percentCompleted { get; set; }
         bool completed { get; }
     }
 
@@ -33,7 +26,6 @@ namespace UnityEngine.SocialPlatforms
         ILocalUser localUser { get; }
         void ReportProgress(string achievementID, double progress, Action<bool> callback);
         void LoadAchievements(Action<IAchievement[]> callback);
-        void ShowAchievementsUI();
     }
 
     /// <summary>The platform Unity uses where no other is active.</summary>
@@ -63,8 +55,6 @@ namespace UnityEngine.SocialPlatforms
             if (callback != null) callback(list.ToArray());
         }
 
-        public void ShowAchievementsUI() { EngineHost.PlatformCalls.Add("Social.ShowAchievementsUI"); }
-
         static Dictionary<string, double> Load()
         {
             Dictionary<string, double> all = new Dictionary<string, double>();
@@ -81,8 +71,6 @@ namespace UnityEngine.SocialPlatforms
 
         sealed class LocalUser : ILocalUser
         {
-            public string userName { get { return "Local User"; } }
-            public string id { get { return "0"; } }
             public bool authenticated { get; private set; }
             public void Authenticate(Action<bool> callback)
             {
@@ -124,6 +112,5 @@ namespace UnityEngine
         public static ILocalUser localUser { get { return Active.localUser; } }
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
         public static void LoadAchievements(Action<IAchievement[]> callback) { Active.LoadAchievements(callback); }
-        public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
         public float progress { get { return 1f; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
         public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
 
