@@ -192,10 +192,10 @@ public static class Scenes
         game.characterBillBoard = Prefab("characterBillBoard", typeof(HudBillboard));
         game.characterHealthBar = Prefab("characterHealthBar", typeof(FloatingHealthBar));
         game.characterTargetCircle = Prefab("characterTargetCircle", typeof(Animation));
-        game.beaconDoor = Prefab("beaconDoor");
-        game.beaconMerchant = Prefab("beaconMerchant");
-        game.beaconQuest = Prefab("beaconQuest");
-        game.beaconSecret = Prefab("beaconSecret");
+        game.beaconDoor = Prefab("beaconDoor", typeof(MeshRenderer));
+        game.beaconMerchant = Prefab("beaconMerchant", typeof(MeshRenderer));
+        game.beaconQuest = Prefab("beaconQuest", typeof(MeshRenderer));
+        game.beaconSecret = Prefab("beaconSecret", typeof(MeshRenderer));
         game.shadowPlane = Prefab("shadowPlane", typeof(MeshRenderer));
         game.shadowProjector = Prefab("shadowProjector");
         Fill(go);
@@ -228,12 +228,16 @@ public static class Scenes
             typeof(SpellIceBlast), typeof(SpellIceBlizzard), typeof(SpellEarthTremor), typeof(SpellEarthquake), typeof(SpellEarthWrath),
             typeof(SpellCurseMisfortune), typeof(SpellCurseCondemn), typeof(SpellCurseDamnation), typeof(SpellArcaneShield),
             typeof(SpellArcaneBarrier), typeof(SpellArcaneAegis), typeof(SpellHeal), typeof(SpellHealPurge), typeof(SpellHealRenewal) })
-            Object(t.Name, spells, t);
+            // its visual effect: the first child, shown while the spell is cast (Spell.ShowVisualEffect)
+            Inactive(Object("Mesh", Object(t.Name, spells, t).transform, typeof(MeshRenderer)));
         Transform skills = Object("Skills", go.transform).transform;
         foreach (Type t in new[] { typeof(SkillStealth), typeof(SkillStealing), typeof(SkillTrap) })
             Object(t.Name, skills, t);
 
         Player player = (Player)go.GetComponent(typeof(Player));
+        // the hit and blood effects it shows at its chest (PlayerModel then looks for the model's own "DAMAGE_CHEST")
+        player.visualSet = (VisualSet)Prefab("Sets/vs_creature").GetComponent(typeof(VisualSet));
+        player.ChestNode = Object("DAMAGE_CHEST", go.transform).transform;
         player.defaultWeapon = (InventoryItemWeapon)((GameObject)Resources.Load("Items/it_wp_fist")).GetComponent(typeof(InventoryItemWeapon));
         player.enemyScanner = (EnemyScanner)Object("EnemyScanner", go.transform, typeof(EnemyScanner)).GetComponent(typeof(EnemyScanner));
         player.enemyScanner.player = player;

@@ -149,15 +149,14 @@ public class CombatTests
     {
         StartFight(0, false);
         Player player = Player.Character;
-        GameObject spell = Scenes.Object("Heal", player.transform.Find("Spells"), typeof(SpellHeal));
-        Scenes.Object("vfx", spell.transform);
+        Spell spell = (Spell)player.transform.Find("Spells/SpellHeal").GetComponent(typeof(SpellHeal));
         player.ApplyHealthAdjustment(5);
         Assert.Equal(25, player.GetMaxHealthPoints());
         player.ApplyDamage(null, Damage.Array(DamageType.Slashing, 12), DeathType.Normal);
         Assert.Equal(8, player.GetHealthPoints());
 
         int mana = player.GetManaPoints();
-        Assert.True(player.ActionCastSpell((Spell)spell.GetComponent(typeof(SpellHeal))));
+        Assert.True(player.ActionCastSpell(spell));
         EngineHost.Run(1.5f);
         Assert.InRange(player.GetHealthPoints(), 23, 24);
         Assert.InRange(player.GetManaPoints(), mana - 9, mana - 7);
@@ -166,6 +165,9 @@ public class CombatTests
         EngineHost.Run(10f);
         Assert.Equal(25, player.GetHealthPoints());
         Assert.Equal(player.GetMaxManaPoints(), player.GetManaPoints());
+
+        // the cast is over: the player is free to cast again
+        Assert.True(player.ActionCastSpell(spell));
     }
 
     [Fact]

@@ -238,9 +238,15 @@ public class WorldEventTests
             ((Placeable)lever.GetComponent(typeof(Placeable))).Events = (EventScript)lever.AddComponent(typeof(pv_1404_lever1));
         });
 
-        // the trap at the entry springs on the player and is gone
+        // the trap at the entry springs on the player and is gone; the blood it drew shows a moment at the chest
         EngineHost.Run(1f);
         Assert.True(Player.Character.GetHealthPoints() < Player.Character.GetMaxHealthPoints());
+        Transform chest = Player.Object.transform.Find("DAMAGE_CHEST");
+        Assert.Single(chest.GetComponentsInChildren<Transform>());
+        Player.Character.ShowVisualEffect(VisualEffectType.Blood, 1f);
+        Assert.Equal(2, chest.GetComponentsInChildren<Transform>().Length);   // the chest and one splatter
+        EngineHost.Run(0.5f);
+        Assert.Single(chest.GetComponentsInChildren<Transform>());
         Assert.Equal(2, Object.FindObjectsOfType(typeof(TrapSpike)).Length);
 
         // the next one needs rank 2 of Disarm Traps
@@ -327,7 +333,8 @@ public class WorldEventTests
         {
             foreach (int difficulty in new[] { 5, 6 })
             {
-                GameObject go = Scenes.Object("Secret " + difficulty, null);
+                GameObject go = Scenes.Object("Secret " + difficulty, null, typeof(Beacon));
+                ((Beacon)go.GetComponent(typeof(Beacon))).beaconType = BeaconType.Secret;
                 Scenes.Object("Model", go.transform, typeof(MeshRenderer)).SetActive(false);
                 GameObject trigger = Scenes.Object("Trigger", go.transform, typeof(SphereCollider), typeof(TriggerSecret));
                 ((SphereCollider)trigger.collider).isTrigger = true;
@@ -347,6 +354,10 @@ public class WorldEventTests
         EngineHost.Run(0.5f);
         Assert.True(GameObject.Find("/Secret 5").transform.Find("Model").gameObject.activeSelf);
         Assert.False(GameObject.Find("/Secret 6").transform.Find("Model").gameObject.activeSelf);
+        // its beacon shows, pulsing between its small and large sizes
+        Transform beacon = GameObject.Find("/Secret 5/Beacon").transform;
+        Assert.True(beacon.gameObject.activeSelf);
+        Assert.InRange(beacon.localScale.x, 0.8f, 0.9f);
         Assert.Equal(xp + Constants.XP_SECRET_FOUND, Player.Character.GetXP());
         Assert.Equal(found + 1, Stats.SecretsFound);
         string messages = "";
