@@ -207,6 +207,9 @@ public class NewGameTests
         {
             OpenCreation();
             Tap("Select Pre-Generated Character", 0.1f);
+            TapPicture("portrait45");                 // Lysa, a knife fighter, picked and left from the starter packs
+            Tap("Next >", 0.1f);
+            Tap("< Previous", 0.1f);
             TapPicture(kit[0]);
             Assert.Contains(kit[1], EngineHost.PrintScreen());
             Tap("Next >", 0.1f);

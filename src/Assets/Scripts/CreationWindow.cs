@@ -841,6 +841,7 @@ public class CreationWindow : Window
 			PlaySound(Player.GUI.guiSoundClickButton);
 			if (isUsingPregenChar)
 			{
+				CreateDefaultCharacter();
 				screenNumber = 8;
 			}
 			else
