@@ -228,4 +228,14 @@ namespace UnityEngine
     {
         public static bool fog { get; set; }
     }
+
+    /// <summary>The quality level and the texture size limit (0 full size, 1 half...): only held.</summary>
+    public static class QualitySettings
+    {
+        static int level;
+
+        public static int masterTextureLimit { get; set; }
+        public static void SetQualityLevel(int index) { level = index; }
+        public static int GetQualityLevel() { return level; }
+    }
 }

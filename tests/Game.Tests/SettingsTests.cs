@@ -36,6 +36,10 @@ public class SettingsTests
         Tap(10, 0.1f);
         Assert.Contains("Warning", EngineHost.PrintScreen());
         Tap("Continue", 0.1f);
+        Tap(8, 0.1f);   // textures and graphics down to Low: the engine takes them at once
+        Tap(9, 0.1f);
+        Assert.Equal(2, QualitySettings.masterTextureLimit);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
         Tap("Sound", 0.1f);
         Slide(1, 0.9f);
         Slide(2, 0.2f);
@@ -47,12 +51,16 @@ public class SettingsTests
         // the program starts again
         EngineHost.Reset();
         AudioListener.volume = 1f;
+        QualitySettings.masterTextureLimit = 0;
+        QualitySettings.SetQualityLevel(0);
         EngineHost.PersistentDataPath = data;
         StartToMenu();
         Assert.Equal(SettingsType.High, Settings.LightingDetail);
         Assert.Equal(0.9f, Settings.MusicVolume, 2);
         Assert.True(Settings.TouchMovement);
         Assert.Equal(0.2f, AudioListener.volume, 2);
+        Assert.Equal(2, QualitySettings.masterTextureLimit);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
     }
 
     [Fact]

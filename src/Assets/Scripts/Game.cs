@@ -409,6 +409,10 @@ public class Game : MonoBehaviour
         {
             mainCamera.Effect(CameraEffectType.Bloom, mainCamera.camera.enabled);
         }
+        // graphics detail picks the quality level, then texture detail halves the textures once per step below high
+        // (a quality level carries its own texture limit, so the level goes first)
+        QualitySettings.SetQualityLevel((int)Settings.GraphicDetail);
+        QualitySettings.masterTextureLimit = (int)SettingsType.High - (int)Settings.TextureDetail;
         // master volume: the listener does not keep it between runs
         AudioListener.volume = Settings.Volume;
     }
