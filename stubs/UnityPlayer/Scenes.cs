@@ -157,6 +157,41 @@ public static class Scenes
             ((Conversation)intro.GetComponent(typeof(Conversation))).ConversationFile = Text("Conversations/dlg_ashe_ar1000");
             Object("WP_1000_CUT1_ASHE_START", null).transform.position = new Vector3(1.1f, 0f, 0f);
         }
+        // the journey encounters that rv_2800_events plays: the Fists, the bounty hunters and Javed's goons
+        if (name == "AR2800")
+        {
+            rv_2800_events encounters = (rv_2800_events)GameObject.Find("/Events - Area Enter").GetComponent(typeof(rv_2800_events));
+            encounters.fistCutscene = Encounter(typeof(mv_2800_enc1), "Cutscene - Fists",
+                "WP_2800_ENC1_FIST1", "WP_2800_ENC1_FANATIC1", "WP_2800_ENC1_FANATIC2", "WP_2800_ENC1_FANATIC3");
+            encounters.bountyCutscene = Encounter(typeof(mv_2800_enc2), "Cutscene - Bounty Hunters",
+                "WP_2800_ENC2_LEADER", "WP_2800_ENC2_HUNTER1", "WP_2800_ENC2_HUNTER2", "WP_2800_ENC2_ARCHER1", "WP_2800_ENC2_ARCHER2");
+            encounters.javedCutscene = Encounter(typeof(mv_2800_enc3), "Cutscene - Goons",
+                "WP_2800_ENC3_SORCERER", "WP_2800_ENC3_GNASHER", "WP_2800_ENC3_GOON1", "WP_2800_ENC3_GOON2");
+        }
+    }
+
+    // A journey encounter: its cutscene, the waypoints its people stand at, and their blueprints: blank enemies with
+    // the model, shaders and (unarmed) weapon that an enemy's code looks up.
+    static Cutscene Encounter(Type cutsceneType, string name, params string[] waypoints)
+    {
+        foreach (string waypoint in waypoints)
+        {
+            Object(waypoint, null);
+        }
+        Cutscene cutscene = Cutscene(cutsceneType, name, null);
+        foreach (FieldInfo f in cutsceneType.GetFields())
+            if (f.FieldType == typeof(GameObject))
+            {
+                GameObject blueprint = Prefab(f.Name, typeof(Enemy), typeof(ShaderManager), typeof(ShaderSetDiffuse));
+                if (blueprint.transform.Find("Model") == null)
+                {
+                    Object("Model", blueprint.transform, typeof(Animation), typeof(MeshRenderer));
+                }
+                ((ShaderManager)blueprint.GetComponent(typeof(ShaderManager))).shaders = (ShaderSet)blueprint.GetComponent(typeof(ShaderSetDiffuse));
+                ((Enemy)blueprint.GetComponent(typeof(Enemy))).weaponBlueprint = (InventoryItemWeapon)Prefab("Items/it_wp_fist").GetComponent(typeof(InventoryItemWeapon));
+                f.SetValue(cutscene, blueprint);
+            }
+        return cutscene;
     }
 
     /// <summary>

@@ -17,27 +17,6 @@ public class MapTests
         Enter(area);
     }
 
-    // AR2800's encounter with the Fists: the cutscene that rv_2800_events plays, its cameras, waypoints and people
-    static void FistsEncounter()
-    {
-        foreach (string waypoint in new[] { "WP_2800_ENC1_FIST1", "WP_2800_ENC1_FANATIC1", "WP_2800_ENC1_FANATIC2", "WP_2800_ENC1_FANATIC3" })
-        {
-            Scenes.Object(waypoint, null);
-        }
-        mv_2800_enc1 cutscene = (mv_2800_enc1)Scenes.Cutscene(typeof(mv_2800_enc1), "Cutscene - Fists", null);
-        cutscene.fistBlueprint = Person("fistBlueprint");
-        cutscene.fanaticBlueprint = Person("fanaticBlueprint");
-        cutscene.fanaticGirlBlueprint = Person("fanaticGirlBlueprint");
-        ((rv_2800_events)GameObject.Find("/Events - Area Enter").GetComponent(typeof(rv_2800_events))).fistCutscene = cutscene;
-    }
-
-    static GameObject Person(string blueprint)
-    {
-        GameObject prefab = Scenes.Prefab(blueprint, typeof(Enemy));
-        Scenes.Object("Model", prefab.transform, typeof(Animation));
-        return prefab;
-    }
-
     // An area map: fog over the ground around the party's waypoint, a pin near it, one far off and one hidden
     static void MapWithFogAndPins()
     {
@@ -109,7 +88,7 @@ public class MapTests
     [Fact]
     public void JourneyToTheDocksIsInterruptedOnceByTheFistsAndCanBeContinued()
     {
-        StartIn("AR1100", "AR2800", FistsEncounter);
+        StartIn("AR1100", null, null);
         Player.Map.ShowMapPoint("AR1400", true, false);
         Player.GUI.ShowMapWindow(0, false);
         EngineHost.Run(0.2f);
