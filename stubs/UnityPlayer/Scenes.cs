@@ -171,7 +171,7 @@ public static class Scenes
     }
 
     // A journey encounter: its cutscene, the waypoints its people stand at, and their blueprints: blank enemies with
-    // the model, shaders and (unarmed) weapon that an enemy's code looks up.
+    // the model, shaders, (unarmed) weapon and hit effects that an enemy's code looks up.
     static Cutscene Encounter(Type cutsceneType, string name, params string[] waypoints)
     {
         foreach (string waypoint in waypoints)
@@ -188,7 +188,10 @@ public static class Scenes
                     Object("Model", blueprint.transform, typeof(Animation), typeof(MeshRenderer));
                 }
                 ((ShaderManager)blueprint.GetComponent(typeof(ShaderManager))).shaders = (ShaderSet)blueprint.GetComponent(typeof(ShaderSetDiffuse));
-                ((Enemy)blueprint.GetComponent(typeof(Enemy))).weaponBlueprint = (InventoryItemWeapon)Prefab("Items/it_wp_fist").GetComponent(typeof(InventoryItemWeapon));
+                Enemy enemy = (Enemy)blueprint.GetComponent(typeof(Enemy));
+                enemy.weaponBlueprint = (InventoryItemWeapon)Prefab("Items/it_wp_fist").GetComponent(typeof(InventoryItemWeapon));
+                enemy.visualSet = (VisualSet)Prefab("Sets/vs_creature").GetComponent(typeof(VisualSet));
+                enemy.ChestNode = blueprint.transform.Find("Model");
                 f.SetValue(cutscene, blueprint);
             }
         return cutscene;
