@@ -58,11 +58,9 @@ public class HudTests
         Tap("Settings");
         Assert.Contains("Graphics Settings", EngineHost.PrintScreen());
         Tap("Close");
-        Tap("Hint Guide");
-        Tap("<closeIcon>");
         Tap("Ossian Store");
         Tap("Close");
-        Assert.Contains("[1: Save Game]\n[2: Settings]\n[3: Hint Guide]\n[4: Help]\n[5: Debug Codes]\n[6: Ossian Store]", EngineHost.PrintScreen());
+        Assert.Contains("[1: Save Game]\n[2: Settings]\n[3: Help]\n[4: Debug Codes]\n[5: Ossian Store]", EngineHost.PrintScreen());
         Tap("Close");
         Assert.Contains("<Joystick>", EngineHost.PrintScreen());
         Assert.False(Game.Paused);

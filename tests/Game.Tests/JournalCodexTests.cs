@@ -73,6 +73,11 @@ public class JournalCodexTests
     public void HintGuideAndHelpAreReadFromTheOptions()
     {
         StartGameWithOptions();
+        // the guide is a paid product: the test pays for it
+        StoreLicenseManager.AnswerPaid(true);
+        LicenseEngine.BuyLicense(Constants.IAP_PRODUCT_CODE_GUIDE, null);
+        EngineHost.Run(1.5f);
+        StoreLicenseManager.AnswerPaid(false);
 
         string screen = Tap("Hint Guide");
         Assert.Contains("Walkthrough", screen);

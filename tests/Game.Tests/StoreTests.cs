@@ -103,5 +103,19 @@ public class StoreTests
         Assert.Equal("it_ar_chainmail", Player.Character.Armour.name);
         Assert.True(Player.Inventory.GetInventoryItem("it_wp_longsword_hero").IsEquipped());
         Assert.True(Player.Inventory.GetInventoryItem("it_sh_buckler1").IsEquipped());
+
+        // the hint guide is offered in the options only once it is bought
+        Tap(1, 1f);
+        EngineHost.Tap(72, 77);
+        EngineHost.Run(0.2f);
+        Assert.DoesNotContain("Hint Guide", Tap("Options"));
+        StoreLicenseManager.AnswerPaid(true);
+        Tap("Ossian Store");
+        Tap(5);
+        Assert.Contains("The Hint Guide is now available from the Options.", Tap("Buy for $1.99", 1.5f));
+        StoreLicenseManager.AnswerPaid(false);
+        Tap("Return to Store");
+        Tap("Close");
+        Assert.Contains("Walkthrough", Tap("Hint Guide"));
     }
 }

@@ -19,6 +19,7 @@ public static class TestEngine
         Game.Paused = false;
         Cutscene.Playing = false;
         typeof(ConversationEngine).GetField("isPlaying", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(LicenseEngine).GetField("licenses", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         string path = Path.Combine(Path.GetTempPath(), "shadowsun-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(path);
         EngineHost.PersistentDataPath = path;

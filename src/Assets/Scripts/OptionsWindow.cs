@@ -56,7 +56,7 @@ public class OptionsWindow : Window
 			Close();
 			Player.GUI.ShowSettingsWindow();
 		}
-		if (GUI.Button(WindowStyle.CenterButtonGrid(2, 0.15f, 0.4f), "Hint Guide", buttonStyle))
+		if (LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_GUIDE) && GUI.Button(WindowStyle.CenterButtonGrid(2, 0.15f, 0.4f), "Hint Guide", buttonStyle))
 		{
 			PlaySound(Player.GUI.guiSoundClickButton);
 			Close();
