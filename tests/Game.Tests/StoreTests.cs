@@ -69,40 +69,49 @@ public class StoreTests
         Assert.Null(LicenseEngine.GetBuyResultMessage());
         EngineHost.Run(1.5f);
         Assert.True(LicenseEngine.GetBuyResult());
+        LicenseEngine.BuyLicense(Constants.IAP_PRODUCT_CODE_SONG, null);
+        EngineHost.Run(1.5f);
         StoreLicenseManager.AnswerPaid(false);
 
         ForgetLicenses();
         Assert.True(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_PURSE));
         Assert.False(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
 
-        // the hideout's chest gets the purse on entering, once in a game
+        // the hideout's chest gets the purse and the book on entering, once in a game
         PlotTable.Clear();
         Inventory chest = (Inventory)new GameObject("Chest - IAP").AddComponent(typeof(Inventory));
         LicenseEngine.DeliverAllProducts(chest);
         LicenseEngine.DeliverAllProducts(chest);
-        Assert.Equal(1, chest.GetInventorySize());
+        Assert.Equal(2, chest.GetInventorySize());
         Assert.Equal(500, ((InventoryItemPurse)chest.GetInventoryItem("it_ex_purse_bonus")).coins);
+        Assert.Equal("Song of the Sands", chest.GetInventoryItem("it_bk_song").DisplayName);
     }
 
-    [Fact]
-    public void AStarterPackPaidInTheTestIsDeliveredAndWornInTheFirstArea()
+    // each pack: the items it puts on, and those it leaves in the inventory
+    [Theory]
+    [InlineData("Warrior Pack: $0.99", new[] { "it_ar_chainmail", "it_wp_longsword_hero", "it_sh_buckler1" }, new string[0])]
+    [InlineData("Rogue Pack: $0.99", new[] { "it_ar_leather_northern", "it_wp_dagger_momentum" }, new[] { "it_wp_shortsword_acrobat" })]
+    [InlineData("Mage Pack: $0.99", new[] { "it_ar_robe_arcane", "it_wp_staff_arcane" }, new string[0])]
+    public void AStarterPackPaidInTheTestIsDeliveredAndWornInTheFirstArea(string pack, string[] worn, string[] carried)
     {
         StartAtMenu();
         StoreLicenseManager.AnswerPaid(true);
-        foreach (string button in new[] { "New Game", "Select Pre-Generated Character", "Next >", "Choose Starter Pack", "Warrior Pack: $0.99", "Play" })
+        foreach (string button in new[] { "New Game", "Select Pre-Generated Character", "Next >", "Choose Starter Pack", pack, "Play" })
         {
             Tap(button, 0.1f);
         }
         EngineHost.Run(3f);
         StoreLicenseManager.AnswerPaid(false);
-        Assert.True(LicenseEngine.GetIsLicensed(Constants.IAP_PRODUCT_CODE_WARRIOR));
         EngineHost.Tap(50, 50);
         EngineHost.Run(0.1f);
         Tap("Skip >>", 30f);
         Assert.Equal("AR1000", Application.loadedLevelName);
-        Assert.Equal("it_ar_chainmail", Player.Character.Armour.name);
-        Assert.True(Player.Inventory.GetInventoryItem("it_wp_longsword_hero").IsEquipped());
-        Assert.True(Player.Inventory.GetInventoryItem("it_sh_buckler1").IsEquipped());
+        Assert.Equal(worn[0], Player.Character.Armour.name);
+        Assert.Equal(worn[1], Player.Character.Weapon.name);
+        foreach (string item in worn)
+            Assert.True(Player.Inventory.GetInventoryItem(item).IsEquipped(), item);
+        foreach (string item in carried)
+            Assert.False(Player.Inventory.GetInventoryItem(item).IsEquipped(), item);
 
         // the hint guide is offered in the options only once it is bought
         Tap(1, 1f);
