@@ -13,7 +13,6 @@ public class StoreTests
     {
         TestEngine.Reset();
         StoreLicenseManager.AnswerPaid(false);
-        ForgetLicenses();
         StartToMenu();
     }
 
