@@ -172,9 +172,11 @@ public class AStarNode : IComparable
 		if(comparedAStarNode.PathToTarget == true && pathToTarget==false)
 			return 1;
 		
-		if(cost <= comparedAStarNode.cost) return -1;
+		if(cost < comparedAStarNode.cost) return -1;
+		if(cost > comparedAStarNode.cost) return 1;
+		if(directionFromOriginX != comparedAStarNode.directionFromOriginX) return directionFromOriginX - comparedAStarNode.directionFromOriginX;
 		
-		return 1;
+		return directionFromOriginY - comparedAStarNode.directionFromOriginY;
 	}
 	
 	public override bool Equals (object comparedNode)
