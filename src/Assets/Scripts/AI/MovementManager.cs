@@ -133,6 +133,7 @@ public class MovementManager : MonoBehaviour
 		stuckCount = 0;
 		calculatingPath = false;
 		cancelledPathfinding = true;
+		StopAllCoroutines();
 		stuck = false;
 		walkingToTarget = false;
 	}
