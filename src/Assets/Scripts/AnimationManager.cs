@@ -223,7 +223,7 @@ public class AnimationManager : MonoBehaviour {
 			}
 		}
 
-		if (state != AnimationState.Freeze && Time.time >= nextFreeFrame) {
+		if (state != AnimationState.Freeze && state != AnimationState.Lock && Time.time >= nextFreeFrame) {
 			state = AnimationState.None;
 			action = ActionType.None;
 		}
@@ -597,8 +597,8 @@ public class AnimationManager : MonoBehaviour {
 		// occurs at the same time the attacker needs.
 		if (myCharacter != null && myCharacter.Weapon != null) {
 			float contactTime = myCharacter.Weapon.Animations.GetParryContactTime(parryType);
-			if (contactTime != 0f) {
-				speed = ((info.contactTime/contactTime) * info.speed);
+			if (contactTime != 0f && info.contactTime != 0f) {
+				speed = ((contactTime/info.contactTime) * info.speed);
 			}
 		}
 		
