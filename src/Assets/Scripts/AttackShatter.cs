@@ -50,7 +50,7 @@ public class AttackShatter : Attack
         {
             VisualEffect.ApplyToCreature((Character)target, ModelNodeType.Chest, VisualEffectType.ImpactEarth, 0.3f);
 
-            EffectRatingChange erc = new EffectRatingChange(5, RatingType.Armour, GetArmorRatingReduction());
+            EffectRatingChange erc = new EffectRatingChange(GetDuration(), RatingType.Armour, GetArmorRatingReduction());
             target.ApplyEffect(erc);
         }
         yield return new WaitForSeconds (0.1f);
