@@ -89,7 +89,7 @@ public class Beacon : MonoBehaviour
 
 		}
 
-		if (Player.Camera1 != null)
+		if (Player.Camera1 != null && myBeacon)
 		{
 			float distance = Vector3.SqrMagnitude(this.transform.position - Player.Camera1.transform.position);
 			if (distance < 8.0f)
