@@ -17,7 +17,7 @@ public abstract class Cinematic : MonoBehaviour
     private bool isPlaying;
 
     private int currentScreen;
-    private Vector2 originalCameraPosition;
+    private Vector3 originalCameraPosition;
     private float originalCameraSize;
 
     private string subtitleText;
