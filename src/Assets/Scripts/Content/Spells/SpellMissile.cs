@@ -82,7 +82,7 @@ public class SpellMissile : MonoBehaviour
                 {                    			
                 	Damage[] damage = new Damage[1];
 	        		damage[0] = Rules.RollSpellDamage(casterCharacter, this, targetCharacter);
-                    targetCharacter.ApplyDamage(null, damage, DeathType.Normal);
+                    targetCharacter.ApplyDamage(casterCharacter, damage, DeathType.Normal);
                 }
                 EventHit(casterCharacter, targetCharacter);
             }
