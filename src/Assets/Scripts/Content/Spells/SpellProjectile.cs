@@ -15,6 +15,7 @@ public class SpellProjectile : MonoBehaviour
     private bool isMoving = false;
     private Vector3 startPoint;
     private Transform myTransform;
+    private Combatant casterCombatant;
 
     public void Awake() 
     {
@@ -41,6 +42,7 @@ public class SpellProjectile : MonoBehaviour
     public void Cast(Character caster)
     {
         startPoint = myTransform.position;          
+        casterCombatant = caster as Combatant;
         Physics.IgnoreCollision(collider, caster.transform.root.collider);        
         isMoving = true;
     }
@@ -53,13 +55,15 @@ public class SpellProjectile : MonoBehaviour
             if (target != null)
             {  
                 Damage[] damage = CalculateDamage(target, damageType, damageDice);                             
-                target.ApplyDamage(null, damage, DeathType.Normal);
+                target.ApplyDamage(casterCombatant, damage, DeathType.Normal);
 
 			    EventHit(target);
             }
             
             if (destroyOnHit)
             {
+                isMoving = false;
+                collider.enabled = false;
                 Destroy(true);
             }
         }
