@@ -869,12 +869,12 @@ public class Conversation : MonoBehaviour
             // first does a capsule cast to determine empty space, and when that fails it goes the other
             // way.
 
-            Vector3 start = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
-            Vector3 target = transform.position + (2.0f * character.transform.right);
+            Vector3 start = new Vector3(character.transform.position.x, character.transform.position.y + 0.5f, character.transform.position.z);
+            Vector3 target = character.transform.position + (2.0f * character.transform.right);
 
             if (Physics.CapsuleCast(start, target, 0.5f, character.transform.right, 2.0f))
             {
-                target = transform.position - (2.0f * character.transform.right);
+                target = character.transform.position - (2.0f * character.transform.right);
                 character.Exit(target, 1.0f);
             }
             else
