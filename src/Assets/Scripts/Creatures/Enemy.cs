@@ -638,12 +638,14 @@ public class Enemy : Combatant
 	{
 		if (Target != newTarget && newTarget != null)
 		{
-			combatAction = SelectCombatAction(newTarget);
-			
-			if (combatAction == CombatActionType.Attack && Weapon.GetIsRanged() == false)
-				newTarget.MeleeAttackerCount++;
+			CombatActionType newAction = SelectCombatAction(newTarget);
 			
 			AbandonTarget(Target);
+			combatAction = newAction;
+			
+			if (combatAction != CombatActionType.Wait && Weapon.GetIsRanged() == false)
+				newTarget.MeleeAttackerCount++;
+			
 			Target = newTarget;
 			
 			if (Target.CombatMode == CombatModeType.Stealth)
@@ -1042,7 +1044,7 @@ public class Enemy : Combatant
 		{
 			GameObject vfx 		= VisualEffect.ApplyToCreature(this, ModelNodeType.Chest, VisualEffectType.DeathDrain);
 			
-			if (attacker != null)
+			if (attacker != null && vfx != null)
 				vfx.transform.LookAt(attacker.transform.position);
 			
 			float time 			= myAnimationManager.PlayDeath(attacker);
