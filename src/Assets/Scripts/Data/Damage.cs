@@ -41,6 +41,8 @@ public struct Damage
 	// Add two damage stats together
 	public static Damage[] Add(Damage[] d1, Damage[] d2)
 	{
+		d1 = (Damage[])d1.Clone();
+		d2 = (Damage[])d2.Clone();
 		// Get adjusted length (number of duplicate types)
 		int length = d1.Length + d2.Length;
 		for (int i=0; i<d1.Length; i++)
