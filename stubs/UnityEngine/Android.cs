@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass. There is no Java VM here: calls are recorded
 // (EngineHost.PlatformCalls) and answer defaults: a Java object answer is another such stand-in, so call chains
-// don't break; numbers are 0.
+// don't break; numbers are 0. AndroidJavaRunnable is the delegate a Java Runnable wraps.
 using System;
 
 namespace UnityEngine
@@ -22,6 +22,8 @@ namespace UnityEngine
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(javaName + "." + member) : default(T);
         }
     }
+
+    public delegate void AndroidJavaRunnable();
 
     public class AndroidJavaClass : AndroidJavaObject
     {
