@@ -36,7 +36,7 @@ public class HudBillboard : MonoBehaviour
     private int[] myTimers;
     private int size;
     private float lastDisplayTime;
-    private readonly float fadeDelta = (Time.deltaTime*2);
+    private float fadeDelta { get { return (Time.deltaTime*2); } }
 
     private Queue <HudQueueEntry> queue = new Queue <HudQueueEntry> (maxQueueSize);
     #endregion
