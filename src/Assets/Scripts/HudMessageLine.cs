@@ -139,6 +139,7 @@ public class HudMessageLine : MonoBehaviour {
 	}
 
 	public void Clear() {
+		StopAllCoroutines();
 		textLine.text       = string.Empty;
 		textShadow1.text    = string.Empty;
 		textShadow2.text    = string.Empty;
@@ -176,8 +177,8 @@ public class HudMessageLine : MonoBehaviour {
 			nextFreeFrame		= Time.time + messageDisplayTime;
 		}
 		else if (messageQueue.Count > 0) {
-			if (priority == HudMessageType.Critical) {
-				// critical messages can override other messages
+			if (priority == HudMessageType.Critical || priority == HudMessageType.Popup) {
+				// critical and popup messages can override other messages
 				AddMessageToQueue(text, sound, priority);
 			}
 		}
