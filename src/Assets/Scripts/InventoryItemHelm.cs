@@ -177,9 +177,9 @@ public class InventoryItemHelm : InventoryItem
 					if (helmColors != null)
 					{
 						helmColors.transform.parent = node;
-						helmColors.transform.localPosition = GetHelmetPosition(owner, modelNumber);
+						helmColors.transform.localPosition = (owner is Player) ? GetHelmetPosition((Player)owner, modelNumber) : GetHelmetPosition(owner, modelNumber);
 						helmColors.transform.localRotation = GetHelmetRotation(owner, modelNumber);
-						helmColors.transform.localScale = GetHelmetScale(owner, modelNumber);
+						helmColors.transform.localScale = (owner is Player) ? GetHelmetScale((Player)owner, modelNumber) : GetHelmetScale(owner, modelNumber);
 						helmColors.gameObject.layer = owner.gameObject.layer;
 					}
 				}
