@@ -24,7 +24,7 @@ public class LightEffect
 			{
 				while(light.intensity < intensityEnd)
 				{
-					light.intensity += Time.deltaTime / duration;
+					light.intensity += (intensityEnd - intensityStart) * Time.deltaTime / duration;
 					yield return null;
 				}
 			}
@@ -33,7 +33,7 @@ public class LightEffect
 			{
 				while(light.intensity > intensityEnd)
 				{
-					light.intensity -= Time.deltaTime / duration;
+					light.intensity -= (intensityStart - intensityEnd) * Time.deltaTime / duration;
 					yield return null;
 				}
 			}
