@@ -32,6 +32,10 @@ public class CompanionWindow : Window
 		else if (FindCompanions() > 0)
 		{
 			selectedCompanion = 0;
+			while ((Object)companions[selectedCompanion] == (Object)null)
+			{
+				selectedCompanion++;
+			}
 			SelectCompanion(selectedCompanion);
 			PlaySound(Player.GUI.guiSoundOpenWindow);
 			Open();
