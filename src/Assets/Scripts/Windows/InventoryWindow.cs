@@ -503,7 +503,7 @@ public class InventoryWindow : Window {
 								}
 							} else {
 								HandleSwipe();
-								if (item.usable) {
+								if (item.usable && item.CanUseNow()) {
 									// if swipe item is usable, use it and decrement
 									if (item.Use() <= 0) {
 									    Player.Inventory.TakeInventoryItem(j);
