@@ -505,7 +505,7 @@ public class Player : Combatant
         }
         if (GetEffectReduction(EffectType.Curse) != 0)
         {
-            summary.Add("* Curse:", GetEffectReduction(EffectType.Curse));
+            summary.Add("* Curse Effect:", GetEffectReduction(EffectType.Curse));
         }
         if (GetEffectReduction(EffectType.AbilityChange) != 0)
         {
