@@ -11,6 +11,8 @@ public class AI_SpellWeapon : CombatAI
     {
         // use this ai when the target is outside weapon range
         
+        if (self.Weapon == null)
+            return true;
         float dist = self.Weapon.GetWeaponRange();
         if (!Geometry.IsWithinDistance(self.transform.position, target.transform.position, dist))
             return true;
