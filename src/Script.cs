@@ -713,7 +713,7 @@ public class Script
             GameObject point = GetObject(waypoint);
             if (point != null)
             {
-                Level.CreateSceneObject(guid, blueprint, point.transform.position, point.transform.rotation);
+                newCharacter = Level.CreateSceneObject(guid, blueprint, point.transform.position, point.transform.rotation);
             }
         }
         return newCharacter;
