@@ -171,7 +171,7 @@ public class InventoryItemWeapon : InventoryItem
             foreach (InventoryItemPropertyDamage property in GetComponents(typeof(InventoryItemPropertyDamage)))
             {
                 Damage damageProperty = property.GetDamage();
-                if (damage[0].type != damageProperty.type)
+                if (damage[0].type == damageProperty.type)
                 {
                     damage[0].amount += damageProperty.amount;
                 }
@@ -190,6 +190,9 @@ public class InventoryItemWeapon : InventoryItem
                     damage[index++] = effectDamage;
                 }
             }
+
+            // Clear entries left over from earlier calls.
+            System.Array.Clear(damage, index, damage.Length - index);
 
             // Return all damage values.
             return (damage);
@@ -388,7 +391,7 @@ public class InventoryItemWeapon : InventoryItem
                 {
                     if (target.Shield != null)
                     {
-                        if (soundSet != null)
+                        if (target.Shield.soundSet != null)
                         {
                             this.PlayAudioClip(target, target.Shield.soundSet.GetBlockSound());
                         }
