@@ -26,6 +26,8 @@ public class WaterShader : MonoBehaviour
 
     void Update()
     {
+        UpdateStaticValues();
+
         Vector4 baseOffsets = base1.ScrolledOffset;
         Vector4 normalOffsets = normal1.ScrolledOffset;
 
