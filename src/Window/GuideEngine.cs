@@ -117,7 +117,7 @@ public class GuideEngine
 						associatedImage = null;
 					}
 						
-					if( node2.Attributes["Image"] != null  )
+					if( node2.Attributes["Image"] != null && node2.Attributes["Map"] == null )
 					{
 						string imageName = node2.Attributes["Image"].Value;
 						Texture2D image = Resources.Load( "Guide/" + imageName ) as Texture2D;
