@@ -43,6 +43,7 @@ public class mv_1800_karanak : Cutscene
 		{
 			CharacterAnimation("Player", ConversationAnimationType.DustOff);
 			
+			if(Party.Companion!=null)
 			CharacterAnimation(Party.Companion.name, ConversationAnimationType.ArmsCrossed);
 		}
 		
@@ -50,6 +51,7 @@ public class mv_1800_karanak : Cutscene
 		{
 			CharacterAnimation("Player", ConversationAnimationType.Nervous);
 			
+			if(Party.Companion!=null)
 			CharacterAnimation(Party.Companion.name, ConversationAnimationType.ArmsCrossed);
 		}
 
@@ -66,6 +68,7 @@ public class mv_1800_karanak : Cutscene
 		
 		TeleportParty("WP_1800_CUT3");
 		
+		if(Party.Companion!=null)
 		Script.StartConversation(Party.Companion.name);
 	}
 }
