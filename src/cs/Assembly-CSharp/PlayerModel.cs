@@ -246,7 +246,7 @@ public class PlayerModel : MonoBehaviour
 		if (smr != null)
 		{
 			Mesh mesh = smr.sharedMesh;
-			if (mesh != null && mesh.subMeshCount > 1)
+			if (mesh != null && mesh.subMeshCount == 2)
 			{
 				mesh.subMeshCount = mesh.subMeshCount + 1;
 
