@@ -314,7 +314,7 @@ public class ShaderSetSpecularBump : ShaderSetBase
 		{ m.shader = this.exteriorPropShader; }
 
 		if (m.HasProperty ("_BumpMap") && m.GetTexture ("_BumpMap") == null)
-		{ m.SetTexture ("_BumpMap", mgr.GetNormalMap (type, m.name)); }
+		{ m.SetTexture ("_BumpMap", mgr.GetNormalMap (type, m.mainTexture.name)); }
 
 		m.SetColor ("_SpecularColor", Color.white);
 		m.SetTexture ("_DiffuseAndRimRamps", this.exteriorRamp);
