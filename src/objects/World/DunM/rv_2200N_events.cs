@@ -18,7 +18,7 @@ public override bool EventEnter()
 		if (characters != null) {
 			for (int i=0; i<characters.Length; i++) {
 				if (characters[i].race == RacialType.Undead)
-					DestroyObject(characters[i]);
+					DestroyObject(characters[i].gameObject);
 			}
 		}
 	}
