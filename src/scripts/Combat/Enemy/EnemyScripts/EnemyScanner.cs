@@ -42,7 +42,7 @@ public class EnemyScanner : MonoBehaviour {
 	
 	void Awake()
 	{
-		bobStart = transform.position;
+		bobStart = transform.localPosition;
 		controller = (CharacterController)player.GetComponent(typeof(CharacterController));
 		this.enabled = false;
 	}
