@@ -791,7 +791,7 @@ public abstract class Combatant : Character
 			}
 
 			// create blood
-			if (isBleeding)
+			if (isBleeding && myBloodVfx != null)
 			{
 				i = UnityEngine.Random.Range(0, 4);
 				if (myBloodVfx[i] != null)
@@ -808,7 +808,7 @@ public abstract class Combatant : Character
 			{
 				vfx.gameObject.SetActive(false);
 			}
-			if (isBleeding)
+			if (isBleeding && myBloodVfx != null)
 			{
 				if (myBloodVfx[i] != null)
 				{
@@ -1262,8 +1262,8 @@ public abstract class Combatant : Character
 
 		// get animation times
 		float animDur = 0;
-		float animSheathTime = Weapon.Animations.GetSheathContactTime();
-		float animUnsheathTime = Weapon.Animations.GetUnsheathContactTime();
+		float animSheathTime = Weapon != null ? Weapon.Animations.GetSheathContactTime() : 0;
+		float animUnsheathTime = Weapon != null ? Weapon.Animations.GetUnsheathContactTime() : 0;
 
 		if (isDrawn)
 		{
@@ -1274,7 +1274,7 @@ public abstract class Combatant : Character
 			{
 				animDur = myAnimationManager.PlayUnsheath() - animUnsheathTime;
 				yield return new WaitForSeconds(animUnsheathTime);
-				if (this is Player)
+				if (this is Player && Weapon != null)
 				{
 					ActionPlaySound(Weapon.soundSet.Unsheath);
 				}
@@ -1307,7 +1307,7 @@ public abstract class Combatant : Character
 
 				animDur = myAnimationManager.PlaySheath() - animSheathTime;
 				yield return new WaitForSeconds(animSheathTime);
-				if (this is Player)
+				if (this is Player && Weapon != null)
 				{
 					ActionPlaySound(Weapon.soundSet.Sheath);
 				}
