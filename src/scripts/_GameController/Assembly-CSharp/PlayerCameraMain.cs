@@ -449,7 +449,7 @@ public class PlayerCameraMain : PlayerCamera
 			Vector3 forwardY0 = new Vector3(thisTransform.forward.x, 0, thisTransform.forward.z);
 			Vector3 buffer2 = new Vector3(direction.x, 0, direction.z);
 			
-			if (Vector3.Angle(forwardY0, buffer2) == 0)
+			if (Vector3.Angle(forwardY0, buffer2) < 0.1)
 			{
 				turnTowards = false;
 			}
