@@ -75,7 +75,7 @@ public class AI_Parasite : CombatAI
 	public override bool CheckInvoke(Combatant self, Combatant target)
 	{
 		// determine if ranged attack can be made, otherwise go for the thrash or grab attack if possible
-		float myAttackRange = self.Weapon.GetWeaponRange();
+		float myAttackRange = self.Weapon != null ? self.Weapon.GetWeaponRange() : 0f;
 		bool canSpit = Geometry.IsWithinDistance(self.transform.position, target.transform.position, myAttackRange) == false;
 		bool canThrash = self.GetHealthPoints() <= (self.GetMaxHealthPoints() / 3);
 		bool canGrab = CanGrabTarget(target);
