@@ -53,6 +53,19 @@ public class CharacterSkillTests
     }
 
     [Fact]
+    public void TheSheetListsResistanceToCurseDamageAndToCurseEffectsApart()
+    {
+        Player player = NewCharacter(true);
+        player.ApplyDamageAdjustment(DamageType.Curse, 2);
+        player.ApplyEffectAdjustment(EffectType.Curse, 10);
+        Player.GUI.ShowCharacterSheetWindow();
+        EngineHost.Run(0.2f);
+        string sheet = EngineHost.PrintScreen();
+        Assert.Contains("* Curse:", sheet);
+        Assert.Contains("* Curse Effect:", sheet);
+    }
+
+    [Fact]
     public void ASkillRankLearnedGoesOnTheActionBarAndCanBeMovedAndCleared()
     {
         Player player = NewCharacter(true);

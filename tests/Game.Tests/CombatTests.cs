@@ -77,6 +77,18 @@ public class CombatTests
     }
 
     [Fact]
+    public void AStunnedGuardStaysStillUntilTheStunWearsOff()
+    {
+        Enemy guard = StartFight(0);
+        guard.ApplyEffect(new EffectStun(5));
+        EngineHost.Run(4f);
+        Assert.True(guard.Animations.Busy);
+        EngineHost.Run(2f);
+        Assert.False(guard.GetHasEffect(EffectType.Stun));
+        Assert.False(guard.Animations.Busy);
+    }
+
+    [Fact]
     public void GuardAttacksThePlayerUntilTheDeathScreen()
     {
         Enemy guard = StartFight(0);
@@ -205,6 +217,43 @@ public class CombatTests
         player.StartCoroutine(player.ActionUseSkill((SkillActive)skill.GetComponent(typeof(SkillStealing))));
         EngineHost.Run(2f);
         Assert.Equal(coins, player.Coins);
+    }
+
+    [Fact]
+    public void AFireEnchantmentAddsItsOwnDamageOnlyWhileTheSwordHoldsIt()
+    {
+        Enemy guard = StartFight(0);
+        InventoryItemWeapon sword = Player.Character.Weapon;
+        Component fire = sword.gameObject.AddComponent(typeof(InventoryItemPropertyDamage));
+        Damage[] damage = sword.GetDamage(Player.Character, guard);
+        Assert.Equal(DamageType.Slashing, damage[0].type);
+        Assert.Equal(DamageType.Fire, damage[1].type);
+
+        Object.DestroyImmediate(fire);
+        Assert.Equal(DamageType.None, sword.GetDamage(Player.Character, guard)[1].type);
+    }
+
+    [Fact]
+    public void PathStepsOfEqualCostAllStayOpenUntilEachIsSearched()
+    {
+        TestEngine.Reset();
+        AStarNode start = new AStarNode(null, Vector3.zero, Vector3.zero, Vector2.zero, 1f);
+        System.Collections.SortedList open = new System.Collections.SortedList();
+        AStarNode[] steps = {
+            new AStarNode(start, Vector3.forward, Vector3.zero, Vector2.up, 1f),
+            new AStarNode(start, Vector3.back, Vector3.zero, -Vector2.up, 1f),
+            new AStarNode(start, Vector3.left, Vector3.zero, -Vector2.right, 1f),
+            new AStarNode(start, Vector3.right, Vector3.zero, Vector2.right, 1f) };
+        foreach (AStarNode step in steps)
+        {
+            open.Add(step, null);
+        }
+        Assert.Equal(4, open.Count);
+        foreach (AStarNode step in steps)
+        {
+            open.Remove(step);
+        }
+        Assert.Empty(open);
     }
 
     [Fact]

@@ -71,6 +71,17 @@ public class HudTests
     }
 
     [Fact]
+    public void ACompanionsWordsDuringAFadingMessageStayOnTheMessageLine()
+    {
+        StartIn("arena", null);
+        Player.HUD.DisplayMessage("Door Locked", HudMessageType.Normal);
+        EngineHost.Run(3.15f);
+        Player.HUD.DisplayCompanionMessage("Watch out!", null);
+        EngineHost.Run(1f);
+        Assert.Contains("Watch out!", EngineHost.PrintScreen());
+    }
+
+    [Fact]
     public void DoorTriggerAdvertisesOpeningOnTheActionButtonWhichOpensTheDoor()
     {
         StartIn("AR1200", delegate { AlleyDoor(false); });
