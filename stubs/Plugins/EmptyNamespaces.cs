@@ -1,13 +1,6 @@
-// Stand-in for two third-party plug-ins whose namespaces the scripts name in a `using` but of which they use nothing:
-// the "Serialization" library (19 rv_*_events files) and the "AC.AI" package (src/Engine/AI/CombatAI.cs).
-// A namespace exists for `using` only where it holds a type, hence one internal placeholder in each.
-
-namespace Serialization
-{
-    internal static class Placeholder
-    {
-    }
-}
+// Stand-in for a third-party plug-in whose namespace a script names in a `using` but of which it uses nothing: the
+// "AC.AI" package (src/Engine/AI/CombatAI.cs). A namespace exists for `using` only where it holds a type, hence one
+// internal placeholder.
 
 namespace AC.AI
 {

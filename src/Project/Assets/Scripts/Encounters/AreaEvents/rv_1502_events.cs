@@ -1,5 +1,5 @@
 using UnityEngine;
-using Serialization;
+using System.Xml.Serialization;
 using System.Collections;
 
 #pragma warning disable 414 // substitute with private when used

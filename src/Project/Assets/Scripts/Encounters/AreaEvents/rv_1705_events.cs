@@ -1,5 +1,5 @@
 using UnityEngine;
-using Serialization;
+using System.Xml.Serialization;
 
 #pragma warning disable 414 // substitute with private when used
 public class rv_1705_events : EventScript
