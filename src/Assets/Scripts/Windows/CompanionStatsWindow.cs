@@ -30,7 +30,7 @@ public class CompanionStatsWindow : Window
 	private float cameraViewportWidth;
 	public void Show(Companion c)
 	{
-		cameraViewportWidth = ((Component)Player.Camera2).camera.rect.width;
+		cameraViewportWidth = Player.Camera2.camera.rect.width;
 		listTop = WindowStyle.TitleHeight + WindowStyle.Padding;
 		windowLeft = WindowStyle.PixelsWide(cameraViewportWidth) + WindowStyle.Padding;
 		windowHeight = WindowStyle.PixelsFromBottom(listTop) - WindowStyle.ButtonHeight - WindowStyle.Padding;
@@ -61,7 +61,7 @@ public class CompanionStatsWindow : Window
 	}
 	public void Update()
 	{
-		ProcessFlickEvents(windowLeft, listTop, rowWidth, windowHeight, (float)scrollMaximum, (float)scrollMinimum, rowHeight);
+		ProcessFlickEvents(windowLeft, listTop, rowWidth, windowHeight, scrollMaximum, scrollMinimum, rowHeight);
 	}
 	protected override void OnGUI()
 	{
@@ -73,17 +73,17 @@ public class CompanionStatsWindow : Window
 		GUIStyle descriptionStyle = GUI.skin.GetStyle("Conv_box_italic");
 		int viewportLeft = WindowStyle.PixelsWide(cameraViewportWidth);
 		PaintTopBevelBox(viewportLeft, 0, Screen.width - viewportLeft, WindowStyle.TitleHeight);
-		PaintBackground(new Rect((float)viewportLeft, (float)WindowStyle.TitleHeight, (float)(Screen.width - viewportLeft), (float)(Screen.height - WindowStyle.TitleHeight)), WindowBackground);
+		PaintBackground(new Rect(viewportLeft, WindowStyle.TitleHeight, Screen.width - viewportLeft, Screen.height - WindowStyle.TitleHeight), WindowBackground);
 		PaintEdge(viewportLeft, WindowStyle.TitleHeight, Screen.height - WindowStyle.TitleHeight);
 		curTop = 0;
 		PaintTitleCenter(WindowStyle.LeftText(windowLeft, 0), companion.DisplayName);
 		curTop += WindowStyle.TitleHeight + WindowStyle.Padding;
 		PaintScrollKnob(windowLeft + rowWidth, listTop, windowHeight, listHeight);
-		scrollPosition = GUI.BeginScrollView(new Rect((float)windowLeft, (float)listTop, (float)rowWidth, (float)windowHeight), scrollPosition, new Rect(0f, 0f, (float)rowWidth, (float)listHeight));
+		scrollPosition = GUI.BeginScrollView(new Rect(windowLeft, listTop, rowWidth, windowHeight), scrollPosition, new Rect(0f, 0f, rowWidth, listHeight));
 		curTop = 0;
 		if (listHeight > windowHeight)
 		{
-			GUI.Label(new Rect(0f, 0f, (float)rowWidth, (float)rowHeight), string.Empty, labelStyle);
+			GUI.Label(new Rect(0f, 0f, rowWidth, rowHeight), string.Empty, labelStyle);
 			curTop += rowHeight;
 		}
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Experience Level:", labelStyle);
@@ -104,22 +104,22 @@ public class CompanionStatsWindow : Window
 		GUI.Label(WindowStyle.LeftText(statsLeft, curTop), "Rank", headerStyle);
 		curTop += WindowStyle.TextHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Strength (STR):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Strength).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Strength).ToString(), statStyle);
 		curTop += rowHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Dexterity (DEX):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Dexterity).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Dexterity).ToString(), statStyle);
 		curTop += rowHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Endurance (END):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Endurance).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Endurance).ToString(), statStyle);
 		curTop += rowHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Perception (PER):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Perception).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Perception).ToString(), statStyle);
 		curTop += rowHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Intelligence (INT):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Intelligence).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Intelligence).ToString(), statStyle);
 		curTop += rowHeight;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Charisma (CHA):", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetAbility(AbilityType.Charisma).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetAbility(AbilityType.Charisma).ToString(), statStyle);
 		curTop += rowHeight;
 		DrawLine(0, curTop, rowWidth);
 		curTop += 2 * WindowStyle.Padding;
@@ -128,15 +128,15 @@ public class CompanionStatsWindow : Window
 		curTop += WindowStyle.TextHeight;
 		int lockIconWidth = DrawIcon(WindowStyle.Padding, curTop, GetSkillIcon(SkillType.Unlock, companion.GetSkillRank(SkillType.Unlock)));
 		GUI.Label(WindowStyle.LeftText(2 * WindowStyle.Padding + lockIconWidth, curTop), "Open Locks:", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetSkillRank(SkillType.Unlock).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetSkillRank(SkillType.Unlock).ToString(), statStyle);
 		curTop += rowHeight;
 		int trapIconWidth = DrawIcon(WindowStyle.Padding, curTop, GetSkillIcon(SkillType.Untrap, companion.GetSkillRank(SkillType.Untrap)));
 		GUI.Label(WindowStyle.LeftText(2 * WindowStyle.Padding + trapIconWidth, curTop), "Disarm Traps:", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetSkillRank(SkillType.Untrap).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetSkillRank(SkillType.Untrap).ToString(), statStyle);
 		curTop += rowHeight;
 		int stealthIconWidth = DrawIcon(WindowStyle.Padding, curTop, GetSkillIcon(SkillType.Stealth, companion.GetSkillRank(SkillType.Stealth)));
 		GUI.Label(WindowStyle.LeftText(2 * WindowStyle.Padding + stealthIconWidth, curTop), "Stealth:", labelStyle);
-		GUI.Label(new Rect((float)statsLeft, (float)curTop, (float)statButtonWidth, (float)statButtonHeight), companion.GetSkillRank(SkillType.Stealth).ToString(), statStyle);
+		GUI.Label(new Rect(statsLeft, curTop, statButtonWidth, statButtonHeight), companion.GetSkillRank(SkillType.Stealth).ToString(), statStyle);
 		curTop += rowHeight + WindowStyle.Padding;
 		DrawLine(0, curTop, rowWidth);
 		curTop += WindowStyle.Padding;
@@ -144,16 +144,16 @@ public class CompanionStatsWindow : Window
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Attack Mode:", headerStyle);
 		curTop += WindowStyle.TextHeight;
 		float attackHeight = descriptionStyle.CalcHeight(new GUIContent(companion.DescriptionAttack), descriptionWidth);
-		GUI.Box(new Rect((float)WindowStyle.Padding, (float)curTop, descriptionWidth, attackHeight), companion.DescriptionAttack, descriptionStyle);
+		GUI.Box(new Rect(WindowStyle.Padding, curTop, descriptionWidth, attackHeight), companion.DescriptionAttack, descriptionStyle);
 		curTop += (int)attackHeight + WindowStyle.Padding;
 		GUI.Label(WindowStyle.LeftText(WindowStyle.Padding, curTop), "Support Mode:", headerStyle);
 		curTop += WindowStyle.TextHeight;
 		float supportHeight = descriptionStyle.CalcHeight(new GUIContent(companion.DescriptionSupport), descriptionWidth);
-		GUI.Box(new Rect((float)WindowStyle.Padding, (float)curTop, descriptionWidth, supportHeight), companion.DescriptionSupport, descriptionStyle);
+		GUI.Box(new Rect(WindowStyle.Padding, curTop, descriptionWidth, supportHeight), companion.DescriptionSupport, descriptionStyle);
 		curTop += (int)supportHeight + WindowStyle.Padding;
 		if (listHeight > windowHeight)
 		{
-			GUI.Label(new Rect((float)WindowStyle.Padding, (float)curTop, (float)rowWidth, (float)rowHeight), string.Empty, labelStyle);
+			GUI.Label(new Rect(WindowStyle.Padding, curTop, rowWidth, rowHeight), string.Empty, labelStyle);
 			curTop += rowHeight;
 		}
 		listHeight = curTop;
@@ -170,8 +170,8 @@ public class CompanionStatsWindow : Window
 	{
 		int size = WindowStyle.ButtonHeight / 2;
 		float offset = (float)((WindowStyle.TextHeight - size) / 2);
-		Rect position = new Rect(left, top + offset, (float)size, (float)size);
-		GUI.DrawTexture(position, (Texture)(object)icon);
+		Rect position = new Rect(left, top + offset, size, size);
+		GUI.DrawTexture(position, icon);
 		return size;
 	}
 	private Texture2D GetSkillIcon(SkillType skill, int rank)
@@ -229,19 +229,19 @@ public class CompanionStatsWindow : Window
 	private void PlayIntroAnimation(Companion c)
 	{
 		c.ActionShout(ShoutType.Greeting);
-		if (((Object)c).name == "Abbadas")
+		if (c.name == "Abbadas")
 		{
 			c.Animations.PlayConversationAnimation(ConversationAnimationType.Bow);
 		}
-		if (((Object)c).name == "Davorn")
+		if (c.name == "Davorn")
 		{
 			c.Animations.PlayConversationAnimation(ConversationAnimationType.Laugh);
 		}
-		if (((Object)c).name == "Ashe")
+		if (c.name == "Ashe")
 		{
 			c.Animations.PlayConversationAnimation(ConversationAnimationType.DustOff);
 		}
-		if (((Object)c).name == "Zehira")
+		if (c.name == "Zehira")
 		{
 			c.Animations.PlayConversationAnimation(ConversationAnimationType.DustOff);
 		}

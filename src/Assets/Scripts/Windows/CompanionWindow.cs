@@ -32,7 +32,7 @@ public class CompanionWindow : Window
 		else if (FindCompanions() > 0)
 		{
 			selectedCompanion = 0;
-			while ((Object)companions[selectedCompanion] == (Object)null)
+			while (companions[selectedCompanion] == null)
 			{
 				selectedCompanion++;
 			}
@@ -52,10 +52,10 @@ public class CompanionWindow : Window
 		GUIStyle buttonStyle = GUI.skin.GetStyle("Dflt_ButtonCenter");
 		GUIStyle hiliteStyle = GUI.skin.GetStyle("Dflt_ButtonHilite");
 		GUIStyle descriptionStyle = GUI.skin.GetStyle("Conv_box_italic");
-		float width = ((Component)Player.Camera2).camera.rect.width;
+		float width = Player.Camera2.camera.rect.width;
 		int viewportLeft = WindowStyle.PixelsWide(width);
 		PaintTopBevelBox(viewportLeft, 0, Screen.width - viewportLeft, WindowStyle.TitleHeight);
-		PaintBackground(new Rect((float)viewportLeft, (float)WindowStyle.TitleHeight, (float)(Screen.width - viewportLeft), (float)(Screen.height - WindowStyle.TitleHeight)), WindowBackground);
+		PaintBackground(new Rect(viewportLeft, WindowStyle.TitleHeight, Screen.width - viewportLeft, Screen.height - WindowStyle.TitleHeight), WindowBackground);
 		PaintEdge(viewportLeft, WindowStyle.TitleHeight, Screen.height - WindowStyle.TitleHeight);
 		PaintTitleCenter(WindowStyle.LeftText(viewportLeft, 0), "Choose a Companion");
 		int entryHeight = WindowStyle.ButtonHeight;
@@ -63,7 +63,7 @@ public class CompanionWindow : Window
 		int shown = 0;
 		for (int i = 0; i < companions.Length; i++)
 		{
-			if (!((Object)companions[i] == (Object)null))
+			if (companions[i] != null)
 			{
 				GUIStyle entryStyle = GUI.skin.GetStyle("Dflt_button");
 				if (selectedCompanion == i)
@@ -84,7 +84,7 @@ public class CompanionWindow : Window
 		int descriptionLeft = viewportLeft + 2 * WindowStyle.Padding;
 		int descriptionWidth = Screen.width - descriptionLeft;
 		float height = descriptionStyle.CalcHeight(new GUIContent(companions[selectedCompanion].Description), descriptionWidth);
-		GUI.Box(new Rect((float)descriptionLeft, (float)descriptionTop, (float)descriptionWidth, height), companions[selectedCompanion].Description, descriptionStyle);
+		GUI.Box(new Rect(descriptionLeft, descriptionTop, descriptionWidth, height), companions[selectedCompanion].Description, descriptionStyle);
 		int buttonTop = WindowStyle.PixelsFromBottom(WindowStyle.ButtonHeight);
 		int buttonLeft = viewportLeft + WindowStyle.Padding;
 		if (GUI.Button(WindowStyle.LeftButtonGrid(0, 3, buttonLeft, buttonTop), "Stay", buttonStyle))
@@ -104,42 +104,42 @@ public class CompanionWindow : Window
 		{
 			closing = true;
 			PlaySound(Player.GUI.guiSoundClickButton);
-			selectedCompanionName = ((Object)companions[selectedCompanion]).name;
+			selectedCompanionName = companions[selectedCompanion].name;
 			Close();
 			Player.GUI.ShowMapWindow(mapNumber, false);
 		}
 	}
 	private int SelectCompanion(int i)
 	{
-		Player.Camera2.ShowCloseup(((Component)companions[i]).gameObject, true);
+		Player.Camera2.ShowCloseup(companions[i].gameObject, true);
 		return i;
 	}
 	private int FindCompanions()
 	{
 		GameObject found = GameObject.Find("/Abbadas");
-		if ((Object)(object)found)
+		if (found)
 		{
 			companions[0] = (Companion)found.GetComponent(typeof(Companion));
 		}
 		found = GameObject.Find("/Ashe");
-		if ((Object)(object)found)
+		if (found)
 		{
 			companions[1] = (Companion)found.GetComponent(typeof(Companion));
 		}
 		found = GameObject.Find("/Davorn");
-		if ((Object)(object)found)
+		if (found)
 		{
 			companions[2] = (Companion)found.GetComponent(typeof(Companion));
 		}
 		found = GameObject.Find("/Zehira");
-		if ((Object)(object)found)
+		if (found)
 		{
 			companions[3] = (Companion)found.GetComponent(typeof(Companion));
 		}
 		int count = 0;
 		for (int i = 0; i < companions.Length; i++)
 		{
-			if (!((Object)companions[i] == (Object)null))
+			if (companions[i] != null)
 			{
 				count++;
 				companions[i].Levelup(Player.Character.level);

@@ -37,7 +37,7 @@ public class ContainerWindow : Window
 	{
 		base.Close();
 		myContainer.Close(Player.Object);
-		Player.Character.ActionCloseContainer(((Component)this).gameObject);
+		Player.Character.ActionCloseContainer(gameObject);
 	}
 	protected void Update()
 	{
@@ -45,10 +45,10 @@ public class ContainerWindow : Window
 		SetScrollLimits(listHeight, rowHeight, windowHeight);
 		if (listHeight != lastListHeight)
 		{
-			scrollPosition.y = Mathf.Clamp(scrollPosition.y, (float)scrollMinimum, (float)scrollMaximum);
+			scrollPosition.y = Mathf.Clamp(scrollPosition.y, scrollMinimum, scrollMaximum);
 		}
 		lastListHeight = listHeight;
-		ProcessFlickEvents(listLeft, listTop, rowWidth, windowHeight, (float)scrollMaximum, (float)scrollMinimum, rowHeight);
+		ProcessFlickEvents(listLeft, listTop, rowWidth, windowHeight, scrollMaximum, scrollMinimum, rowHeight);
 	}
 	protected override void OnGUI()
 	{
@@ -58,14 +58,14 @@ public class ContainerWindow : Window
 		GUIStyle itemStyle = GUI.skin.GetStyle("Dflt_button");
 		GUIStyle messageStyle = GUI.skin.GetStyle("Conv_Message");
 		PaintTopBevelBox(listLeft, 0, Screen.width - listLeft, listTop);
-		PaintBackground(new Rect((float)listLeft, (float)listTop, (float)(Screen.width - listLeft), (float)(Screen.height - listTop)), WindowBackground);
+		PaintBackground(new Rect(listLeft, listTop, Screen.width - listLeft, Screen.height - listTop), WindowBackground);
 		PaintEdge(listLeft, listTop, Screen.height - listTop);
 		if (IsPopupShowing())
 		{
 			DimScreen();
 		}
 		Inventory inventory = myContainer.Inventory;
-		if ((Object)inventory == (Object)null)
+		if (inventory == null)
 		{
 			return;
 		}
@@ -74,28 +74,28 @@ public class ContainerWindow : Window
 		{
 			Color color = GUI.color;
 			GUI.color = Color.black;
-			GUI.Label(new Rect(1f, 1f, (float)listLeft, (float)WindowStyle.TextHeight), myContainer.Message, messageStyle);
+			GUI.Label(new Rect(1f, 1f, listLeft, WindowStyle.TextHeight), myContainer.Message, messageStyle);
 			GUI.color = Color.yellow;
-			GUI.Label(new Rect(0f, 0f, (float)listLeft, (float)WindowStyle.TextHeight), myContainer.Message, messageStyle);
+			GUI.Label(new Rect(0f, 0f, listLeft, WindowStyle.TextHeight), myContainer.Message, messageStyle);
 			GUI.color = color;
 		}
 		PaintScrollKnob(listLeft + rowWidth, listTop, windowHeight, listHeight);
-		Rect rect = new Rect((float)listLeft, (float)listTop, (float)rowWidth, (float)windowHeight);
-		scrollPosition = GUI.BeginScrollView(rect, scrollPosition, new Rect(0f, 0f, (float)rowWidth, (float)listHeight));
+		Rect rect = new Rect(listLeft, listTop, rowWidth, windowHeight);
+		scrollPosition = GUI.BeginScrollView(rect, scrollPosition, new Rect(0f, 0f, rowWidth, listHeight));
 		int row = ((listHeight > windowHeight) ? 1 : 0);
 		string lastName = string.Empty;
 		for (int i = 0; i < inventory.GetInventorySize(); i++)
 		{
 			InventoryItem item = inventory.GetInventoryItem(i);
-			if ((Object)item == (Object)null || !(((Object)item).name != lastName))
+			if (item == null || item.name == lastName)
 			{
 				continue;
 			}
-			lastName = ((Object)item).name;
+			lastName = item.name;
 			if (IsDrawnInList(rowHeight * row, WindowStyle.IconButtonHeight, rect))
 			{
-				GUI.Button(new Rect((float)WindowStyle.Padding, (float)(rowHeight * row), (float)rowWidth, (float)rowHeight), string.Empty, itemStyle);
-				PaintButtonItem(WindowStyle.Padding, rowHeight * row, rowWidth, item, inventory.CountItems(((Object)item).name));
+				GUI.Button(new Rect(WindowStyle.Padding, rowHeight * row, rowWidth, rowHeight), string.Empty, itemStyle);
+				PaintButtonItem(WindowStyle.Padding, rowHeight * row, rowWidth, item, inventory.CountItems(item.name));
 				item.Paint(myContainer, WindowStyle.Padding, rowHeight * row, rowWidth, rowHeight);
 				if (!IsPopupShowing() && IsTouchInWindow(GetTouchLocation(), WindowStyle.Padding, rowHeight * row, rowWidth, rowHeight) && !IsFlickInProgress())
 				{
@@ -134,7 +134,7 @@ public class ContainerWindow : Window
 			for (int index = inventory.GetInventorySize() - 1; index >= 0; index--)
 			{
 				InventoryItem candidate = inventory.GetInventoryItem(index);
-				if ((Object)candidate == (Object)null)
+				if (candidate == null)
 				{
 					continue;
 				}
