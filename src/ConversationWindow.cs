@@ -167,7 +167,7 @@ public class ConversationWindow : Window
 	{
 		if (engine.Owner != null)
 		{
-			((Component)engine.Owner).SendMessage("OnConversationEnd", SendMessageOptions.DontRequireReceiver);
+			engine.Owner.SendMessage("OnConversationEnd", SendMessageOptions.DontRequireReceiver);
 		}
 		
 		engine.Close();

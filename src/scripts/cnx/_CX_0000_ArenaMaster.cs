@@ -13,7 +13,7 @@ public class cv_0000_arenamaster : MonoBehaviour
 		// Chainmail, so player can't kill herself too easily.
 		if (!Player.Character.IsWearingArmour())
 		{
-			InventoryItem chan = Player.Inventory.GetInventoryItem("it_ar_chainmail") as InventoryItem;
+			InventoryItem chan = Player.Inventory.GetInventoryItem("it_ar_chainmail");
 	        if (chan != null)
 	        {
 				chan.Equip(false);
@@ -23,7 +23,7 @@ public class cv_0000_arenamaster : MonoBehaviour
 		// Make sure player has a club.
 		if (!Player.Character.IsHoldingWeapon())
 		{
-			InventoryItem club = Player.Inventory.GetInventoryItem("it_wp_club") as InventoryItem;
+			InventoryItem club = Player.Inventory.GetInventoryItem("it_wp_club");
 	        if (club != null)
 	        {
 				club.Equip(false);

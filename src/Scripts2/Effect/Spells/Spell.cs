@@ -155,7 +155,7 @@ public virtual IEnumerator Cast(Combatant caster, Combatant target = null)
 public IEnumerator PlayCastAnimation(Character caster, Character target)
 {
     caster.ActionPlaySound(this.castSound);
-    return PlayCastAnimation(caster, target, (string)null);
+    return PlayCastAnimation(caster, target, null);
 }
 
 public IEnumerator PlayCastAnimation(Character caster, Character target, string castAnimationName)

@@ -45,7 +45,7 @@ public abstract class Sound : SceneObject
 
 		// begin query-then-play by disabling the audiosource
 		this.maxVolume = audio.volume;
-		((AudioSource)this.audio).enabled = false;
+		this.audio.enabled = false;
 	}
 
 	public virtual void Start()

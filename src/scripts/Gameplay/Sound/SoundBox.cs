@@ -37,7 +37,7 @@ public class SoundBox : Sound
 			{
 				Volume = 1f;
 			}
-			((AudioSource)this.audio).enabled = true;
+			this.audio.enabled = true;
 			this.audio.Play();
 		}
 	}
@@ -46,7 +46,7 @@ public class SoundBox : Sound
 	{
 		if (Player.IsPlayer(other.gameObject))
 		{
-			((AudioSource)this.audio).enabled = false;
+			this.audio.enabled = false;
 		}
 	}
 

@@ -35,7 +35,7 @@ public class SoundLoop : Sound
 		}
 
 		// start sound
-		((AudioSource)this.audio).enabled = true;
+		this.audio.enabled = true;
 		this.audio.volume = 0f;
 		this.audio.Play();
 	}
