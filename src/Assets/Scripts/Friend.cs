@@ -130,12 +130,12 @@ public class Friend : Combatant
 	
 	public override int GetDamageRating ()
 	{
-		return damageRating+ratingAdjustments[1];
+		return damageRating+ratingAdjustments[(int)RatingType.Damage];
 	}
 	
 	public override int GetArmourRating ()
 	{
-		return armourRating+ratingAdjustments[0];
+		return armourRating+ratingAdjustments[(int)RatingType.Armour];
 	}
 	
 	public override int GetAttackLayer ()

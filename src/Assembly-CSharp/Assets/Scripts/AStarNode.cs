@@ -27,7 +27,7 @@ public class AStarNode : IComparable
     private bool invalidNode;
 	private bool pathToTarget;
 
-	private int layerMask = ~((1 << 2) | (1 << 4));
+	private int layerMask = ~(Constants.LAYER_MASK_IGNORERAYS | Constants.LAYER_MASK_WATER);
 
 	// constructor
 	public AStarNode(AStarNode origin, Vector3 pos, Vector3 targetPos, Vector2 directionFromParent, float pathLength)

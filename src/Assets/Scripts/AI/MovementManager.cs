@@ -60,7 +60,7 @@ public class MovementManager : MonoBehaviour
 		myCharacterController = (CharacterController)GetComponent(typeof(CharacterController));
 		myTransform = (Transform)GetComponent(typeof(Transform));
 		
-		layerMask = ~(1 << 2);
+		layerMask = ~Constants.LAYER_MASK_IGNORERAYS;
 		
 		kneeHeight = new Vector3(0f, myCharacterController.radius + 0.5f, 0f);
 		capsuleHeight = new Vector3(0f, myCharacterController.height, 0f) - kneeHeight;
@@ -644,7 +644,7 @@ public class MovementManager : MonoBehaviour
 	public Vector3 GetJitterPath(Vector3 startPos, float jitterRadius, float jitterDistance)
 	{
 		RaycastHit hitData;
-		int solidLayerMask = ~((1 << 2) | (1 << 4));
+		int solidLayerMask = ~(Constants.LAYER_MASK_IGNORERAYS | Constants.LAYER_MASK_WATER);
 		
 		int result = Random.Range(0, 2);
 		Vector3 direction = Vector3.zero;

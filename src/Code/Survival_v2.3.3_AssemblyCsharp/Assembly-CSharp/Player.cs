@@ -341,7 +341,7 @@ public class Player : Combatant
     }
     public override int GetArmourRating()
     {
-        int n = ratingAdjustments[0];
+        int n = ratingAdjustments[(int)RatingType.Armour];
         if (Armour != null)
         {
             n += Armour.baseDefense;
@@ -350,15 +350,15 @@ public class Player : Combatant
     }
     public override int GetDamageRating()
     {
-        return ratingAdjustments[1] + Rules.GetWeaponSkillModifier(this, Weapon) + Rules.GetWeaponDamageModifier(this, Weapon);
+        return ratingAdjustments[(int)RatingType.Damage] + Rules.GetWeaponSkillModifier(this, Weapon) + Rules.GetWeaponDamageModifier(this, Weapon);
     }
     public override int GetDodgeRating(Combatant attacker)
     {
-        return ratingAdjustments[2] + Rules.GetDodgeRating(attacker, this);
+        return ratingAdjustments[(int)RatingType.Dodge] + Rules.GetDodgeRating(attacker, this);
     }
     public override int GetCriticalRating()
     {
-        return ratingAdjustments[3] + base.GetCriticalRating();
+        return ratingAdjustments[(int)RatingType.Critical] + base.GetCriticalRating();
     }
     public override int GetAttackLayer()
     {
