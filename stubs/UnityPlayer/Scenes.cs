@@ -33,8 +33,7 @@ public static class Scenes
         EngineHost.RegisterScene("end", End);
         foreach (string area in AreaNames())
         {
-            string name = area;
-            EngineHost.RegisterScene(name, delegate { Area(name); });
+            EngineHost.RegisterScene(area, delegate { Area(area); });
         }
     }
 
