@@ -16,7 +16,7 @@ public class GuideBlockTitle : GuideBlockText
 	protected override void CalculateBlockSize()
 	{
 		GUIContent content = new GUIContent( text );
-		float w = Style.CalcHeight( content, width );
-		height = w * 2;
+		float textHeight = Style.CalcHeight( content, width );
+		height = textHeight * 2;
 	}
 }

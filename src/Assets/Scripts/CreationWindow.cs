@@ -1041,8 +1041,8 @@ public class CreationWindow : Window
 		Player.Inventory.AddInventoryItem("it_po_healing");
 		Player.Inventory.AddInventoryItem("it_po_antidote");
 		Player.Inventory.AddInventoryItem("it_rg_crown");
-		InventoryItem ig = Player.Inventory.GetInventoryItem("it_rg_crown");
-		if (ig != null) ig.Equip();
+		InventoryItem crown = Player.Inventory.GetInventoryItem("it_rg_crown");
+		if (crown != null) crown.Equip();
 		
 		if (Player.Character.GetSkillRank(SkillType.Trap) > 0) 
 		{

@@ -50,11 +50,11 @@ public abstract class PlayerCamera : MonoBehaviour
             CameraEffectBloom bloomEffect = cam.GetComponent(typeof(CameraEffectBloom)) as CameraEffectBloom;
             if (bloomEffect != null)
             {
-                bool test = false;
+                bool bloomEnabled = false;
                 if (Settings.LightingDetail == SettingsType.High)
-                    test = isActive;
+                    bloomEnabled = isActive;
 
-                bloomEffect.enabled = test;
+                bloomEffect.enabled = bloomEnabled;
             }
         }
     }

@@ -13,10 +13,10 @@ public class cv_0000_arenamaster : MonoBehaviour
 		// Chainmail, so player can't kill herself too easily.
 		if (!Player.Character.IsWearingArmour())
 		{
-			InventoryItem chan = Player.Inventory.GetInventoryItem("it_ar_chainmail");
-	        if (chan != null)
+			InventoryItem chainmail = Player.Inventory.GetInventoryItem("it_ar_chainmail");
+	        if (chainmail != null)
 	        {
-				chan.Equip(false);
+				chainmail.Equip(false);
 			}
 		}
 		

@@ -23,18 +23,18 @@ public class cv_2500_body : MonoBehaviour
                 dispatcher.AddEventListener(gameObject, "EventFootstepRight", "c-walk1", 3f);
                 dispatcher.AddEventListener(gameObject, "EventDeathKneel", "c-death1", 3.56f);
             }
-            Transform obj = Geometry.GetChild(currentNode, "Bip001 L Toe0");
-            if (obj != null)
+            Transform leftToe = Geometry.GetChild(currentNode, "Bip001 L Toe0");
+            if (leftToe != null)
             {
-                dustLeft = VisualEffect.ApplyAtLocation(obj.position, VisualEffectType.Dust);
-                dustLeft.transform.parent = obj;
+                dustLeft = VisualEffect.ApplyAtLocation(leftToe.position, VisualEffectType.Dust);
+                dustLeft.transform.parent = leftToe;
                 dustLeft.SetActive(false);
             }
-            Transform obj2 = Geometry.GetChild(currentNode, "Bip001 R Toe0");
-            if (obj2 != null)
+            Transform rightToe = Geometry.GetChild(currentNode, "Bip001 R Toe0");
+            if (rightToe != null)
             {
-                dustRight = VisualEffect.ApplyAtLocation(obj2.position, VisualEffectType.Dust);
-                dustRight.transform.parent = obj2;
+                dustRight = VisualEffect.ApplyAtLocation(rightToe.position, VisualEffectType.Dust);
+                dustRight.transform.parent = rightToe;
                 dustRight.SetActive(false);
             }
             leftKnee = Geometry.GetChild(currentNode, "Bip001 L Calf");

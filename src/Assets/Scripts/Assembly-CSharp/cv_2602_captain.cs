@@ -5,14 +5,14 @@ public class cv_2602_captain : MonoBehaviour
 	public void CNX_RaiseAlarm()
 	{
 		PlotTable.SetPlotFlag("MQ301_ALARM", "Raised", 1);
-		Enemy[] array = Object.FindObjectsOfType(typeof(Enemy)) as Enemy[];
-		if (array == null)
+		Enemy[] enemies = Object.FindObjectsOfType(typeof(Enemy)) as Enemy[];
+		if (enemies == null)
 		{
 			return;
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < enemies.Length; i++)
 		{
-			array[i].Hostile = true;
+			enemies[i].Hostile = true;
 		}
 	}
 }

@@ -360,13 +360,13 @@ public class InventoryWindow : Window {
 		iconTop += iconWidth;
 		
 		string armourRating = Player.Character.GetArmourRating().ToString();
-		int armourRatingTop = (int)Mathf.Max(
+		int armourRatingLeft = (int)Mathf.Max(
 			0,
 			(iconWidth - WindowStyle.GetTextWidth(tinyTextStyle, armourRating)) / 2
 		);
 
 		GUI.Label(
-			new Rect(armourRatingTop, iconTop, iconWidth, iconWidth),
+			new Rect(armourRatingLeft, iconTop, iconWidth, iconWidth),
 			armourRating,
 			tinyTextStyle
 		);
@@ -379,12 +379,12 @@ public class InventoryWindow : Window {
 		iconTop += iconWidth;
 		if (Player.Character.Weapon != null) {
 			string damageRating = Player.Character.Weapon.GetDamageDescription(Player.Character);
-			int damageRatingTop = (int)Mathf.Max(
+			int damageRatingLeft = (int)Mathf.Max(
 				0,
 				(iconWidth - WindowStyle.GetTextWidth(tinyTextStyle, damageRating)) / 2
 			);
 			GUI.Label(
-				new Rect(damageRatingTop, iconTop, iconWidth, WindowStyle.TextHeight),
+				new Rect(damageRatingLeft, iconTop, iconWidth, WindowStyle.TextHeight),
 				damageRating,
 				tinyTextStyle
 			);

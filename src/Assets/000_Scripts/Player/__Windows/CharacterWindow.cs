@@ -137,37 +137,37 @@ public class CharacterWindow : Window
 
 		PaintTitleCenter(WindowStyle.CenterText(0), "Character Record");
 
-		int textLeft = WindowStyle.TextHeight;
-		textLeft += 2*WindowStyle.Padding;
+		int textTop = WindowStyle.TextHeight;
+		textTop += 2*WindowStyle.Padding;
 
 		if (selectedAbilityName == null)
 		{
 
 			PaintScrollKnob(listWindowLeft+listRowWidth, listWindowTop, listWindowHeight, listHeight);
-			textLeft = 0;
+			textTop = 0;
 
 			scrollPosition = GUI.BeginScrollView(new Rect(listWindowLeft, listWindowTop, listRowWidth, listWindowHeight), scrollPosition, new Rect(0, 0, listRowWidth, listHeight)); 
 			
 			if (listHeight > listWindowHeight)
 			{
 				GUI.Label(new Rect(WindowStyle.Padding, 0, listRowWidth, listRowHeight), string.Empty, labelStyle);
-				textLeft += listRowHeight;
+				textTop += listRowHeight;
 			}
 
 
-			GUI.DrawTexture(new Rect(textLeftMargin, textLeft, headIconWidth, headIconHeight),Player.Character.GetPortrait());
+			GUI.DrawTexture(new Rect(textLeftMargin, textTop, headIconWidth, headIconHeight),Player.Character.GetPortrait());
 
 			int textLabel = headIconWidth + 2*WindowStyle.Padding;
-			GUI.Label(WindowStyle.LeftText(textLabel, windowLeft, textLeft), Player.Character.DisplayName, labelNameStyle );
+			GUI.Label(WindowStyle.LeftText(textLabel, windowLeft, textTop), Player.Character.DisplayName, labelNameStyle );
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLabel, windowLeft, textLeft), "Level: " + Player.Character.level, labelNameStyle);
-			textLeft += listRowHeight;
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLabel, windowLeft, textTop), "Level: " + Player.Character.level, labelNameStyle);
+			textTop += listRowHeight;
 
 			int barWidth = listRowWidth - textLabel - WindowStyle.Padding;
             int xpHeight = WindowStyle.GetIconSize(12);
 			int xpWidth = barWidth - (2*WindowStyle.Padding);
-			textLeft += xpHeight;
+			textTop += xpHeight;
 
 			if (Player.Character.GetLevel() < Rules.GetLevelCap())
 			{
@@ -180,19 +180,19 @@ public class CharacterWindow : Window
 
 				float XPfill = xpWidth * portion;
 
-				GUI.DrawTexture(new Rect(textLabel + WindowStyle.Padding, textLeft, XPfill, xpHeight), xpBarPointIcon);
+				GUI.DrawTexture(new Rect(textLabel + WindowStyle.Padding, textTop, XPfill, xpHeight), xpBarPointIcon);
 			}
-			GUI.DrawTexture(new Rect(textLabel, textLeft, barWidth, xpHeight), xpBarFrameIcon);
+			GUI.DrawTexture(new Rect(textLabel, textTop, barWidth, xpHeight), xpBarFrameIcon);
 
 			// Line Head Portrait
 
-			textLeft = listRowHeight + headIconHeight + WindowStyle.Padding;
+			textTop = listRowHeight + headIconHeight + WindowStyle.Padding;
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Health Points:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Health Points:", labelStyle);
 			Color basicColour = labelStyle.normal.textColor;
 
 			int HPdiff = Player.Character.GetMaxHealthPoints() - Rules.GetMaximumHealthPoints(Player.Character);
@@ -206,12 +206,12 @@ public class CharacterWindow : Window
 				labelStyle.normal.textColor = Color.red;
 			}
 
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetHealthPoints() + "/" + Player.Character.GetMaxHealthPoints(), labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetHealthPoints() + "/" + Player.Character.GetMaxHealthPoints(), labelStyle);
 
 			labelStyle.normal.textColor = basicColour;
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Mana Points:", labelStyle);
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Mana Points:", labelStyle);
 
 			int MPdiff = Player.Character.GetMaxManaPoints() - Rules.GetMaximumManaPoints(Player.Character);
 			
@@ -224,30 +224,30 @@ public class CharacterWindow : Window
 				labelStyle.normal.textColor = Color.red;
 			}
 
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetManaPoints() + "/" + Player.Character.GetMaxManaPoints(), labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetManaPoints() + "/" + Player.Character.GetMaxManaPoints(), labelStyle);
 
 			labelStyle.normal.textColor = basicColour;
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Experience Points:", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetXP().ToString(), labelStyle);
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Experience Points:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetXP().ToString(), labelStyle);
 
-			textLeft += listRowHeight;
+			textTop += listRowHeight;
 			string strLeftToLevel = GetExperiencePointString();
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "XP to Level Up: ", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), strLeftToLevel, labelStyle);	
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "XP to Level Up: ", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), strLeftToLevel, labelStyle);	
 
-			textLeft += listRowHeight;
+			textTop += listRowHeight;
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Armor Rating:", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetArmourRating().ToString(), labelStyle);
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Armor Rating:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetArmourRating().ToString(), labelStyle);
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Evade Rating:", labelStyle);
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Evade Rating:", labelStyle);
 
 			int dodgeDiff = Player.Character.GetDodgeRating(null) - Rules.GetDodgeRating(null, Player.Character);
 
@@ -260,38 +260,38 @@ public class CharacterWindow : Window
 				labelStyle.normal.textColor = Color.red;
 			}
 
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetDodgeRating(null).ToString()+"%", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetDodgeRating(null).ToString()+"%", labelStyle);
 
 			labelStyle.normal.textColor = basicColour;
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Block Rating:", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Rules.GetParryDamageReduction(Player.Character).ToString(), labelStyle);
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Block Rating:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Rules.GetParryDamageReduction(Player.Character).ToString(), labelStyle);
 
-			textLeft += listRowHeight;
+			textTop += listRowHeight;
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Current Damage:", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), GetWeaponDamage(), labelStyle);
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Current Damage:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), GetWeaponDamage(), labelStyle);
 
-			textLeft += listRowHeight;
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "Critical Chance:", labelStyle);
-			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Player.Character.GetCriticalRating()+"%", labelStyle);
+			textTop += listRowHeight;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "Critical Chance:", labelStyle);
+			GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Player.Character.GetCriticalRating()+"%", labelStyle);
 
-			textLeft += listRowHeight;
+			textTop += listRowHeight;
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
 			// Need this line for the next message to correctly show color
 			Color originalColor = GUI.color;
 
-			GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, WindowStyle.TextHeight), "Status Conditions:", labelItalicsStyle);
-			textLeft += listRowHeight;
+			GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, WindowStyle.TextHeight), "Status Conditions:", labelItalicsStyle);
+			textTop += listRowHeight;
 
 			if (infoStatus.Count>0)
 			{
@@ -299,33 +299,33 @@ public class CharacterWindow : Window
 				{
 					// "*" & red for negative
 					GUI.color = Color.red;
-					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* "+key , labelStyle);
+					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* "+key , labelStyle);
 					GUI.color = originalColor;
 
-					textLeft += listRowHeight;
+					textTop += listRowHeight;
 				}
 			} else
 			{
-				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* None", labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* None", labelStyle);
+				textTop += listRowHeight;
 			}
 
 			// Restore initial color
 			GUI.color = originalColor;
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, WindowStyle.TextHeight), "Damage Resistances:", labelItalicsStyle);
-			textLeft += listRowHeight;
+			GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, WindowStyle.TextHeight), "Damage Resistances:", labelItalicsStyle);
+			textTop += listRowHeight;
 
 			if (infoReductions.Count!=0)
             {
                 foreach (string key in infoReductions.Keys)
                 {
                     // Name
-                    GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), key, labelStyle);
+                    GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), key, labelStyle);
 
                     // Value
                     // Color code the table according to value, red for negative, green for postive)
@@ -334,31 +334,31 @@ public class CharacterWindow : Window
                     if (infoReductions[key] > 0)
                     	GUI.color = Color.green;
                     
-                    GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Rules.GetDisplayValue(infoReductions[key]), labelStyle);
+                    GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Rules.GetDisplayValue(infoReductions[key]), labelStyle);
                     
                     // Restore initial color
 					GUI.color = originalColor;
 
-                    textLeft += listRowHeight;
+                    textTop += listRowHeight;
                 }
             } else
 			{
-				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* None", labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* None", labelStyle);
+				textTop += listRowHeight;
 			}
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, WindowStyle.TextHeight), "Ability Adjustments:", labelItalicsStyle);
-			textLeft += listRowHeight;
+			GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, WindowStyle.TextHeight), "Ability Adjustments:", labelItalicsStyle);
+			textTop += listRowHeight;
 
 			if (infoAbilityAdjusts.Count>0)
 			{
 				foreach (string key in infoAbilityAdjusts.Keys)
 				{
-					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), key, labelStyle);
+					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), key, labelStyle);
 
 					// Color code the table according to value, red for negative, green for postive)
 					if (infoAbilityAdjusts[key] < 0)
@@ -366,31 +366,31 @@ public class CharacterWindow : Window
 					if (infoAbilityAdjusts[key] > 0)
 						GUI.color = Color.green;
 
-					GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Rules.GetDisplayValue(infoAbilityAdjusts[key]), labelStyle);
+					GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Rules.GetDisplayValue(infoAbilityAdjusts[key]), labelStyle);
 					
 					// Restore initial color
 					GUI.color = originalColor;
 
-					textLeft += listRowHeight;
+					textTop += listRowHeight;
 				}			
 			} else
 			{
-				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* None", labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* None", labelStyle);
+				textTop += listRowHeight;
 			}
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, WindowStyle.TextHeight), "Skill and Spell Adjustments:", labelItalicsStyle);
-			textLeft += listRowHeight;
+			GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, WindowStyle.TextHeight), "Skill and Spell Adjustments:", labelItalicsStyle);
+			textTop += listRowHeight;
 
 			if (infoSkillAdjusts.Count>0)
 			{
 				foreach (string key in infoSkillAdjusts.Keys)
 				{
-					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), key, labelStyle);
+					GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), key, labelStyle);
 					
 					// Color code the table according to value, red for negative, green for postive)
 					if (infoSkillAdjusts[key] < 0)
@@ -398,31 +398,31 @@ public class CharacterWindow : Window
 					if (infoSkillAdjusts[key] > 0)
 						GUI.color = Color.green;
 					
-					GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Rules.GetDisplayValue(infoSkillAdjusts[key]), labelStyle);
+					GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Rules.GetDisplayValue(infoSkillAdjusts[key]), labelStyle);
 		             
 		            // Restore initial color
 					GUI.color = originalColor;
 
-					textLeft += listRowHeight;
+					textTop += listRowHeight;
 				}
 			} else
 			{
-				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* None", labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* None", labelStyle);
+				textTop += listRowHeight;
 			}
 
-			textLeft += WindowStyle.Padding;
-			DrawLine (WindowStyle.Padding, textLeft, listRowWidth);
-			textLeft += WindowStyle.Padding;
+			textTop += WindowStyle.Padding;
+			DrawLine (WindowStyle.Padding, textTop, listRowWidth);
+			textTop += WindowStyle.Padding;
 
-			GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, WindowStyle.TextHeight), "Rating Adjustments:", labelItalicsStyle);
-			textLeft += listRowHeight;
+			GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, WindowStyle.TextHeight), "Rating Adjustments:", labelItalicsStyle);
+			textTop += listRowHeight;
 
 			if (infoOtherAdjusts.Count>0)
             {
                 foreach (string key in infoOtherAdjusts.Keys)
                 {
-                    GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), key, labelStyle);
+                    GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), key, labelStyle);
                     
                     // Color code the table according to value, red for negative, green for postive)
                     if (infoOtherAdjusts[key] < 0)
@@ -430,41 +430,41 @@ public class CharacterWindow : Window
                     if (infoOtherAdjusts[key] > 0)
                         GUI.color = Color.green;
                     
-                    GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textLeft), Rules.GetDisplayValue(infoOtherAdjusts[key]), labelStyle);
+                    GUI.Label(WindowStyle.LeftText(pipTextLeft, windowLeft, textTop), Rules.GetDisplayValue(infoOtherAdjusts[key]), labelStyle);
                     
                  	
 					// Restore initial color
 					GUI.color = originalColor;
 
-					textLeft += listRowHeight;
+					textTop += listRowHeight;
                 }
             } else
 			{
-				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textLeft), "* None", labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(WindowStyle.LeftText(textLeftMargin, windowLeft, textTop), "* None", labelStyle);
+				textTop += listRowHeight;
 			}
 
 			if (listHeight > listWindowHeight)
 			{
-				GUI.Label(new Rect(textLeftMargin, textLeft, listRowWidth, listRowHeight), string.Empty, labelStyle);
-				textLeft += listRowHeight;
+				GUI.Label(new Rect(textLeftMargin, textTop, listRowWidth, listRowHeight), string.Empty, labelStyle);
+				textTop += listRowHeight;
 			}
 
-			listHeight = textLeft;
+			listHeight = textTop;
 			SetScrollLimits(listHeight, listRowHeight, listWindowHeight);
 
 			GUI.EndScrollView();
 		}
 		else
 		{
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, listRowWidth, textLeft), selectedAbilityName, labelNameStyle);
-			textLeft += (int)WindowStyle.GetTextHeight(labelNameStyle);
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, listRowWidth, textTop), selectedAbilityName, labelNameStyle);
+			textTop += (int)WindowStyle.GetTextHeight(labelNameStyle);
 
-			GUI.Label(WindowStyle.LeftText(textLeftMargin, listRowWidth, textLeft), selectedAbilitySummary, labelItalicsStyle);
-			textLeft += (int)WindowStyle.GetTextHeight(labelItalicsStyle);
-			textLeft += 2*WindowStyle.Padding;
+			GUI.Label(WindowStyle.LeftText(textLeftMargin, listRowWidth, textTop), selectedAbilitySummary, labelItalicsStyle);
+			textTop += (int)WindowStyle.GetTextHeight(labelItalicsStyle);
+			textTop += 2*WindowStyle.Padding;
 
-			GUI.Box(new Rect(textLeftMargin, textLeft, listRowWidth, Screen.height), selectedAbilityDescription, conversationStyle);
+			GUI.Box(new Rect(textLeftMargin, textTop, listRowWidth, Screen.height), selectedAbilityDescription, conversationStyle);
 
 			if (Player.Character.GetAbilityPoints() > 0
 				&& Rules.CanIncreaseAbilityRank(selectedAbility, Player.Character))

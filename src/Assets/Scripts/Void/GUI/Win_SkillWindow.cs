@@ -369,8 +369,8 @@ public class SkillWindow : Window
         if (selectedSkill.details != null && WindowStyle.IsTablet())
         {
             float height = ConvStyle.CalcHeight(new GUIContent(selectedSkill.description), windowLeft);
-            float left = yOffset + height + WindowStyle.Padding;
-            GUI.Box(new Rect(0, left, windowLeft, Screen.height), selectedSkill.details, ConvStyle);
+            float detailsTop = yOffset + height + WindowStyle.Padding;
+            GUI.Box(new Rect(0, detailsTop, windowLeft, Screen.height), selectedSkill.details, ConvStyle);
         }
 
         // Check if skill points available to learn skill
@@ -571,14 +571,14 @@ public class SkillWindow : Window
     private void DrawSkillLineButtons(int column, Skill skill1, Texture icon1, Skill skill2, Texture icon2, Skill skill3, Texture icon3)
     {
         int row = listHeight > windowHeight ? 1 : 0;
-        int test = (row + column) * (rowHeight + WindowStyle.Padding) - WindowStyle.Padding;
+        int rowTop = (row + column) * (rowHeight + WindowStyle.Padding) - WindowStyle.Padding;
         int left = WindowStyle.Padding;
 
         // Draw skill level 1 icon
         if (icon1 != null)
         {
             DrawIcon(WindowStyle.ButtonColumn(column, left, listStart, iconWidth, rowHeight), skill1, icon1);
-            if (IsTouchInWindow(GetTouchLocation(), left, test, iconWidth, rowHeight) && !IsFlickInProgress())
+            if (IsTouchInWindow(GetTouchLocation(), left, rowTop, iconWidth, rowHeight) && !IsFlickInProgress())
             {
                 PlaySound(Player.GUI.guiSoundClickButton);
                 selectedSkill = skill1;
@@ -593,7 +593,7 @@ public class SkillWindow : Window
             GUI.DrawTexture(WindowStyle.ButtonColumn(column, left, listStart, arrowWidth, rowHeight), arrowIcon);
             left += arrowWidth + WindowStyle.Padding;
             DrawIcon(WindowStyle.ButtonColumn(column, left, listStart, iconWidth, rowHeight), skill2, icon2);
-            if (IsTouchInWindow(GetTouchLocation(), left, test, iconWidth, rowHeight) && !IsFlickInProgress())
+            if (IsTouchInWindow(GetTouchLocation(), left, rowTop, iconWidth, rowHeight) && !IsFlickInProgress())
             {
                 PlaySound(Player.GUI.guiSoundClickButton);
                 selectedSkill = skill2;
@@ -608,7 +608,7 @@ public class SkillWindow : Window
             GUI.DrawTexture(WindowStyle.ButtonColumn(column, left, listStart, arrowWidth, rowHeight), arrowIcon);
             left += arrowWidth + WindowStyle.Padding;
             DrawIcon(WindowStyle.ButtonColumn(column, left, listStart, iconWidth, rowHeight), skill3, icon3);
-            if (IsTouchInWindow(GetTouchLocation(), left, test, iconWidth, rowHeight) && !IsFlickInProgress())
+            if (IsTouchInWindow(GetTouchLocation(), left, rowTop, iconWidth, rowHeight) && !IsFlickInProgress())
             {
                 PlaySound(Player.GUI.guiSoundClickButton);
                 selectedSkill = skill3;
