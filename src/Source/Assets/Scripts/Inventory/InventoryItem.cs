@@ -41,7 +41,7 @@ public abstract class InventoryItem : MonoBehaviour
     }
 
     /// <summary>
-    /// The inventory tab the item is listed under; anything without a tab of its own is Misc
+    /// The inventory tab the item is listed under; anything without a tab of its own goes under Plot (the Misc icon)
     /// </summary>
     public virtual ItemClassificationType Classification
     {
