@@ -257,6 +257,26 @@ public class CombatTests
     }
 
     [Fact]
+    public void AFriendsWoundsStayWithItWhenThePartyLeavesTheAreaAndComesBack()
+    {
+        StartScene("arena", delegate
+        {
+            GameObject go = Scenes.Object("Militia", null, typeof(Friend));
+            Scenes.Object("Model", go.transform, typeof(Animation), typeof(MeshRenderer));
+            ((Friend)go.GetComponent(typeof(Friend))).guid = "FRIEND_1";
+            ((Friend)go.GetComponent(typeof(Friend))).maximumHealthPoints = 20;
+            Scenes.Fill(go);
+        });
+        Player.Character.Create(GenderType.Male);
+        Enter("arena");
+        ((Friend)Object.FindObjectOfType(typeof(Friend))).ApplyHealth(-5);
+
+        Level.Load("arena", "WP_ARENA_FROM_MAP", false);
+        EngineHost.Run(4f);
+        Assert.Equal(15, ((Friend)Object.FindObjectOfType(typeof(Friend))).GetHealthPoints());
+    }
+
+    [Fact]
     public void PercentRollsNeverPassAtZeroAndAlwaysPassAtAHundred()
     {
         TestEngine.Reset();

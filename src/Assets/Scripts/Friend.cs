@@ -153,6 +153,7 @@ public class Friend : Combatant
 		stream.WriteBool(canStealItem);
 		stream.WriteBool(canStealMoney);
 		stream.WriteInt(lastStealRank);
+		Level.SetObjectData(guid,stream.ToArray());
 	}
 	
 	public override void OnLoadData ()
