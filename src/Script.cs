@@ -559,7 +559,7 @@ public class Script
     }
 
     /// <summary>
-    /// Opens a Door
+    /// Opens or shuts a Door
     /// </summary>
     public static void SetOpen(String objectName, bool isOpen)
     {
@@ -569,7 +569,10 @@ public class Script
             Door door = gameObject.GetComponent(typeof(Door)) as Door;
             if (door != null)
             {
-                door.Open();
+                if (isOpen)
+                    door.Open();
+                else
+                    door.Opened = false;
             }
         }
     }

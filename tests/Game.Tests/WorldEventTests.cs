@@ -178,6 +178,19 @@ public class WorldEventTests
     }
 
     [Fact]
+    public void AScriptOpensADoorAndShutsItAgain()
+    {
+        StartIn("AR1403", delegate { Scenes.Fill(Thing("Back Door", typeof(Door), HudActionType.OpenDoor, false, 1.5f)); });
+        Door door = (Door)GameObject.Find("/Back Door").GetComponent(typeof(Door));
+        Script.SetOpen("Back Door", true);
+        EngineHost.Run(0.5f);
+        Assert.True(door.Opened);
+
+        Script.SetOpen("Back Door", false);
+        Assert.False(door.Opened);
+    }
+
+    [Fact]
     public void PlayerSetsATrapWithAKitThatSpringsOnAHostileEnemyButNotOnTheParty()
     {
         StartIn("AR1100", delegate { Guard(6f); });
