@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class cv_2000_sandmaw : MonoBehaviour
+public class cv_2001_sandmaw : MonoBehaviour
 {
 	public void EventDeath()
 	{
