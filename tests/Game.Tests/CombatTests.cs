@@ -263,8 +263,9 @@ public class CombatTests
         {
             GameObject go = Scenes.Object("Militia", null, typeof(Friend));
             Scenes.Object("Model", go.transform, typeof(Animation), typeof(MeshRenderer));
-            ((Friend)go.GetComponent(typeof(Friend))).guid = "FRIEND_1";
-            ((Friend)go.GetComponent(typeof(Friend))).maximumHealthPoints = 20;
+            Friend friend = (Friend)go.GetComponent(typeof(Friend));
+            friend.guid = "FRIEND_1";
+            friend.maximumHealthPoints = 20;
             Scenes.Fill(go);
         });
         Player.Character.Create(GenderType.Male);
